@@ -1,0 +1,8 @@
+namespace ExportModule.UserControls
+{
+    public enum TabPageStyle
+    {
+        Flat = 0,
+        Default = 1,
+    }
+}
