@@ -101,6 +101,7 @@ namespace CSVWriter
             ItemInfo itemInfoObj = new ItemInfo();
             p_objParams.TempStorageFolderPath = p_objParams.TempStorageFolderPath + "\\CSV_Export";
             temp_storage = p_objParams.TempStorageFolderPath;
+            Directory.CreateDirectory(temp_storage);
             m_source_html_file = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".html";
             m_destination_text_file_for_html = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".txt";
             m_destination_text_file_for_rtf = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".txt";
@@ -117,14 +118,14 @@ namespace CSVWriter
                     {
                         case IPMClassType.Appointment:
                             {
-                                if (exportInstance.ContainsKey("APPOINTMENT"))
+                                if (exportInstance.ContainsKey(IPMClassType.Appointment.ToString()))
                                 {
-                                    exportInstance.TryGetValue("APPOINTMENT", out m_add_item_csv_export);
+                                    exportInstance.TryGetValue(IPMClassType.Appointment.ToString(), out m_add_item_csv_export);
                                 }
                                 else
                                 {
-                                    createCSVFiles("APPOINTMENT");
-                                    exportInstance.TryGetValue("APPOINTMENT", out m_add_item_csv_export);
+                                    createCSVFiles(IPMClassType.Appointment.ToString());
+                                    exportInstance.TryGetValue(IPMClassType.Appointment.ToString(), out m_add_item_csv_export);
                                 }
                                 foreach (string myString in m_header_content[IPMClassType.Appointment.ToString()].properties.Keys)
                                 {
@@ -196,14 +197,14 @@ namespace CSVWriter
                             }
                         case IPMClassType.Mail:
                             {
-                                if (exportInstance.ContainsKey("NOTE"))
+                                if (exportInstance.ContainsKey(IPMClassType.Mail.ToString()))
                                 {
-                                    exportInstance.TryGetValue("NOTE", out m_add_item_csv_export);
+                                    exportInstance.TryGetValue(IPMClassType.Mail.ToString(), out m_add_item_csv_export);
                                 }
                                 else
                                 {
-                                    createCSVFiles("NOTE");
-                                    exportInstance.TryGetValue("NOTE", out m_add_item_csv_export);
+                                    createCSVFiles(IPMClassType.Mail.ToString());
+                                    exportInstance.TryGetValue(IPMClassType.Mail.ToString(), out m_add_item_csv_export);
                                 }
 
                                 foreach (string myString in m_header_content[IPMClassType.Mail.ToString()].properties.Keys)

@@ -1,0 +1,187 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace TORTEZA.SysMessagingItems
+{
+    /// <summary>A contact.</summary>
+    [Serializable]
+    public class ContactItem : GenericMessageItem
+    {
+        public GenericItemID Contact_ID { get; set; }
+        /// <summary>The folder path under the spelling some parts use.</summary>
+        public string FoldePath { get { return FolderPath; } set { FolderPath = value; } }
+        public string Subject { get; set; }
+        public string Body { get; set; }
+        public string HTMLBody { get; set; }
+        public string RTFBody { get; set; }
+        public string To { get; set; }
+        public string CC { get; set; }
+        public string BCC { get; set; }
+        public string Categories { get; set; }
+        public string Companies { get; set; }
+        public string ConversationTopic { get; set; }
+        public string ConversationIndex { get; set; }
+        public string BillingInformation { get; set; }
+        public string Mileage { get; set; }
+        public string FlagRequest { get; set; }
+        public string ReceivedByName { get; set; }
+        public string ReceivedOnBehalfOfName { get; set; }
+        public string SenderName { get; set; }
+        public string SenderEmailAddress { get; set; }
+        public string SenderEmailType { get; set; }
+        public string SentOnBehalfOfName { get; set; }
+        public string SentOnBehalfOfEmailAddress { get; set; }
+        public string SentOnBehalfOfEmailType { get; set; }
+        public string VotingOptions { get; set; }
+        public string VotingResponse { get; set; }
+        public string FolderPath { get; set; }
+        public string SourceFilePath { get; set; }
+        public string MD5 { get; set; }
+        public string SHA1 { get; set; }
+        public string Account { get; set; }
+        public string AssistantName { get; set; }
+        public string AssistantTelephoneNumber { get; set; }
+        public string Business2TelephoneNumber { get; set; }
+        public string BusinessAddress { get; set; }
+        public string BusinessAddressCity { get; set; }
+        public string BusinessAddressCountry { get; set; }
+        public string BusinessAddressPostalCode { get; set; }
+        public string BusinessAddressPostOfficeBox { get; set; }
+        public string BusinessAddressState { get; set; }
+        public string BusinessAddressStreet { get; set; }
+        public string BusinessFaxNumber { get; set; }
+        public string BusinessHomePage { get; set; }
+        public string BusinessTelephoneNumber { get; set; }
+        public string CallbackTelephoneNumber { get; set; }
+        public string CarTelephoneNumber { get; set; }
+        public string Children { get; set; }
+        public string CompanyMainTelephoneNumber { get; set; }
+        public string CompanyName { get; set; }
+        public string ComputerNetworkName { get; set; }
+        public string ContactAccount { get; set; }
+        public string CustomerID { get; set; }
+        public string Department { get; set; }
+        public string Email1Address { get; set; }
+        public string Email1AddressType { get; set; }
+        public string Email1DisplayName { get; set; }
+        public string Email2Address { get; set; }
+        public string Email2AddressType { get; set; }
+        public string Email2DisplayName { get; set; }
+        public string Email3Address { get; set; }
+        public string Email3AddressType { get; set; }
+        public string Email3DisplayName { get; set; }
+        public string FileAs { get; set; }
+        public string FirstName { get; set; }
+        public string FTPSite { get; set; }
+        public string FullName { get; set; }
+        public string GovernmentIDNumber { get; set; }
+        public string Hobby { get; set; }
+        public string Home2TelephoneNumber { get; set; }
+        public string HomeAddress { get; set; }
+        public string HomeAddressCity { get; set; }
+        public string HomeAddressCountry { get; set; }
+        public string HomeAddressPostalCode { get; set; }
+        public string HomeAddressPostOfficeBox { get; set; }
+        public string HomeAddressState { get; set; }
+        public string HomeAddressStreet { get; set; }
+        public string HomeFaxNumber { get; set; }
+        public string HomeTelephoneNumber { get; set; }
+        public string IMAddress { get; set; }
+        public string Initials { get; set; }
+        public string InternetFreeBusyAddress { get; set; }
+        public string ISDNNumber { get; set; }
+        public string JobTitle { get; set; }
+        public string Language { get; set; }
+        public string LastName { get; set; }
+        public string Location { get; set; }
+        public string MailingAddress { get; set; }
+        public string MailingAddressCity { get; set; }
+        public string MailingAddressCountry { get; set; }
+        public string MailingAddressPostalCode { get; set; }
+        public string MailingAddressPostOfficeBox { get; set; }
+        public string MailingAddressState { get; set; }
+        public string MailingAddressStreet { get; set; }
+        public string ManagerName { get; set; }
+        public string MiddleName { get; set; }
+        public string MobileTelephoneNumber { get; set; }
+        public string NetMeetingAlias { get; set; }
+        public string NetMeetingServer { get; set; }
+        public string NickName { get; set; }
+        public string OfficeLocation { get; set; }
+        public string OrganizationalIDNumber { get; set; }
+        public string OtherAddress { get; set; }
+        public string OtherAddressCity { get; set; }
+        public string OtherAddressCountry { get; set; }
+        public string OtherAddressPostalCode { get; set; }
+        public string OtherAddressPostOfficeBox { get; set; }
+        public string OtherAddressState { get; set; }
+        public string OtherAddressStreet { get; set; }
+        public string OtherFaxNumber { get; set; }
+        public string OtherTelephoneNumber { get; set; }
+        public string PagerNumber { get; set; }
+        public string PersonalHomePage { get; set; }
+        public string PrimaryTelephoneNumber { get; set; }
+        public string Profession { get; set; }
+        public string RadioTelephoneNumber { get; set; }
+        public string ReferredBy { get; set; }
+        public string ReminderSoundFile { get; set; }
+        public string School { get; set; }
+        public string Spouse { get; set; }
+        public string Suffix { get; set; }
+        public string TelexNumber { get; set; }
+        public string Title { get; set; }
+        public string TTYTDDTelephoneNumber { get; set; }
+        public string User1 { get; set; }
+        public string User2 { get; set; }
+        public string User3 { get; set; }
+        public string User4 { get; set; }
+        public string UserCertificate { get; set; }
+        public string WebPage { get; set; }
+        public string YomiCompanyName { get; set; }
+        public string YomiFirstName { get; set; }
+        public string YomiLastName { get; set; }
+        public bool AlternateRecipientAllowed { get; set; }
+        public bool AutoForwarded { get; set; }
+        public bool DeleteAfterSubmit { get; set; }
+        public bool DownloadPictures { get; set; }
+        public bool HidePaperClip { get; set; }
+        public bool NoAging { get; set; }
+        public bool OriginatorDeliveryReportRequested { get; set; }
+        public bool ReadReceiptRequested { get; set; }
+        public bool RecipientReassignmentProhibited { get; set; }
+        public bool UnRead { get; set; }
+        public bool Journal { get; set; }
+        public bool ReminderOverrideDefault { get; set; }
+        public bool ReminderPlaySound { get; set; }
+        public bool ReminderSet { get; set; }
+        public bool Sent { get; set; }
+        public DateTime DeferredDeliveryTime { get; set; }
+        public DateTime ExpiryTime { get; set; }
+        public DateTime FlagDueBy { get; set; }
+        public DateTime ReceivedTime { get; set; }
+        public DateTime SentOn { get; set; }
+        public DateTime CreationTime { get; set; }
+        public DateTime LastModificationTime { get; set; }
+        public DateTime Anniversary { get; set; }
+        public DateTime Birthday { get; set; }
+        public DateTime ReminderTime { get; set; }
+        public int Importance { get; set; }
+        public int Sensitivity { get; set; }
+        public int FlagIcon { get; set; }
+        public int FlagStatus { get; set; }
+        public int BodyFormat { get; set; }
+        public int InternetCodepage { get; set; }
+        public int Size { get; set; }
+        public int AttachmentCount { get; set; }
+        public int FileUnderId { get; set; }
+        public int Gender { get; set; }
+        public int SelectedMailingAddress { get; set; }
+
+        public ContactItem()
+        {
+            m_objIPMClassType = IPMClassType.Contact;
+            IPMClass = "IPM.Contact";
+        }
+    }
+}
