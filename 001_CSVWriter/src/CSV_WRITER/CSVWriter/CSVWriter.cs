@@ -691,8 +691,8 @@ namespace CSVWriter
             {
                 throw;
             }
-            if (m_add_item_csv_export != null)
-                m_add_item_csv_export.saveCSVFile();
+            foreach (CSVExport.CSVExport l_objExport in exportInstance.Values)
+                l_objExport.saveCSVFile();
         }
 
         #endregion

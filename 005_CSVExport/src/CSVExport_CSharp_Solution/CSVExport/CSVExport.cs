@@ -255,7 +255,7 @@ namespace CSVExport
                     }
                     m_csvFilePath = Path.Combine(m_directoryPath, filenameWithoutExceptioat + "(" + m_splitcsvtCount + ").csv"); //if fileName not exists
                     m_splitcsvtCount++;
-
+                    saveCSVFile();
                     AddCSVHeader(m_list_of_header_data);
                     
                     isCSVSizeExceed = true;
