@@ -6,7 +6,7 @@ using SysLicensGeneration;
 
 namespace MailExaminer
 {
-    static class Program
+    public static class Program
     {
         /// <summary>Starts the program behind its licence check, on the folder named on the command line.</summary>
         [STAThread]
@@ -19,7 +19,7 @@ namespace MailExaminer
         }
 
         /// <summary>A full licence runs, a demo licence runs in demo mode; any other status is shown and refused.</summary>
-        internal static bool CheckLicence()
+        public static bool CheckLicence()
         {
             LicenseStatus l_status = SysLicenseUtil.GetLicenseStatus();
             if (l_status == LicenseStatus.FullVersion)

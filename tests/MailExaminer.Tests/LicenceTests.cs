@@ -3,6 +3,7 @@ using System.IO;
 using SysLicensGeneration;
 using Xunit;
 
+[Collection("Licence")]
 public class LicenceTests
 {
     // A .Lic beside the program that is not a licence encrypted by the program (too short for one,

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+/// <summary>Test helper: runs an action that opens modal dialogs, records each dialog's texts and closes it.</summary>
+public static class Dialogs
+{
+    public static List<string> CloseEach(Action action)
+    {
+        List<string> seen = new List<string>();
+        HashSet<Form> before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+        using (Timer timer = new Timer { Interval = 50 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !before.Contains(f) && f.Modal).ToList())
+                {
+                    seen.Add(string.Join(" ", Texts(form)));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            action();
+        }
+        return seen;
+    }
+
+    static IEnumerable<string> Texts(Control control)
+    {
+        yield return control.Text;
+        foreach (Control child in control.Controls)
+            foreach (string text in Texts(child))
+                yield return text;
+    }
+}
