@@ -36,6 +36,12 @@ namespace Chilkat
             m_loadedSize = size;
         }
 
+        public bool SetFromMimeBytes(byte[] mime)
+        {
+            Load(MimeMessage.Load(new MemoryStream(mime)), mime.Length);
+            return true;
+        }
+
         public bool LoadEml(string path)
         {
             Load(MimeMessage.Load(path), new FileInfo(path).Length);
@@ -211,6 +217,8 @@ namespace Chilkat
             var message = m_messages[index].Message;
             return new Email(message, MimeParts.Measure(message));
         }
+
+        public byte[] GetMimeBinary() => MimeParts.Bytes(Built());
 
         public string GetMime() => System.Text.Encoding.UTF8.GetString(MimeParts.Bytes(Built()));
 

@@ -17,6 +17,7 @@ namespace MailBee.Mime
         public void LoadMessage(byte[] data) => m_msg = MimeMessage.Load(new MemoryStream(data));
         public void LoadMessage(string path) => m_msg = MimeMessage.Load(path);
 
+        public byte[] GetMessageRawData() => MimeParts.Bytes(m_msg);
         public string MessageID => m_msg.MessageId;
         public string RawHeader => MimeParts.HeaderBlock(m_msg);
         public InternetAddressList To => m_msg.To;

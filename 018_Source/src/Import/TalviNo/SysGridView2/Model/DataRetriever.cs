@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using Finisar.SQLite;
 using Logger;
 using TORTEZA.PrinoVex.MailExaminer.StorageFramework;
+using GalneVan.Tools.SysGridView2.Enumerators;
 namespace GalneVan.Tools.SysGridView2.Model
 {
     /// <summary>

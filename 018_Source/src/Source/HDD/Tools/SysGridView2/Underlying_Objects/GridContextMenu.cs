@@ -20,7 +20,7 @@ namespace GalneVan.Tools.SysGridView2
                     try
                     {
                         enum_contextmenuOption currentOption = option;
-                        if (currentOption != enum_contextmenuOption.column_visibility)
+                        if (currentOption != enum_contextmenuOption.columnVisibility)
                         {
                             continue;
                         }

@@ -1,0 +1,11 @@
+using System.Drawing;
+
+namespace GalneVan.Widgets.BriroNex.Properties
+{
+    /// <summary>The list views' icons: blank placeholders (no image came with the first commit).</summary>
+    internal class Resources
+    {
+        internal static Bitmap file_convert => new Bitmap(16, 16);
+        internal static Bitmap mail => new Bitmap(16, 16);
+    }
+}
