@@ -18,6 +18,8 @@ namespace MailExaminer
         private readonly ToolStripStatusLabel m_lblStatus = new ToolStripStatusLabel();
         private readonly Dictionary<string, GenericMessageItem> m_dictShownItems = new Dictionary<string, GenericMessageItem>();
 
+        private Folder m_objShownFolder;
+
         /// <summary>The item last selected in the list (for the preview).</summary>
         public GenericMessageItem SelectedItem { get; private set; }
 
@@ -43,6 +45,7 @@ namespace MailExaminer
             {
                 m_treeFolders.ExpandAll();
                 m_treeFolders.SelectedNode = FirstNodeWithItems(m_treeFolders.Nodes) ?? m_treeFolders.Nodes[0];
+                ShowLoadedFolder((LoadedFolder)m_treeFolders.SelectedNode.Tag);
             }
         }
 
@@ -75,13 +78,14 @@ namespace MailExaminer
 
         private void ShowLoadedFolder(LoadedFolder p_objLoaded)
         {
-            if (p_objLoaded != null)
+            if (p_objLoaded != null && p_objLoaded.Folder != m_objShownFolder)
                 ShowFolderItems(p_objLoaded.Folder, p_objLoaded.Mails);
         }
 
         /// <summary>Lists a folder's items in the list view of their kind (mails in MailsViewUserControl).</summary>
         public void ShowFolderItems(Folder p_objFolder, IEnumerable p_objItems)
         {
+            m_objShownFolder = p_objFolder;
             m_dictShownItems.Clear();
             DataTable table = MailTable();
             foreach (object item in p_objItems)
