@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CSVWriter;
 using ExportModule;
 using TORTEZA.SysMessagingItems;
@@ -60,12 +61,15 @@ namespace MailExaminer
             int l_intIndex = 0;
             foreach (GenericMessageItem l_objItem in p_items)
             {
+                if (!Selected(l_objItem))
+                    continue;
                 CreateParams l_objParams = new CreateParams
                 {
                     objGenericMsgItem = l_objItem,
                     DestinationFolderPath = Path.Combine(Destination, p_objFolder.m_folderPath ?? ""),
                     DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex),
                     TempStorageFolderPath = l_strTemp,
+                    pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk },
                 };
                 try
                 {
@@ -80,11 +84,69 @@ namespace MailExaminer
             l_objWriter.Release();
         }
 
-        /// <summary>The output file name of an item: its subject, else its kind and its number.</summary>
+        /// <summary>Whether the export settings let an item through: its kind (category filter) and its day (date ranges, else the from and to dates).</summary>
+        static bool Selected(GenericMessageItem p_objItem)
+        {
+            if (Settings.GeneralSettings.m_bApplyCategories && !KindSelected(p_objItem.m_objIPMClassType))
+                return false;
+            if (!Settings.GeneralSettings.m_bApplyDateFilter)
+                return true;
+            DateTime l_dtDay = ItemDate(p_objItem).Date;
+            List<DateTime> l_lstFrom = Settings.GeneralSettings.FromDateRange, l_lstTo = Settings.GeneralSettings.ToDateRange;
+            if (l_lstFrom.Count > 0)
+                return Enumerable.Range(0, Math.Min(l_lstFrom.Count, l_lstTo.Count)).Any(i => l_dtDay >= l_lstFrom[i].Date && l_dtDay <= l_lstTo[i].Date);
+            return l_dtDay >= Settings.GeneralSettings.m_FromDate.Date && l_dtDay <= Settings.GeneralSettings.m_ToDate.Date;
+        }
+
+        static bool KindSelected(IPMClassType p_Kind)
+        {
+            switch (p_Kind)
+            {
+                case IPMClassType.Mail: return Settings.GeneralSettings.ExportMails;
+                case IPMClassType.Appointment: return Settings.GeneralSettings.ExportCalenders;
+                case IPMClassType.Task: return Settings.GeneralSettings.ExportTask;
+                case IPMClassType.StickyNote: return Settings.GeneralSettings.ExportNotes;
+                case IPMClassType.Journal: return Settings.GeneralSettings.ExportJournals;
+                default: return Settings.GeneralSettings.ExportContacts;
+            }
+        }
+
+        /// <summary>The date of an item: when it was sent or received, its start, else its creation.</summary>
+        static DateTime ItemDate(GenericMessageItem p_objItem)
+        {
+            foreach (string l_strProperty in new[] { "SentOn", "ReceivedDateTime", "Start", "CreationTime" })
+            {
+                object l_objDate = p_objItem.GetType().GetProperty(l_strProperty)?.GetValue(p_objItem, null);
+                if (l_objDate is DateTime && (DateTime)l_objDate != default(DateTime))
+                    return (DateTime)l_objDate;
+            }
+            return default(DateTime);
+        }
+
+        /// <summary>
+        /// The output file name of an item by the naming convention: its parts (Subject, Date, From) joined by '_';
+        /// with no part known, its kind and its number.
+        /// </summary>
         static string FileName(GenericMessageItem p_objItem, int p_intIndex)
         {
-            object l_objSubject = p_objItem.GetType().GetProperty("Subject")?.GetValue(p_objItem, null);
-            return string.IsNullOrEmpty(l_objSubject as string) ? p_objItem.GetType().Name + "_" + p_intIndex : (string)l_objSubject;
+            string l_strConvention = string.IsNullOrEmpty(Settings.GeneralSettings.m_strNamingConvention) ? "Subject" : Settings.GeneralSettings.m_strNamingConvention;
+            List<string> l_lstParts = new List<string>();
+            DateTime l_dtDate = ItemDate(p_objItem);
+            foreach (string l_strPart in l_strConvention.Split('_'))
+            {
+                string l_strValue = l_strPart == "Date" ? (l_dtDate == default(DateTime) ? null : l_dtDate.ToString("yyyy-MM-dd HHmm"))
+                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress") : Text(p_objItem, l_strPart);
+                if (l_strValue != null)
+                    l_lstParts.Add(l_strValue);
+            }
+            return l_lstParts.Count == 0 ? p_objItem.GetType().Name + "_" + p_intIndex : string.Join("_", l_lstParts);
+        }
+
+        /// <summary>The text of a property of an item (null when it has none or it is empty).</summary>
+        static string Text(GenericMessageItem p_objItem, string p_strProperty)
+        {
+            string l_strText = p_objItem.GetType().GetProperty(p_strProperty)?.GetValue(p_objItem, null) as string;
+            return string.IsNullOrEmpty(l_strText) ? null : l_strText;
         }
 
         /// <summary>The CSV files and their columns (item property to header text) per item kind.</summary>

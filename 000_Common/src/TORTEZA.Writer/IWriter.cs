@@ -46,6 +46,14 @@ namespace TORTEZA.Writer
         public string TempStorageFolderPath { get; set; }
         public string ShortFolderPath { get; set; }
         public string CssStyleSheetFilePath { get; set; }
+        public PdfPageDetails pdfPageDetails { get; set; }
+    }
+
+    /// <summary>How a writer lays out an item's pages and attachments.</summary>
+    public class PdfPageDetails
+    {
+        /// <summary>Save the attachments as files of their own (beside the exported item).</summary>
+        public bool SaveAttachNativeFormat;
     }
 
     /// <summary>The outcome of one item, as the writers report it.</summary>

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using GalneVan;
 using GalneVan.Tools.SysCheckBox;
 using System.Xml;
-using Settings;
+using static ExportModule.Settings;
 using GalneVan.Tools;
 
 namespace ExportModule.UserControls

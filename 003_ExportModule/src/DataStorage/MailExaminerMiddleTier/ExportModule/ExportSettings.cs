@@ -2782,7 +2782,7 @@ namespace ExportModule
                 lSplitSizeInByte = ((long)lDigit * 1024 * 1024 * 1024) - gb;
             }
 
-            if (lDigit <= 0 || lDigit > Settings.Constant.MAX_SPLIT_LIMIT)
+            if (lDigit <= 0 || lSplitSizeInByte > Settings.Constant.MAX_SPLIT_LIMIT)
             {
                 return;
             }
@@ -2807,7 +2807,7 @@ namespace ExportModule
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExportSettings));
+            System.ComponentModel.ComponentResourceManager resources = new BlankResources();
             this.sysTblPnlExportSettings = new GalneVan.Tools.SysTableLayout.SysTableLayoutPanel();
             this.sysPanel_Title = new GalneVan.Tools.SysPanel.SysPanel();
             this.sysLblTitle = new GalneVan.Tools.SysLabel.SysLabel();

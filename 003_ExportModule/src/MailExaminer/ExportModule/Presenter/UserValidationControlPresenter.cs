@@ -1,6 +1,6 @@
 using Logger;
 using System;
-using Settings;
+using static ExportModule.Settings;
 using TORTEZA.Writer.SysWriterCommon;
 using ExportModule.UserControls;
 using TORTEZA.ADExchangeManager;

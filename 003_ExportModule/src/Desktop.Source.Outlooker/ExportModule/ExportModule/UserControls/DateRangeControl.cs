@@ -1,7 +1,7 @@
 namespace ExportModule.UserControls
 {
     using Logger;
-    using Settings;
+    using static ExportModule.Settings;
     using System;
     using System.ComponentModel;
     using System.Drawing;
