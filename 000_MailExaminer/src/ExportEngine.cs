@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using CSVWriter;
 using ExportModule;
+using TORTEZA.ExchangeWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
@@ -16,6 +17,8 @@ namespace MailExaminer
         public static readonly Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>> Writers = new Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>>
         {
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
+            { Settings.ExportAs.PST, p => new PSTWriter.RedemptionWriter(p.p_strPath) },
+            { Settings.ExportAs.EXCHANGE, p => new ExchangeFactory().CreateInstance(ExchangeParams(p.p_strPath)) },
         };
 
         public Settings.ExportAs Format { get; private set; }
@@ -43,7 +46,8 @@ namespace MailExaminer
         /// <summary>Exports the items of one folder; Exported and Failed count each item's outcome.</summary>
         public void Export(Folder p_objFolder, IEnumerable<GenericMessageItem> p_items)
         {
-            Directory.CreateDirectory(Destination);
+            if (Format != Settings.ExportAs.EXCHANGE)
+                Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
@@ -78,6 +82,25 @@ namespace MailExaminer
                 }
             }
             l_objWriter.Release();
+        }
+
+        /// <summary>The Exchange writer's parameters: the destination is the mailbox (account name or SMTP
+        /// address); the server and directory addresses, version and administrator are the export settings'.</summary>
+        static CreateMailboxWriterParams ExchangeParams(string p_strMailbox)
+        {
+            ExchangeUserCredentials l_objSettings = Settings.GeneralSettings.m_objExchangeUserCredentials ?? new ExchangeUserCredentials();
+            ExchangeUserCredentials l_objUser = new ExchangeUserCredentials
+            {
+                UserAdmin = l_objSettings.UserAdmin ?? new Credentials("", ""),
+                UseImpersonation = l_objSettings.UseImpersonation,
+                SearchInSubDomain = l_objSettings.SearchInSubDomain,
+                ExchangeServerIP = l_objSettings.ExchangeServerIP,
+                ExchangeActDirIP = l_objSettings.ExchangeActDirIP,
+                ExchangeVersion = l_objSettings.ExchangeVersion,
+                SamAccountName = p_strMailbox,
+                UserSMTPAdd = p_strMailbox.Contains("@") ? p_strMailbox : l_objSettings.UserSMTPAdd,
+            };
+            return new CreateMailboxWriterParams { tempPath = Path.Combine(Path.GetTempPath(), "MailExaminer", "Exchange"), userInfo = l_objUser };
         }
 
         /// <summary>The output file name of an item: its subject, else its kind and its number.</summary>

@@ -85,7 +85,7 @@ namespace TORTEZA.ExchangeWriter
                     m_objLogFile.LogError("RedemptionMethods", "LogonExchangeMailbox", ex.Message);
                     m_objLogFile.LogError("RedemptionMethods", "LogonExchangeMailbox", ex.StackTrace);
                     connected = false;
-                    throw new global::TORTEZA.Writer.Constants.ExchangeExceptions();
+                    throw new Constants.ExchangeExceptions();
                 }
             }
             else
@@ -143,7 +143,7 @@ namespace TORTEZA.ExchangeWriter
                     m_objLogFile.LogError("RedemptionMethods", "LogonExchangeMailbox", ex.Message);
                     m_objLogFile.LogError("RedemptionMethods", "LogonExchangeMailbox", ex.StackTrace);
                     connected = false;
-                    throw new global::TORTEZA.Writer.Constants.ExchangeExceptions();
+                    throw new Constants.ExchangeExceptions();
                 }
             }
             else
@@ -528,7 +528,7 @@ namespace TORTEZA.ExchangeWriter
                             {
                                 b_ItemSaved = SaveNoteItem(p_rdoFolder, rdoNoteItem, p_genericMessageItem, ref p_itemInfo, true);
                             }
-                            p_itemInfo.Type = ItemType.Email;
+                            p_itemInfo.Type = ItemType.StickyNote;
                             break;
 
                         case "TORTEZA.SYSMESSAGINGITEMS.DISTLISTITEM":
@@ -666,7 +666,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoContactItem.HomeAddressCity = p_contactItem.HomeAddressCity;
                         p_rdoContactItem.HomeAddressCountry = p_contactItem.HomeAddressCountry;
                         p_rdoContactItem.HomeAddressPostalCode = p_contactItem.HomeAddressPostalCode;
-                        p_rdoContactItem.HomeAddressPostOfficeBox = p_contactItem.HomeAddressPostalCode;
+                        p_rdoContactItem.HomeAddressPostOfficeBox = p_contactItem.HomeAddressPostOfficeBox;
                         p_rdoContactItem.HomeAddressState = p_contactItem.HomeAddressState;
                         p_rdoContactItem.HomeAddressStreet = p_contactItem.HomeAddressStreet;
                         p_rdoContactItem.HomeFaxNumber = p_contactItem.HomeFaxNumber;
@@ -1106,7 +1106,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoJournalItem.FlagDueBy = p_journalItem.FlagDueBy;
                     }
                     p_rdoJournalItem.FlagIcon = p_journalItem.FlagIcon;
-                    p_journalItem.FlagRequest = p_journalItem.FlagRequest;
+                    p_rdoJournalItem.FlagRequest = p_journalItem.FlagRequest;
 
                     p_rdoJournalItem.FlagStatus = p_journalItem.FlagStatus;
                     p_rdoJournalItem.HidePaperClip = p_journalItem.HidePaperClip;
@@ -1251,7 +1251,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoNoteItem.FlagDueBy = p_noteItem.FlagDueBy;
                     }
                     p_rdoNoteItem.FlagIcon = p_noteItem.FlagIcon;
-                    p_noteItem.FlagRequest = p_noteItem.FlagRequest;
+                    p_rdoNoteItem.FlagRequest = p_noteItem.FlagRequest;
                     p_rdoNoteItem.FlagStatus = p_noteItem.FlagStatus;
                     p_rdoNoteItem.Height = p_noteItem.Height;
                     p_rdoNoteItem.HidePaperClip = p_noteItem.HidePaperClip;
@@ -1437,7 +1437,7 @@ namespace TORTEZA.ExchangeWriter
                         {
                             p_rdoAppointmentItem.End = p_appointmentItem.End;
                         }
-                        p_rdoAppointmentItem.Duration = p_rdoAppointmentItem.Duration;
+                        p_rdoAppointmentItem.Duration = p_appointmentItem.Duration;
                         p_rdoAppointmentItem.AllDayEvent = p_appointmentItem.AllDayEvent;
                         p_rdoAppointmentItem.Subject = p_appointmentItem.Subject;
                         p_rdoAppointmentItem.To = p_appointmentItem.To;
@@ -1522,7 +1522,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoTaskItem.FlagDueBy = p_taskItem.FlagDueBy;
                     }
                     p_rdoTaskItem.FlagIcon = p_taskItem.FlagIcon;
-                    p_taskItem.FlagRequest = p_taskItem.FlagRequest;
+                    p_rdoTaskItem.FlagRequest = p_taskItem.FlagRequest;
                     p_rdoTaskItem.FlagStatus = p_taskItem.FlagStatus;
                     p_rdoTaskItem.HidePaperClip = p_taskItem.HidePaperClip;
                     if (!string.IsNullOrEmpty(p_taskItem.HTMLBody) && !b_setBodyOnce)
@@ -1573,7 +1573,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoTaskItem.DueDate = p_taskItem.DueDate;
                     }
 
-                    p_rdoTaskItem.Status = p_taskItem.Status;
+                    p_rdoTaskItem.Status = (int)p_taskItem.Status;
                     p_rdoTaskItem.TeamTask = p_taskItem.TeamTask;
                     p_rdoTaskItem.TotalWork = p_taskItem.TotalWork;
                     p_rdoTaskItem.Subject = p_taskItem.Subject;
@@ -2481,7 +2481,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoMailItem.FlagDueBy = p_mailItem.FlagDueBy;
                     }
                     p_rdoMailItem.FlagIcon = p_mailItem.FlagIcon;
-                    p_mailItem.FlagRequest = p_mailItem.FlagRequest;
+                    p_rdoMailItem.FlagRequest = p_mailItem.FlagRequest;
                     p_rdoMailItem.FlagStatus = p_mailItem.FlagStatus;
                     p_rdoMailItem.HidePaperClip = p_mailItem.HidePaperClip;
                     if (p_mailItem.Importance >= 0 && p_mailItem.Importance <= 2)

@@ -399,7 +399,7 @@ namespace PSTWriter
                             }
                             finally
                             {
-                                if (objRedRDOAttachments != null)
+                                if (objRedRDOAttachments != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAttachments))
                                 {
                                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAttachments);
                                     objRedRDOAttachments = null;
@@ -407,7 +407,7 @@ namespace PSTWriter
                             }
                         }
 
-                        if (objRedRDOAttachment != null)
+                        if (objRedRDOAttachment != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAttachment))
                         {
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAttachment);
                             objRedRDOAttachment = null;
@@ -1038,7 +1038,7 @@ namespace PSTWriter
                                     break;
                             }
 
-                            if (objRedRDORecurrencePattern != null)
+                            if (objRedRDORecurrencePattern != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDORecurrencePattern))
                             {
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDORecurrencePattern);
                                 objRedRDORecurrencePattern = null;
@@ -1108,12 +1108,12 @@ namespace PSTWriter
             }
             finally
             {
-                if (objRedRDOAppointmentItem != null)
+                if (objRedRDOAppointmentItem != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAppointmentItem))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAppointmentItem);
                     objRedRDOAppointmentItem = null;
                 }
-                if (objRedRDOFolder != null)
+                if (objRedRDOFolder != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOFolder))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOFolder);
                     objRedRDOFolder = null;

@@ -105,13 +105,13 @@ namespace Redemption
             RDOMail item;
             switch (kind)
             {
-                case rdoItemType.olAppointment: item = new RDOAppointmentItem(); break;
-                case rdoItemType.olContact: item = new RDOContactItem(); break;
-                case rdoItemType.olTask: item = new RDOTaskItem(); break;
-                case rdoItemType.olJournal: item = new RDOJournalItem(); break;
-                case rdoItemType.olNote: item = new RDONoteItem(); break;
-                case rdoItemType.olDistributionList: item = new RDODistListItem(); break;
-                default: item = new RDOMail(); kind = rdoItemType.olMail; break;
+                case rdoItemType.olAppointment: item = new RDOAppointmentItem { MessageClass = "IPM.Appointment" }; break;
+                case rdoItemType.olContact: item = new RDOContactItem { MessageClass = "IPM.Contact" }; break;
+                case rdoItemType.olTask: item = new RDOTaskItem { MessageClass = "IPM.Task" }; break;
+                case rdoItemType.olJournal: item = new RDOJournalItem { MessageClass = "IPM.Activity" }; break;
+                case rdoItemType.olNote: item = new RDONoteItem { MessageClass = "IPM.StickyNote" }; break;
+                case rdoItemType.olDistributionList: item = new RDODistListItem { MessageClass = "IPM.DistList" }; break;
+                default: item = new RDOMail { MessageClass = "IPM.Note" }; kind = rdoItemType.olMail; break;
             }
             item.m_kind = kind;
             return item;

@@ -2,7 +2,6 @@ using System;
 using System.DirectoryServices;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
-using TORTEZA.Logger;
 using TORTEZA.Writer.IMailboxWriter;
 
 namespace TORTEZA.ExchangeWriter

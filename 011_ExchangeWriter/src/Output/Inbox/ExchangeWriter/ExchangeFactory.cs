@@ -3,7 +3,7 @@ using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 using TORTEZA.ADExchangeManager;
-using TORTEZA.Logger;
+using Logger;
 
 namespace TORTEZA.ExchangeWriter
 {

@@ -4,14 +4,14 @@ using Redemption;
 using TORTEZA.Writer;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer.SysWriterCommon;
-using TORTEZA.Logger;
+using Logger;
 
 namespace TORTEZA.ExchangeWriter
 {
     /// <summary>
     /// Instances of this class will be provided by class so that any number of writers can be instantiated.
     /// </summary>
-    internal class ExchangeWriter : IMailboxWriter, IWriter
+    internal partial class ExchangeWriter : IMailboxWriter, IWriter
     {
         public static ExceptionLogger m_objLogFile = new ExceptionLogger("");
 
@@ -99,7 +99,7 @@ namespace TORTEZA.ExchangeWriter
                     ItemInfo ItemInfo = new ItemInfo();
                     ItemInfo.ReaderID = m_writerGUID.ToString();
 
-                    if (m_redemptionMethods.addItem(p_objFolder, p_objParams.objGenericMsgItem, ref ItemInfo))
+                    if (m_redemptionMethods.addItem(m_redemptionMethods.getFolder(p_objFolder), p_objParams.objGenericMsgItem, ref ItemInfo))
                     {
                         returnVal = true;
                         RaiseOnExportSuccess(ItemInfo);

@@ -3,10 +3,8 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysWriterCommon;
 using Logger;
 using Redemption;
-using File1 = Redemption.File;
 using Folder = TORTEZA.SysMessagingItems.Folder;
 
 namespace PSTWriter

@@ -4,8 +4,6 @@ using System.Collections;
 using TORTEZA.SysMessagingItems;
 using System.Runtime.CompilerServices;
 using Logger;
-using TORTEZA.IWriter;
-using TORTEZA.SysWriterCommon;
 
 namespace PSTWriter
 {
