@@ -947,25 +947,25 @@ namespace PSTWriter
 
                                             switch (objRecurrence.YearlyRecurrence.WeekDaysEnum)
                                             {
-                                                case WeekDays.SUNDAY:
+                                                case WeekDays.Sunday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSunday;
                                                     break;
-                                                case WeekDays.MONDAY:
+                                                case WeekDays.Monday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowMonday;
                                                     break;
-                                                case WeekDays.TUESDAY:
+                                                case WeekDays.Tuesday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowTuesday;
                                                     break;
-                                                case WeekDays.WEDNESDAY:
+                                                case WeekDays.Wednesday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowWednesday;
                                                     break;
-                                                case WeekDays.THURSDAY:
+                                                case WeekDays.Thursday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowThursday;
                                                     break;
-                                                case WeekDays.FRIDAY:
+                                                case WeekDays.Friday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowFriday;
                                                     break;
-                                                case WeekDays.SATURDAY:
+                                                case WeekDays.Saturday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSaturday;
                                                     break;
                                                 case WeekDays.WEEKDAYS:

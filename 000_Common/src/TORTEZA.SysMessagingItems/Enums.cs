@@ -38,11 +38,12 @@ namespace TORTEZA.SysMessagingItems
 
     public enum Months { January = 1, February, March, April, May, June, July, August, September, October, November, December }
 
+    /// <summary>The day names have no alias: 012 and 015 read them through ToString(), which prints an
+    /// arbitrary one of several names of a value.</summary>
     public enum WeekDays
     {
         Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, WeekDays, WeekEndDays, EveryDay,
         Sun = Sunday, Mon = Monday, Tue = Tuesday, Wed = Wednesday, Thu = Thursday, Fri = Friday, Sat = Saturday,
-        SUNDAY = Sunday, MONDAY = Monday, TUESDAY = Tuesday, WEDNESDAY = Wednesday, THURSDAY = Thursday, FRIDAY = Friday, SATURDAY = Saturday,
         WEEKDAYS = WeekDays, WeekDayEveryWeek = WeekDays, WEEKEND_DAYS = WeekEndDays, WeekEndDayEveryWeek = WeekEndDays, ANY_DAY = EveryDay
     }
 
