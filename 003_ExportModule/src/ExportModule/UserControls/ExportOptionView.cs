@@ -26,7 +26,7 @@ namespace ExportModule.UserControls
         private readonly IList<GenericMessageItem> m_lstItems;
 
         public SysComboBox sysCmbExportAs = new SysComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(110, 47), Width = 180 };
-        public SysTextBox sysTxtDestination = new SysTextBox { Location = new Point(110, 82), Width = 330, CueText = "Folder the exported files go to" };
+        public SysTextBox sysTxtDestination = new SysTextBox { Location = new Point(110, 82), Width = 330, CueText = "Folder the files go to (Live Exchange: the mailbox)" };
         public SysButton sysBtnBrowse = new SysButton { Text = "Browse...", Location = new Point(450, 80), Size = new Size(80, 25) };
         public SysButton sysBtnSettings = new SysButton { Text = "Settings", Location = new Point(300, 45), Size = new Size(80, 25) };
         public SysButton sysBtnExport = new SysButton { Text = "Export", Location = new Point(360, 160), Size = new Size(80, 27) };
