@@ -758,11 +758,11 @@ namespace ExportModule
                     try
                     {
                         objImg = Image.FromFile(System.IO.Path.GetDirectoryName(
-                            System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + headerNode.Attributes["Background"].Value.ToString());
+                            System.Reflection.Assembly.GetExecutingAssembly().Location) + System.IO.Path.DirectorySeparatorChar + headerNode.Attributes["Background"].Value.ToString());
 
                         sysPanel_Title.BackgroundImage = objImg;
 
-                        objImg = Image.FromFile(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + headerNode.Attributes["Icon"].Value.ToString());
+                        objImg = Image.FromFile(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + System.IO.Path.DirectorySeparatorChar + headerNode.Attributes["Icon"].Value.ToString());
                         sysTitleIcon.BackgroundImage = objImg;
                         sysTitleIcon.Size = new System.Drawing.Size(15, 15);
 
@@ -826,7 +826,7 @@ namespace ExportModule
                 {
                     try
                     {
-                        objImg = Image.FromFile(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + footerNode.ChildNodes[0].Attributes["Background"].Value.ToString());
+                        objImg = Image.FromFile(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + System.IO.Path.DirectorySeparatorChar + footerNode.ChildNodes[0].Attributes["Background"].Value.ToString());
                         sysPanel_Bottom.BackgroundImage = objImg;
 
                         string f_ImageStyle = footerNode.ChildNodes[0].Attributes["ImageStyle"].Value.ToString();
