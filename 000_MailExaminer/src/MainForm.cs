@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
+using ExportModule.UserControls;
 using GalneVan.Widgets.BriroNex;
 using TORTEZA.SysMessagingItems;
 
@@ -19,6 +20,7 @@ namespace MailExaminer
         private readonly Dictionary<string, GenericMessageItem> m_dictShownItems = new Dictionary<string, GenericMessageItem>();
 
         private Folder m_objShownFolder;
+        private DataTable m_dtShown;
 
         /// <summary>The item last selected in the list (for the preview).</summary>
         public GenericMessageItem SelectedItem { get; private set; }
@@ -38,6 +40,7 @@ namespace MailExaminer
 
             m_treeFolders.AfterSelect += (sender, e) => ShowLoadedFolder(e.Node.Tag as LoadedFolder);
             m_mailsView.eGetMailObject += MailsView_eGetMailObject;
+            m_mailsView.eve_del_Export_From_Grid += (p_objID, p_intRow, p_intColumn) => ExportSelected(m_dtShown, p_objID);
 
             if (!string.IsNullOrEmpty(p_strFolder) && Directory.Exists(p_strFolder))
                 AddLoadedFolder(MailFolderLoader.Load(p_strFolder), m_treeFolders.Nodes);
@@ -100,11 +103,32 @@ namespace MailExaminer
             }
             m_mailsView.ClearMailsViewUserCtrl();
             m_mailsView.UpdateCurrentFolderName(p_objFolder.m_strFolderName);
+            m_dtShown = table;
             m_mailsView.AssignDataTable(table);
             m_mailsView.UpdateMailsViewUserCtrl();
             if (table.Rows.Count > 0)
                 m_mailsView.SelectRow(0);
             m_lblStatus.Text = p_objFolder.m_folderPath + ": " + table.Rows.Count + " item(s)";
+        }
+
+        /// <summary>"Export Selected": opens the export form on the ticked items, or on the current one when none is ticked.</summary>
+        private void ExportSelected(DataTable p_dtItems, object p_objCurrentID)
+        {
+            List<GenericMessageItem> items = new List<GenericMessageItem>();
+            foreach (DataRow row in p_dtItems.Rows)
+                if (row["Select All"] is bool && (bool)row["Select All"])
+                    items.Add(ShownItem(row["Tag"]));
+            if (items.Count == 0 && ShownItem(p_objCurrentID) != null)
+                items.Add(ShownItem(p_objCurrentID));
+            if (items.Count > 0)
+                new ExportOptionView(m_objShownFolder, items).ShowDialog(this);
+        }
+
+        private GenericMessageItem ShownItem(object p_objID)
+        {
+            GenericMessageItem item;
+            GenericItemID id = p_objID as GenericItemID;
+            return id != null && m_dictShownItems.TryGetValue(id.m_strGenericID, out item) ? item : null;
         }
 
         private static object Date(DateTime p_dtValue) => p_dtValue == DateTime.MinValue ? (object)DBNull.Value : p_dtValue;
@@ -130,9 +154,8 @@ namespace MailExaminer
 
         private void MailsView_eGetMailObject(object p_objMailID)
         {
-            GenericMessageItem item;
-            GenericItemID id = p_objMailID as GenericItemID;
-            if (id != null && m_dictShownItems.TryGetValue(id.m_strGenericID, out item))
+            GenericMessageItem item = ShownItem(p_objMailID);
+            if (item != null)
             {
                 SelectedItem = item;
                 Mail mail = item as Mail;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -130,6 +131,33 @@ public class MailLoadTests : IDisposable
             Assert.Equal(2, grid.RowCount);
             Assert.Equal(new[] { "Three", "Two" }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (string)r["Subject"]));
         }
+    }
+
+    [Fact]
+    public void ExportSelectedInTheMailListExportsTheTickedMails()
+    {
+        foreach (string subject in new[] { "One", "Two", "Three" })
+            WriteEml("A/" + subject + ".eml", Message(subject, "a@example.org", "b@example.org", new TextPart("plain") { Text = subject }));
+        string dest = Path.Combine(Path.GetDirectoryName(m_strRoot), "out");
+
+        using (MainForm form = new MainForm(m_strRoot))
+        {
+            form.Show();
+            SysDataGridView grid = (SysDataGridView)form.Controls.Find("sysDataGridViewMails", true).Single();
+            foreach (DataRow row in grid.m_dtCacheSource.Rows)
+                row["Select All"] = (string)row["Subject"] != "Two";
+            List<string> alerts = new List<string>();
+            Dialogs.CloseEach(() => ((Button)form.Controls.Find("sysBtnExport", true).Single()).PerformClick(), dialog =>
+            {
+                ExportModule.UserControls.ExportOptionView view = dialog as ExportModule.UserControls.ExportOptionView;
+                view.sysCmbExportAs.SelectedItem = ExportModule.Settings.ExportAs.CSV;
+                view.sysTxtDestination.Text = dest;
+                alerts = Dialogs.CloseEach(() => view.sysBtnExport.PerformClick());
+            });
+
+            Assert.Contains(alerts, a => a.Contains("2 item(s) exported, 0 failed"));
+        }
+        Assert.Equal(new[] { "One", "Three" }, File.ReadAllLines(Path.Combine(dest, "Mails.csv")).Skip(1).Select(l => l.Split(',')[0]).OrderBy(x => x));
     }
 
     [Fact]
