@@ -399,7 +399,7 @@ namespace PSTWriter
                             }
                             finally
                             {
-                                if (objRedRDOAttachments != null)
+                                if (objRedRDOAttachments != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAttachments))
                                 {
                                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAttachments);
                                     objRedRDOAttachments = null;
@@ -407,7 +407,7 @@ namespace PSTWriter
                             }
                         }
 
-                        if (objRedRDOAttachment != null)
+                        if (objRedRDOAttachment != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAttachment))
                         {
                             System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAttachment);
                             objRedRDOAttachment = null;
@@ -947,25 +947,25 @@ namespace PSTWriter
 
                                             switch (objRecurrence.YearlyRecurrence.WeekDaysEnum)
                                             {
-                                                case WeekDays.SUNDAY:
+                                                case WeekDays.Sunday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSunday;
                                                     break;
-                                                case WeekDays.MONDAY:
+                                                case WeekDays.Monday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowMonday;
                                                     break;
-                                                case WeekDays.TUESDAY:
+                                                case WeekDays.Tuesday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowTuesday;
                                                     break;
-                                                case WeekDays.WEDNESDAY:
+                                                case WeekDays.Wednesday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowWednesday;
                                                     break;
-                                                case WeekDays.THURSDAY:
+                                                case WeekDays.Thursday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowThursday;
                                                     break;
-                                                case WeekDays.FRIDAY:
+                                                case WeekDays.Friday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowFriday;
                                                     break;
-                                                case WeekDays.SATURDAY:
+                                                case WeekDays.Saturday:
                                                     objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSaturday;
                                                     break;
                                                 case WeekDays.WEEKDAYS:
@@ -1038,7 +1038,7 @@ namespace PSTWriter
                                     break;
                             }
 
-                            if (objRedRDORecurrencePattern != null)
+                            if (objRedRDORecurrencePattern != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDORecurrencePattern))
                             {
                                 System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDORecurrencePattern);
                                 objRedRDORecurrencePattern = null;
@@ -1108,12 +1108,12 @@ namespace PSTWriter
             }
             finally
             {
-                if (objRedRDOAppointmentItem != null)
+                if (objRedRDOAppointmentItem != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOAppointmentItem))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOAppointmentItem);
                     objRedRDOAppointmentItem = null;
                 }
-                if (objRedRDOFolder != null)
+                if (objRedRDOFolder != null && System.Runtime.InteropServices.Marshal.IsComObject(objRedRDOFolder))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(objRedRDOFolder);
                     objRedRDOFolder = null;
