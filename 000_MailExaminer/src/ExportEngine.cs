@@ -5,6 +5,7 @@ using System.Linq;
 using CSVWriter;
 using ExportModule;
 using TORTEZA.ExchangeWriter;
+using TORTEZA.NSFWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
@@ -20,6 +21,7 @@ namespace MailExaminer
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
             { Settings.ExportAs.PST, p => new PSTWriter.RedemptionWriter(p.p_strPath) },
             { Settings.ExportAs.EXCHANGE, p => new ExchangeFactory().CreateInstance(ExchangeParams(p.p_strPath)) },
+            { Settings.ExportAs.NSF, p => NsfWriter(p) },
         };
 
         public Settings.ExportAs Format { get; private set; }
@@ -86,6 +88,14 @@ namespace MailExaminer
                 }
             }
             l_objWriter.Release();
+        }
+
+        /// <summary>The NSF writer: one Notes database in the destination folder, named after the folder (the writer
+        /// adds ".nsf", and a number when that database exists).</summary>
+        static IWriter NsfWriter(CreateWriterParams p_objParams)
+        {
+            p_objParams.p_strPath = Path.Combine(p_objParams.p_strPath, Path.GetFileName(p_objParams.p_strPath.TrimEnd('/', '\\')));
+            return new NSFWriterFactory().CreateInstance(p_objParams) ?? throw new InvalidOperationException("No Notes database was made: is Lotus Notes installed?");
         }
 
         /// <summary>The Exchange writer's parameters: the destination is the mailbox (account name or SMTP

@@ -135,6 +135,14 @@ namespace TORTEZA.NSFWriter
             }
         }
         /// <summary>
+        /// IWriter's file name changed event: the long path event of this writer
+        /// </summary>
+        /// <param name="p_Info">long path file info</param>
+        public void RaiseOnFileNameChanged(Writer.ExportFileInfo p_Info)
+        {
+            RaiseOnLongPathToExport(p_Info);
+        }
+        /// <summary>
         /// Ascess variable to prompt for user action in the event of DriveFull condition
         /// </summary>
         public bool DiskFullContinue

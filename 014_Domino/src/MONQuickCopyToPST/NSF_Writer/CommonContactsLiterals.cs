@@ -38,7 +38,7 @@ namespace TORTEZA.NSFWriter
         internal static string MiscPhone1 = "MiscPhone1";
         internal static string MiscPhone2 = "MiscPhone2";
         internal static string CellPhoneNumber = "CellPhoneNumber";
-        internal static string Group = "Zip";
+        internal static string Group = "Group";
         internal static string GroupForm = "Group";
         internal static string ListName = "ListName";
         internal static string DisplayName = "DisplayName";

@@ -35,7 +35,7 @@ namespace TORTEZA.NSFWriter
         #region Declaration
 
         //Maintain Log File
-        public static TORTEZA.Logger.ExceptionLogger m_objLogFile = new TORTEZA.Logger.ExceptionLogger("LN8_5Writer");
+        public static Logger.ExceptionLogger m_objLogFile = new Logger.ExceptionLogger("LN8_5Writer");
         Mode m_objMode;
         //Lotus Notes Database Handle
         public UIntPtr m_dbHandle1 = UIntPtr.Zero;
@@ -3315,12 +3315,12 @@ namespace TORTEZA.NSFWriter
                         case RecType.RecursMonthly:
                             if (Reccurence_Record.MonthlyRecurrence.RecSubType == RecSubType.RecursMthByDate)
                             {
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, Reccurence_Record.MonthlyRecurrence.DayOfMonth);
                             }
                             else
                             {
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, Reccurence_Record.MonthlyRecurrence.Week_Day);
                             }
                             if (string.IsNullOrEmpty(Reccurence_Record.MonthlyRecurrence.RepeatforUnit))
