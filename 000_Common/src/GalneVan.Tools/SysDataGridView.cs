@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace GalneVan.Tools.SysDataGridView
@@ -145,6 +148,49 @@ namespace GalneVan.Tools.SysDataGridView
                 this.Invalidate();
             }
             base.OnColumnHeaderMouseClick(e);
+        }
+
+        /// <summary>
+        /// Mono builds a bound grid's columns anew when the grid gets its handle or binding context (when
+        /// its form is shown), losing what the caller set on them: the new columns take it over, as on .NET.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            KeepBoundColumns(() => base.OnHandleCreated(e));
+        }
+
+        protected override void OnBindingContextChanged(EventArgs e)
+        {
+            KeepBoundColumns(() => base.OnBindingContextChanged(e));
+        }
+
+        private void KeepBoundColumns(Action p_rebind)
+        {
+            List<DataGridViewColumn> l_lstOld = this.Columns.Cast<DataGridViewColumn>().Where(c => c.IsDataBound).ToList();
+            p_rebind();
+            foreach (DataGridViewColumn old in l_lstOld)
+            {
+                DataGridViewColumn column = this.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.IsDataBound && c.DataPropertyName == old.DataPropertyName);
+                if (column == null || column == old)
+                    continue;
+                column.Visible = old.Visible;
+                column.HeaderText = old.HeaderText;
+                column.AutoSizeMode = old.AutoSizeMode;
+            }
+        }
+
+        /// <summary>
+        /// Mono makes a bound Image column a text column: its cells draw their image.
+        /// </summary>
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            base.OnCellPainting(e);
+            Image image = e.Value as Image;
+            if (e.Handled || image == null || e.ColumnIndex < 0 || this.Columns[e.ColumnIndex] is DataGridViewImageColumn)
+                return;
+            e.PaintBackground(e.CellBounds, true);
+            e.Graphics.DrawImage(image, e.CellBounds.X + (e.CellBounds.Width - image.Width) / 2, e.CellBounds.Y + (e.CellBounds.Height - image.Height) / 2, image.Width, image.Height);
+            e.Handled = true;
         }
     }
 }
