@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using CSVWriter;
 using ExportModule;
+using TORTEZA.ICSWriter;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.VcardWriter;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
+using TxtWriter;
 
 namespace MailExaminer
 {
@@ -16,6 +19,10 @@ namespace MailExaminer
         public static readonly Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>> Writers = new Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>>
         {
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
+            { Settings.ExportAs.TXT, p => new TxtWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.vCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
         };
 
         public Settings.ExportAs Format { get; private set; }
@@ -58,18 +65,28 @@ namespace MailExaminer
             {
             }
             int l_intIndex = 0;
+            // The item folder, named as the writers' AddFolder names it; fixed before the first item, as some writers rename the folder.
+            string l_strFolder = Destination;
+            foreach (string l_strPart in (p_objFolder.m_folderPath ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                l_strFolder = Path.Combine(l_strFolder, string.Join("_", l_strPart.Split(Path.GetInvalidFileNameChars())));
             foreach (GenericMessageItem l_objItem in p_items)
             {
-                CreateParams l_objParams = new CreateParams
-                {
-                    objGenericMsgItem = l_objItem,
-                    DestinationFolderPath = Path.Combine(Destination, p_objFolder.m_folderPath ?? ""),
-                    DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex),
-                    TempStorageFolderPath = l_strTemp,
-                };
+                CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
+                l_objParams.objGenericMsgItem = l_objItem;
+                l_objParams.DestinationFolderPath = l_strFolder;
+                l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);
+                l_objParams.TempStorageFolderPath = l_strTemp;
+                l_objParams.ShortFolderPath = Destination;
+                if (l_objItem is ContactItem && VcardVersion() != null)
+                    ((ContactItem)l_objItem).OutlookVersion = VcardVersion();
+                int l_intReported = Exported + Failed;
                 try
                 {
-                    l_objWriter.AddItem(p_objFolder, l_objParams);
+                    bool l_blnAdded = l_objWriter.AddItem(p_objFolder, l_objParams);
+                    // Writers that report no event for an item (ICS, vCard, an item kind a writer does not handle) are counted by their answer.
+                    if (Exported + Failed == l_intReported)
+                        lock (this)
+                            if (l_blnAdded) Exported++; else Failed++;
                 }
                 catch (Exception)
                 {
@@ -80,11 +97,17 @@ namespace MailExaminer
             l_objWriter.Release();
         }
 
-        /// <summary>The output file name of an item: its subject, else its kind and its number.</summary>
+        /// <summary>The output file name of an item: its subject (a contact's full name), else its kind and its number.</summary>
         static string FileName(GenericMessageItem p_objItem, int p_intIndex)
         {
-            object l_objSubject = p_objItem.GetType().GetProperty("Subject")?.GetValue(p_objItem, null);
+            object l_objSubject = p_objItem.GetType().GetProperty(p_objItem is ContactItem ? "FullName" : "Subject")?.GetValue(p_objItem, null);
             return string.IsNullOrEmpty(l_objSubject as string) ? p_objItem.GetType().Name + "_" + p_intIndex : (string)l_objSubject;
+        }
+
+        /// <summary>The vCard version chosen in the vCard settings, or null when none is chosen.</summary>
+        static string VcardVersion()
+        {
+            return Settings.DefalutVcardSettings.Vcard4_0 ? "4.0" : Settings.DefalutVcardSettings.Vcard3_0 ? "3.0" : Settings.DefalutVcardSettings.Vcard2_1 ? "2.1" : null;
         }
 
         /// <summary>The CSV files and their columns (item property to header text) per item kind.</summary>

@@ -177,6 +177,54 @@ namespace TORTEZA.SysMessagingItems
         public int FileUnderId { get; set; }
         public int Gender { get; set; }
         public int SelectedMailingAddress { get; set; }
+        /// <summary>The vCard version the contact is written in ("2.1", "3.0", "4.0").</summary>
+        public string OutlookVersion { get; set; }
+        public string Notes { get; set; }
+        public string AIM { get; set; }
+        public string Yahoo { get; set; }
+        public string QQ { get; set; }
+        public string MSN { get; set; }
+        public string ICQ { get; set; }
+        public string JabberID { get; set; }
+        public string Skype { get; set; }
+        public string GoogleTalk { get; set; }
+        public string FaceBook { get; set; }
+        public string GaduGadu { get; set; }
+        public string Fax1OriginalDisplayName { get; set; }
+        public string HomeAddressCountryCode { get; set; }
+        public string OtherAddressCountryCode { get; set; }
+        public string PHOTOURL { get; set; }
+        public string UID { get; set; }
+        public string XIPhone { get; set; }
+        public string XKIND { get; set; }
+        public string XMEMBER { get; set; }
+        public string XMainPhone { get; set; }
+        public string XMS_OL_DEFAULT_POSTAL_ADDRESS { get; set; }
+        public string XPRODID { get; set; }
+        public string XROLE { get; set; }
+        public string XSKYPE_COUNTRY { get; set; }
+        public string XSKYPE_PROFILE { get; set; }
+        public string XSKYPE_SEX { get; set; }
+        public string XSKYPE_USERNAME { get; set; }
+        public string XTimeZone { get; set; }
+        public DateTime XREV { get; set; }
+        public IList ContactList { get; set; }
+        public IList EmailList { get; set; }
+        public IList URLList { get; set; }
+        public IList XSOCIALPROFILE { get; set; }
+        public ContactType m_enumContactType { get; set; }
+        public string AddressCountryCode { get; set; }
+        public string WorkAddressCountryCode { get; set; }
+        public string CompanyAndFullName { get; set; }
+        public string ContactNames { get; set; }
+        public string Contacts { get; set; }
+        public string Fax1EmailAddress { get; set; }
+        public string Fax2EmailAddress { get; set; }
+        public string Fax3EmailAddress { get; set; }
+        public string TimeZone { get; set; }
+
+        /// <summary>Where the contact was read from; Gmail contacts hold their IM fields as "service:user:domain".</summary>
+        public enum ContactType { ExchangeORHotmailContact, GmailContact }
 
         public ContactItem()
         {

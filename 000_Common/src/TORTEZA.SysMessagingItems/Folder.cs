@@ -12,6 +12,7 @@ namespace TORTEZA.SysMessagingItems
         public string m_strMailboxName { get; set; }
         public FolderID m_objFolderID { get; set; }
         public FolderType m_FolderType { get; set; }
+        public string m_parentFolderID { get; set; }
     }
 
     [Serializable]

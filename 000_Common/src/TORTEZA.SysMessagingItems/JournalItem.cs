@@ -74,6 +74,8 @@ namespace TORTEZA.SysMessagingItems
         public int Size { get; set; }
         public int AttachmentCount { get; set; }
         public int Duration { get; set; }
+        /// <summary>The start under the name the TXT writer reads.</summary>
+        public DateTime StartDate { get { return Start; } set { Start = value; } }
 
         public JournalItem()
         {

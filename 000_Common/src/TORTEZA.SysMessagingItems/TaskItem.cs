@@ -88,6 +88,7 @@ namespace TORTEZA.SysMessagingItems
         public int DelegationState { get; set; }
         public int RecurrenceType { get; set; }
         public int ReminderMinutesBeforeStart { get; set; }
+        public string RecurrenceString { get; set; }
 
         public TaskItem()
         {

@@ -17,8 +17,6 @@ namespace TORTEZA.Writer
         event ExportFileNameChanged onExportFileNameChanged;
 
         bool AddFolder(Folder p_objFolder);
-        bool AddFolderItems(Folder p_objFolder, GenericMessageItem[] p_objItems);
-        bool AddFolderItems(Folder p_objFolder, CreateParams[] p_objParams);
         bool AddItem(Folder p_objFolder, CreateParams p_objParams);
         Guid GetWriterID();
         void Release();

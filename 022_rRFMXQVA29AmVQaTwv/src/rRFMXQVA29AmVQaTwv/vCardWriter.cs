@@ -1291,7 +1291,7 @@ namespace TORTEZA.VcardWriter
                                 //mail
                                 if (!string.IsNullOrEmpty(objEntry.EmailID))
                                 {
-                                    strVCardData += Environment.NewLine + "EMAIL;PREF;INTERNET;CHARSET=utf-8:" + objEntry.EmailID.TrimEnd(null).Replace(";", @"\;") + ";";
+                                    strVCardData += Environment.NewLine + "EMAIL;PREF;INTERNET;CHARSET=utf-8:" + objEntry.EmailID.TrimEnd(null).Replace(";", @"\;");
                                 }
 
                                 //eid

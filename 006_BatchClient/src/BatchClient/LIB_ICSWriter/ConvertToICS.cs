@@ -281,8 +281,8 @@ namespace TORTEZA.ICSWriter
                             + "X-MS-OLK-AUTOFILLLOCATION:FALSE\r\n" + "X-MS-OLK-CONFTYPE:0\r\n";
                         strContent += getAlarmData();
                         strContent += getStatusData();
-                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         strContent += getHTMLBodyData();
+                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         //appending generic details
                         addToFile(strPath, strContent);
                        
@@ -831,7 +831,7 @@ namespace TORTEZA.ICSWriter
                 strBodyTxt = m_objAppoitment.Body;
                 strBodyTxt = strBodyTxt.Replace("\r", "\\r");
                 strBodyTxt = strBodyTxt.Replace("\n", "\\n");
-                strReturnVal += "X-ALT-DESC;" + strBodyTxt + "\n\r\n";
+                strReturnVal += "X-ALT-DESC:" + strBodyTxt + "\n\r\n";
             }
             catch (Exception exp)
             {
@@ -883,8 +883,9 @@ namespace TORTEZA.ICSWriter
                                 strDays = getWeekDays(objWeekly.WeekDays);
                                 strReccurTxt += strDays;
                                 strReccurTxt = strReccurTxt.TrimEnd(',');
-                                strReccurTxt += ";WKST=SU\r\n";                                   
+                                strReccurTxt += ";WKST=SU";                                   
                             }
+                            strReccurTxt += "\r\n";
                             break;
                         case RecType.RecMonthly:
                             Monthly objMonthly = m_objRecurrence.MonthlyRecurrence;                            
@@ -949,7 +950,7 @@ namespace TORTEZA.ICSWriter
                                 strReccurTxt += getWeekDaysText(objYearly.WeekDaysEnum);
 
                                 strReccurTxt += "BYMONTH=" + month + ";";
-                                strReccurTxt += "BYSETPOS=" + week;
+                                strReccurTxt += "BYSETPOS=" + week + "\r\n";
                             }
                             else
                             {
@@ -1099,7 +1100,7 @@ namespace TORTEZA.ICSWriter
                 {                    
                     try
                     {                        
-                        text += "ORGANIZER;CN=" + chair ;
+                        text += "ORGANIZER;CN=" + chair + ":mailto:" + chair + "\r\n";
                     }
                     catch (Exception exp)
                     {

@@ -6,8 +6,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Timers;
-using TORTEZA.IWriter;
-using TORTEZA.SysWriterCommon;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using TORTEZA.MessagingHelper;

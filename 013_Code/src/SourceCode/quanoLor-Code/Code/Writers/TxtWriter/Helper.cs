@@ -5,7 +5,6 @@ using TORTEZA.SysMessagingItems;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
-using MessagingHelper;
 using System.Runtime.CompilerServices;
 namespace TxtWriter
 {

@@ -1,0 +1,55 @@
+using System.IO;
+using System.Linq;
+using ExportModule;
+using MailExaminer;
+using TORTEZA.SysMessagingItems;
+using Xunit;
+
+public class TxtExportTests
+{
+    [Fact]
+    public void EachKindBecomesATextFileOfItsFieldsAndAMailsAttachmentsGoBesideIt()
+    {
+        string dest = Items.NewDestination();
+        ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
+        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { Items.Mail("Plan"), Items.Contact("Carl", "Dunn"), Items.Appointment("Weekly review"), Items.Task(), Items.Journal(), Items.Note(), Items.List("Team") });
+
+        Assert.Equal(6, engine.Exported);
+        Assert.Equal(1, engine.Failed); // a distribution list has no text form
+        string folder = Path.Combine(dest, "Inbox");
+        string mail = File.ReadAllText(Path.Combine(folder, "Plan.txt"));
+        Assert.Contains("From:        Ann Lee", mail);
+        Assert.Contains("Importance:  High", mail);
+        Assert.Contains("Attachments: plan.txt", mail);
+        Assert.Contains("Hello Bob, see the plan.", mail);
+        Assert.Equal("the plan", File.ReadAllText(Path.Combine(folder, "Plan", "0.txt")));
+        string contact = File.ReadAllText(Path.Combine(folder, "Carl Dunn.txt"));
+        Assert.Contains("Email1Address: carl@example.com", contact);
+        Assert.Contains("Met at the fair", contact);
+        string appointment = File.ReadAllText(Path.Combine(folder, "Weekly review.txt"));
+        Assert.Contains("Location:    Room 4", appointment);
+        Assert.Contains("Organizer:   ann@example.com", appointment);
+        Assert.Contains("PercentComplete: 50", File.ReadAllText(Path.Combine(folder, "File report.txt")));
+        Assert.Contains("Type:        Phone call", File.ReadAllText(Path.Combine(folder, "Call with Bob.txt")));
+        Assert.Contains("Buy milk and bread", File.ReadAllText(Path.Combine(folder, "Buy milk.txt")));
+    }
+
+    [Fact]
+    public void FileNamesLoseInvalidCharactersAreNotOverwrittenAndTooLongPathsGoToTheShortFolder()
+    {
+        string dest = Items.NewDestination();
+        string longSubject = new string('x', 240);
+        ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
+        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { Items.Mail("Q1/Q2"), Items.Mail("Q1/Q2"), Items.Mail(longSubject) });
+
+        Assert.Equal(3, engine.Exported);
+        string[] names = Directory.GetFiles(Path.Combine(dest, "Inbox"), "*.txt").Select(Path.GetFileName).OrderBy(n => n).ToArray();
+        Assert.Equal(2, names.Length);
+        Assert.Equal("Q1_Q2.txt", names[1]);
+        Assert.StartsWith("Q1_Q2", names[0]);
+        string[] moved = Directory.GetFiles(Path.Combine(dest, "CDTPL"), "*.txt");
+        Assert.Single(moved);
+        Assert.True(moved[0].Length <= 242 + ".txt".Length);
+        Assert.Contains("Subject:     " + longSubject, File.ReadAllText(moved[0]));
+    }
+}
