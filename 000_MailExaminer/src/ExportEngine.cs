@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CSVWriter;
 using ExportModule;
+using TORTEZA.ExchangeWriter;
 using TORTEZA.ICSWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.VcardWriter;
@@ -19,6 +21,8 @@ namespace MailExaminer
         public static readonly Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>> Writers = new Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>>
         {
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
+            { Settings.ExportAs.PST, p => new PSTWriter.RedemptionWriter(p.p_strPath) },
+            { Settings.ExportAs.EXCHANGE, p => new ExchangeFactory().CreateInstance(ExchangeParams(p.p_strPath)) },
             { Settings.ExportAs.TXT, p => new TxtWriterFactory().CreateInstance(p) },
             { Settings.ExportAs.vCard, p => new vCardWriter(p.p_strPath) },
             { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
@@ -50,7 +54,8 @@ namespace MailExaminer
         /// <summary>Exports the items of one folder; Exported and Failed count each item's outcome.</summary>
         public void Export(Folder p_objFolder, IEnumerable<GenericMessageItem> p_items)
         {
-            Directory.CreateDirectory(Destination);
+            if (Format != Settings.ExportAs.EXCHANGE)
+                Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
@@ -71,12 +76,15 @@ namespace MailExaminer
                 l_strFolder = Path.Combine(l_strFolder, string.Join("_", l_strPart.Split(Path.GetInvalidFileNameChars())));
             foreach (GenericMessageItem l_objItem in p_items)
             {
+                if (!Selected(l_objItem))
+                    continue;
                 CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
                 l_objParams.objGenericMsgItem = l_objItem;
                 l_objParams.DestinationFolderPath = l_strFolder;
                 l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);
                 l_objParams.TempStorageFolderPath = l_strTemp;
                 l_objParams.ShortFolderPath = Destination;
+                l_objParams.pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk };
                 if (l_objItem is ContactItem && VcardVersion() != null)
                     ((ContactItem)l_objItem).OutlookVersion = VcardVersion();
                 int l_intReported = Exported + Failed;
@@ -97,11 +105,89 @@ namespace MailExaminer
             l_objWriter.Release();
         }
 
-        /// <summary>The output file name of an item: its subject (a contact's full name), else its kind and its number.</summary>
+        /// <summary>The Exchange writer's parameters: the destination is the mailbox (account name or SMTP
+        /// address); the server and directory addresses, version and administrator are the export settings'.</summary>
+        static CreateMailboxWriterParams ExchangeParams(string p_strMailbox)
+        {
+            ExchangeUserCredentials l_objSettings = Settings.GeneralSettings.m_objExchangeUserCredentials ?? new ExchangeUserCredentials();
+            ExchangeUserCredentials l_objUser = new ExchangeUserCredentials
+            {
+                UserAdmin = l_objSettings.UserAdmin ?? new Credentials("", ""),
+                UseImpersonation = l_objSettings.UseImpersonation,
+                SearchInSubDomain = l_objSettings.SearchInSubDomain,
+                ExchangeServerIP = l_objSettings.ExchangeServerIP,
+                ExchangeActDirIP = l_objSettings.ExchangeActDirIP,
+                ExchangeVersion = l_objSettings.ExchangeVersion,
+                SamAccountName = p_strMailbox,
+                UserSMTPAdd = p_strMailbox.Contains("@") ? p_strMailbox : l_objSettings.UserSMTPAdd,
+            };
+            return new CreateMailboxWriterParams { tempPath = Path.Combine(Path.GetTempPath(), "MailExaminer", "Exchange"), userInfo = l_objUser };
+        }
+
+        /// <summary>Whether the export settings let an item through: its kind (category filter) and its day (date ranges, else the from and to dates).</summary>
+        static bool Selected(GenericMessageItem p_objItem)
+        {
+            if (Settings.GeneralSettings.m_bApplyCategories && !KindSelected(p_objItem.m_objIPMClassType))
+                return false;
+            if (!Settings.GeneralSettings.m_bApplyDateFilter)
+                return true;
+            DateTime l_dtDay = ItemDate(p_objItem).Date;
+            List<DateTime> l_lstFrom = Settings.GeneralSettings.FromDateRange, l_lstTo = Settings.GeneralSettings.ToDateRange;
+            if (l_lstFrom.Count > 0)
+                return Enumerable.Range(0, Math.Min(l_lstFrom.Count, l_lstTo.Count)).Any(i => l_dtDay >= l_lstFrom[i].Date && l_dtDay <= l_lstTo[i].Date);
+            return l_dtDay >= Settings.GeneralSettings.m_FromDate.Date && l_dtDay <= Settings.GeneralSettings.m_ToDate.Date;
+        }
+
+        static bool KindSelected(IPMClassType p_Kind)
+        {
+            switch (p_Kind)
+            {
+                case IPMClassType.Mail: return Settings.GeneralSettings.ExportMails;
+                case IPMClassType.Appointment: return Settings.GeneralSettings.ExportCalenders;
+                case IPMClassType.Task: return Settings.GeneralSettings.ExportTask;
+                case IPMClassType.StickyNote: return Settings.GeneralSettings.ExportNotes;
+                case IPMClassType.Journal: return Settings.GeneralSettings.ExportJournals;
+                default: return Settings.GeneralSettings.ExportContacts;
+            }
+        }
+
+        /// <summary>The date of an item: when it was sent or received, its start, else its creation.</summary>
+        static DateTime ItemDate(GenericMessageItem p_objItem)
+        {
+            foreach (string l_strProperty in new[] { "SentOn", "ReceivedDateTime", "Start", "CreationTime" })
+            {
+                object l_objDate = p_objItem.GetType().GetProperty(l_strProperty)?.GetValue(p_objItem, null);
+                if (l_objDate is DateTime && (DateTime)l_objDate != default(DateTime))
+                    return (DateTime)l_objDate;
+            }
+            return default(DateTime);
+        }
+
+        /// <summary>
+        /// The output file name of an item by the naming convention: its parts (Subject, Date, From) joined by '_';
+        /// with no part known, its kind and its number.
+        /// </summary>
         static string FileName(GenericMessageItem p_objItem, int p_intIndex)
         {
-            object l_objSubject = p_objItem.GetType().GetProperty(p_objItem is ContactItem ? "FullName" : "Subject")?.GetValue(p_objItem, null);
-            return string.IsNullOrEmpty(l_objSubject as string) ? p_objItem.GetType().Name + "_" + p_intIndex : (string)l_objSubject;
+            string l_strConvention = string.IsNullOrEmpty(Settings.GeneralSettings.m_strNamingConvention) ? "Subject" : Settings.GeneralSettings.m_strNamingConvention;
+            List<string> l_lstParts = new List<string>();
+            DateTime l_dtDate = ItemDate(p_objItem);
+            foreach (string l_strPart in l_strConvention.Split('_'))
+            {
+                string l_strValue = l_strPart == "Date" ? (l_dtDate == default(DateTime) ? null : l_dtDate.ToString("yyyy-MM-dd HHmm"))
+                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress")
+                    : Text(p_objItem, l_strPart) ?? (l_strPart == "Subject" ? Text(p_objItem, "FullName") : null);
+                if (l_strValue != null)
+                    l_lstParts.Add(l_strValue);
+            }
+            return l_lstParts.Count == 0 ? p_objItem.GetType().Name + "_" + p_intIndex : string.Join("_", l_lstParts);
+        }
+
+        /// <summary>The text of a property of an item (null when it has none or it is empty).</summary>
+        static string Text(GenericMessageItem p_objItem, string p_strProperty)
+        {
+            string l_strText = p_objItem.GetType().GetProperty(p_strProperty)?.GetValue(p_objItem, null) as string;
+            return string.IsNullOrEmpty(l_strText) ? null : l_strText;
         }
 
         /// <summary>The vCard version chosen in the vCard settings, or null when none is chosen.</summary>
