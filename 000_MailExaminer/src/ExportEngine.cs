@@ -27,6 +27,7 @@ namespace MailExaminer
             { Settings.ExportAs.vCard, p => new vCardWriter(p.p_strPath) },
             { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
             { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
+            { Settings.ExportAs.MHT, p => new MHTWriter.MHTWriterFactory().CreateInstance(p) },
         };
 
         public Settings.ExportAs Format { get; private set; }

@@ -9,7 +9,7 @@ namespace TORTEZA.MailExaminerCommon
     /// Protects what the program keeps on disk (passwords in the settings XML, its own XML files):
     /// AES-256 with the program's key; the random IV is written before the cipher text.
     /// </summary>
-    public class FileProtection
+    public partial class FileProtection
     {
         /// <summary>The program's key: SHA-256 of its key text.</summary>
         protected static readonly byte[] m_bytKey = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("TORTEZA.MailExaminerCommon.FileProtection"));

@@ -1,5 +1,4 @@
 using log4net;
-using MailExaminerCommon.Helper;
 
 namespace MHTWriter
 {
