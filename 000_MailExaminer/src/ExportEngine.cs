@@ -79,7 +79,7 @@ namespace MailExaminer
             {
                 if (!Selected(l_objItem))
                     continue;
-                CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
+                CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard || Format == Settings.ExportAs.vCard && Settings.GeneralSettings.m_ExportInToSingleVcard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
                 l_objParams.objGenericMsgItem = l_objItem;
                 l_objParams.DestinationFolderPath = l_strFolder;
                 l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);

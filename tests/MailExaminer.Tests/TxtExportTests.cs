@@ -11,18 +11,21 @@ public class TxtExportTests
     public void EachKindBecomesATextFileOfItsFieldsAndAMailsAttachmentsGoBesideIt()
     {
         string dest = Items.NewDestination();
+        Mail mail = Items.Mail("Plan");
+        mail.Attachments.Add(new Attachment { FileName = "note", DisplayName = "note.eml", Extension = ".eml", IsEmbeded = true, EmbeddedMessage = new Mail { Subject = "Inner note", SenderEmailAddress = "ann@example.com", To = "bob@example.com", Body = "The inner mail." } });
         ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
-        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { Items.Mail("Plan"), Items.Contact("Carl", "Dunn"), Items.Appointment("Weekly review"), Items.Task(), Items.Journal(), Items.Note(), Items.List("Team") });
+        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { mail, Items.Contact("Carl", "Dunn"), Items.Appointment("Weekly review"), Items.Task(), Items.Journal(), Items.Note(), Items.List("Team") });
 
         Assert.Equal(6, engine.Exported);
         Assert.Equal(1, engine.Failed); // a distribution list has no text form
         string folder = Path.Combine(dest, "Inbox");
-        string mail = File.ReadAllText(Path.Combine(folder, "Plan.txt"));
-        Assert.Contains("From:        Ann Lee", mail);
-        Assert.Contains("Importance:  High", mail);
-        Assert.Contains("Attachments: plan.txt", mail);
-        Assert.Contains("Hello Bob, see the plan.", mail);
+        string text = File.ReadAllText(Path.Combine(folder, "Plan.txt"));
+        Assert.Contains("From:        Ann Lee", text);
+        Assert.Contains("Importance:  High", text);
+        Assert.Contains("Attachments: plan.txt; note.eml;", text);
+        Assert.Contains("Hello Bob, see the plan.", text);
         Assert.Equal("the plan", File.ReadAllText(Path.Combine(folder, "Plan", "0.txt")));
+        Assert.Equal("Inner note", MimeKit.MimeMessage.Load(Path.Combine(folder, "Plan", "1.eml")).Subject);
         string contact = File.ReadAllText(Path.Combine(folder, "Carl Dunn.txt"));
         Assert.Contains("Email1Address: carl@example.com", contact);
         Assert.Contains("Met at the fair", contact);
