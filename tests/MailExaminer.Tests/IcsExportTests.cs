@@ -9,15 +9,15 @@ public class IcsExportTests
 {
     static ExportEngine Export(params GenericMessageItem[] p_items)
     {
-        ExportEngine engine = new ExportEngine(Settings.ExportAs.ICS, Items.NewDestination());
-        engine.Export(Items.Folder("Calendar"), p_items);
+        ExportEngine engine = new ExportEngine(Settings.ExportAs.ICS, WriterItems.NewDestination());
+        engine.Export(WriterItems.Folder("Calendar"), p_items);
         return engine;
     }
 
     [Fact]
     public void AnAppointmentBecomesAnIcsFileThatAStandardReaderReads()
     {
-        ExportEngine engine = Export(Items.Appointment("Weekly review"), Items.Mail("Plan"), Items.Contact("Carl", "Dunn"));
+        ExportEngine engine = Export(WriterItems.Appointment("Weekly review"), WriterItems.Mail("Plan"), WriterItems.Contact("Carl", "Dunn"));
 
         Assert.Equal(1, engine.Exported);
         Assert.Equal(2, engine.Failed); // only appointments have an .ics form
@@ -45,7 +45,7 @@ public class IcsExportTests
             ("yearly on a week day", new Recurrence { RecurrencePattern = RecType.RecYearly, YearlyRecurrence = new Yearly { RecSubType = RecSubType.SubTypeByDay, MonthOfYearEnum = Months.March, WeekEnum = Weeks.First, WeekDaysEnum = WeekDays.Mon } },
                 "FREQ=YEARLY;BYDAY=MO;BYMONTH=3;BYSETPOS=1", "2024-03-04,2025-03-03,2026-03-02,2027-03-01,2028-03-06,2029-03-05"),
         };
-        ExportEngine engine = Export(cases.Select(c => (GenericMessageItem)Items.Appointment(c.name, c.recurrence)).ToArray());
+        ExportEngine engine = Export(cases.Select(c => (GenericMessageItem)WriterItems.Appointment(c.name, c.recurrence)).ToArray());
 
         Assert.Equal(cases.Length, engine.Exported);
         string[] events = StandardReader.Read(cases.Select(c => Path.Combine(engine.Destination, "Calendar", c.name + ".ics")).ToArray());
@@ -56,7 +56,7 @@ public class IcsExportTests
     [Fact]
     public void FileNamesLoseInvalidCharactersAreNotOverwrittenAndTooLongPathsAreCut()
     {
-        ExportEngine engine = Export(Items.Appointment("Review: Q1/Q2"), Items.Appointment("Review: Q1/Q2"), Items.Appointment(new string('x', 220)));
+        ExportEngine engine = Export(WriterItems.Appointment("Review: Q1/Q2"), WriterItems.Appointment("Review: Q1/Q2"), WriterItems.Appointment(new string('x', 220)));
 
         Assert.Equal(3, engine.Exported);
         string folder = Path.Combine(engine.Destination, "Calendar");

@@ -11,7 +11,7 @@ public class MhtExportTests
     /// <summary>A mail as the loader gives it: read from its .eml file.</summary>
     static Mail MailFromEml(string p_strDestination, string p_strSubject)
     {
-        Mail mail = Items.Mail(p_strSubject);
+        Mail mail = WriterItems.Mail(p_strSubject);
         MimeMessage message = new MimeMessage();
         message.From.Add(new MailboxAddress("Ann Lee", "ann@example.com"));
         message.To.Add(new MailboxAddress("", "bob@example.com"));
@@ -33,11 +33,11 @@ public class MhtExportTests
     [Fact]
     public void AMailBecomesMhtmlWithItsAttachmentsBesideAndOtherKindsTheirPropertyTable()
     {
-        string dest = Items.NewDestination();
-        AppointmentItem appointment = Items.Appointment("Weekly review");
+        string dest = WriterItems.NewDestination();
+        AppointmentItem appointment = WriterItems.Appointment("Weekly review");
         appointment.Attachments.Add(new Attachment { FileName = "agenda.txt", DisplayName = "agenda.txt", Extension = ".txt", AsArray = System.Text.Encoding.UTF8.GetBytes("the agenda") });
         ExportEngine engine = new ExportEngine(Settings.ExportAs.MHT, dest);
-        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { MailFromEml(dest, "Plan"), appointment, Items.Contact("Carl", "Dunn"), Items.Task(), Items.Journal(), Items.Note(), Items.List("Team") });
+        engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { MailFromEml(dest, "Plan"), appointment, WriterItems.Contact("Carl", "Dunn"), WriterItems.Task(), WriterItems.Journal(), WriterItems.Note(), WriterItems.List("Team") });
 
         Assert.Equal(6, engine.Exported);
         Assert.Equal(1, engine.Failed); // a distribution list has no MHT form
@@ -59,10 +59,10 @@ public class MhtExportTests
     [Fact]
     public void FileNamesLoseInvalidCharactersAreNotOverwrittenAndTooLongPathsGoToTheShortFolder()
     {
-        string dest = Items.NewDestination();
+        string dest = WriterItems.NewDestination();
         string longSubject = new string('x', 240);
         ExportEngine engine = new ExportEngine(Settings.ExportAs.MHT, dest);
-        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { Items.Note(), Items.Note(), Items.Appointment("Q1/Q2"), Items.Appointment(longSubject) });
+        engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { WriterItems.Note(), WriterItems.Note(), WriterItems.Appointment("Q1/Q2"), WriterItems.Appointment(longSubject) });
 
         Assert.Equal(4, engine.Exported);
         string[] files = Directory.GetFiles(dest, "*.mht", SearchOption.AllDirectories).Select(f => f.Substring(dest.Length + 1)).OrderBy(f => f).ToArray();

@@ -10,11 +10,11 @@ public class TxtExportTests
     [Fact]
     public void EachKindBecomesATextFileOfItsFieldsAndAMailsAttachmentsGoBesideIt()
     {
-        string dest = Items.NewDestination();
-        Mail mail = Items.Mail("Plan");
+        string dest = WriterItems.NewDestination();
+        Mail mail = WriterItems.Mail("Plan");
         mail.Attachments.Add(new Attachment { FileName = "note", DisplayName = "note.eml", Extension = ".eml", IsEmbeded = true, EmbeddedMessage = new Mail { Subject = "Inner note", SenderEmailAddress = "ann@example.com", To = "bob@example.com", Body = "The inner mail." } });
         ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
-        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { mail, Items.Contact("Carl", "Dunn"), Items.Appointment("Weekly review"), Items.Task(), Items.Journal(), Items.Note(), Items.List("Team") });
+        engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { mail, WriterItems.Contact("Carl", "Dunn"), WriterItems.Appointment("Weekly review"), WriterItems.Task(), WriterItems.Journal(), WriterItems.Note(), WriterItems.List("Team") });
 
         Assert.Equal(6, engine.Exported);
         Assert.Equal(1, engine.Failed); // a distribution list has no text form
@@ -40,10 +40,10 @@ public class TxtExportTests
     [Fact]
     public void FileNamesLoseInvalidCharactersAreNotOverwrittenAndTooLongPathsGoToTheShortFolder()
     {
-        string dest = Items.NewDestination();
+        string dest = WriterItems.NewDestination();
         string longSubject = new string('x', 240);
         ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
-        engine.Export(Items.Folder("Inbox"), new GenericMessageItem[] { Items.Mail("Q1/Q2"), Items.Mail("Q1/Q2"), Items.Mail(longSubject) });
+        engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { WriterItems.Mail("Q1/Q2"), WriterItems.Mail("Q1/Q2"), WriterItems.Mail(longSubject) });
 
         Assert.Equal(3, engine.Exported);
         string[] names = Directory.GetFiles(Path.Combine(dest, "Inbox"), "*.txt").Select(Path.GetFileName).OrderBy(n => n).ToArray();

@@ -14,8 +14,8 @@ public class VcardExportTests
         Settings.DefalutVcardSettings.Vcard4_0 = p_strVersion == "4.0";
         try
         {
-            ExportEngine engine = new ExportEngine(p_format, Items.NewDestination());
-            engine.Export(Items.Folder("Contacts"), p_items);
+            ExportEngine engine = new ExportEngine(p_format, WriterItems.NewDestination());
+            engine.Export(WriterItems.Folder("Contacts"), p_items);
             return engine;
         }
         finally
@@ -27,7 +27,7 @@ public class VcardExportTests
     [Fact]
     public void AContactBecomesACardAndAListOneCardPerMember()
     {
-        ExportEngine engine = Export(Settings.ExportAs.vCard, null, Items.Contact("Carl", "Dunn"), Items.List("Team"), Items.Note());
+        ExportEngine engine = Export(Settings.ExportAs.vCard, null, WriterItems.Contact("Carl", "Dunn"), WriterItems.List("Team"), WriterItems.Note());
 
         Assert.Equal(2, engine.Exported);
         Assert.Equal(1, engine.Failed); // only contacts and lists have a card
@@ -41,7 +41,7 @@ public class VcardExportTests
     [Fact]
     public void MergedIntoOneCardFileAllContactsAreInOneFile()
     {
-        ExportEngine engine = Export(Settings.ExportAs.SingleVCard, null, Items.Contact("Carl", "Dunn"), Items.Contact("Dora", "Eve"), Items.Contact("Carl", "Dunn"));
+        ExportEngine engine = Export(Settings.ExportAs.SingleVCard, null, WriterItems.Contact("Carl", "Dunn"), WriterItems.Contact("Dora", "Eve"), WriterItems.Contact("Carl", "Dunn"));
 
         Assert.Equal(3, engine.Exported);
         Assert.Equal(new[] { "Contact.vcf" }, Directory.GetFiles(engine.Destination, "*.vcf", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray());
@@ -55,7 +55,7 @@ public class VcardExportTests
     [InlineData("4.0", "V4_0")]
     public void CardsAreWrittenInTheVersionChosenInTheSettings(string p_strVersion, string p_strRead)
     {
-        ExportEngine engine = Export(Settings.ExportAs.vCard, p_strVersion, Items.Contact("Carl", "Dunn"), Items.Contact("Carl", "Dunn"));
+        ExportEngine engine = Export(Settings.ExportAs.vCard, p_strVersion, WriterItems.Contact("Carl", "Dunn"), WriterItems.Contact("Carl", "Dunn"));
 
         Assert.Equal(2, engine.Exported);
         string folder = Path.Combine(engine.Destination, "Contacts");

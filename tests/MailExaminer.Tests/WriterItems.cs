@@ -2,7 +2,7 @@ using System;
 using TORTEZA.SysMessagingItems;
 
 /// <summary>Items of each kind as a reader gives them to the export.</summary>
-static class Items
+static class WriterItems
 {
     public static Folder Folder(string p_strPath)
     {
