@@ -6,9 +6,12 @@ using CSVWriter;
 using ExportModule;
 using TORTEZA.ExchangeWriter;
 using TORTEZA.NSFWriter;
+using TORTEZA.ICSWriter;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.VcardWriter;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
+using TxtWriter;
 
 namespace MailExaminer
 {
@@ -22,6 +25,11 @@ namespace MailExaminer
             { Settings.ExportAs.PST, p => new PSTWriter.RedemptionWriter(p.p_strPath) },
             { Settings.ExportAs.EXCHANGE, p => new ExchangeFactory().CreateInstance(ExchangeParams(p.p_strPath)) },
             { Settings.ExportAs.NSF, p => NsfWriter(p) },
+            { Settings.ExportAs.TXT, p => new TxtWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.vCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
+            { Settings.ExportAs.MHT, p => new MHTWriter.MHTWriterFactory().CreateInstance(p) },
         };
 
         public Settings.ExportAs Format { get; private set; }
@@ -65,21 +73,31 @@ namespace MailExaminer
             {
             }
             int l_intIndex = 0;
+            // The item folder, named as the writers' AddFolder names it; fixed before the first item, as some writers rename the folder.
+            string l_strFolder = Destination;
+            foreach (string l_strPart in (p_objFolder.m_folderPath ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                l_strFolder = Path.Combine(l_strFolder, string.Join("_", l_strPart.Split(Path.GetInvalidFileNameChars())));
             foreach (GenericMessageItem l_objItem in p_items)
             {
                 if (!Selected(l_objItem))
                     continue;
-                CreateParams l_objParams = new CreateParams
-                {
-                    objGenericMsgItem = l_objItem,
-                    DestinationFolderPath = Path.Combine(Destination, p_objFolder.m_folderPath ?? ""),
-                    DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex),
-                    TempStorageFolderPath = l_strTemp,
-                    pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk },
-                };
+                CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard || Format == Settings.ExportAs.vCard && Settings.GeneralSettings.m_ExportInToSingleVcard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
+                l_objParams.objGenericMsgItem = l_objItem;
+                l_objParams.DestinationFolderPath = l_strFolder;
+                l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);
+                l_objParams.TempStorageFolderPath = l_strTemp;
+                l_objParams.ShortFolderPath = Destination;
+                l_objParams.pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk };
+                if (l_objItem is ContactItem && VcardVersion() != null)
+                    ((ContactItem)l_objItem).OutlookVersion = VcardVersion();
+                int l_intReported = Exported + Failed;
                 try
                 {
-                    l_objWriter.AddItem(p_objFolder, l_objParams);
+                    bool l_blnAdded = l_objWriter.AddItem(p_objFolder, l_objParams);
+                    // Writers that report no event for an item (ICS, vCard, an item kind a writer does not handle) are counted by their answer.
+                    if (Exported + Failed == l_intReported)
+                        lock (this)
+                            if (l_blnAdded) Exported++; else Failed++;
                 }
                 catch (Exception)
                 {
@@ -168,7 +186,8 @@ namespace MailExaminer
             foreach (string l_strPart in l_strConvention.Split('_'))
             {
                 string l_strValue = l_strPart == "Date" ? (l_dtDate == default(DateTime) ? null : l_dtDate.ToString("yyyy-MM-dd HHmm"))
-                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress") : Text(p_objItem, l_strPart);
+                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress")
+                    : Text(p_objItem, l_strPart) ?? (l_strPart == "Subject" ? Text(p_objItem, "FullName") : null);
                 if (l_strValue != null)
                     l_lstParts.Add(l_strValue);
             }
@@ -180,6 +199,12 @@ namespace MailExaminer
         {
             string l_strText = p_objItem.GetType().GetProperty(p_strProperty)?.GetValue(p_objItem, null) as string;
             return string.IsNullOrEmpty(l_strText) ? null : l_strText;
+        }
+
+        /// <summary>The vCard version chosen in the vCard settings, or null when none is chosen.</summary>
+        static string VcardVersion()
+        {
+            return Settings.DefalutVcardSettings.Vcard4_0 ? "4.0" : Settings.DefalutVcardSettings.Vcard3_0 ? "3.0" : Settings.DefalutVcardSettings.Vcard2_1 ? "2.1" : null;
         }
 
         /// <summary>The CSV files and their columns (item property to header text) per item kind.</summary>
