@@ -42,7 +42,7 @@ public class IcsExportTests
                 "FREQ=MONTHLY;COUNT=3;BYDAY=MO;BYSETPOS=1", "2024-03-04,2024-04-01,2024-05-06"),
             ("yearly on a date", new Recurrence { RecurrencePattern = RecType.RecYearly, YearlyRecurrence = new Yearly { Interval = 1, Occurrence = 2 } },
                 "FREQ=YEARLY;COUNT=2", "2024-03-04,2025-03-04"),
-            ("yearly on a week day", new Recurrence { RecurrencePattern = RecType.RecYearly, YearlyRecurrence = new Yearly { RecSubType = RecSubType.SubTypeByDay, MonthOfYearEnum = Months.March, WeekEnum = Weeks.First, WeekDaysEnum = WeekDays.Mon } },
+            ("yearly on a week day", new Recurrence { RecurrencePattern = RecType.RecYearly, YearlyRecurrence = new Yearly { RecSubType = RecSubType.SubTypeByDay, MonthOfYearEnum = Months.March, WeekEnum = Weeks.First, WeekDaysEnum = WeekDays.Monday } },
                 "FREQ=YEARLY;BYDAY=MO;BYMONTH=3;BYSETPOS=1", "2024-03-04,2025-03-03,2026-03-02,2027-03-01,2028-03-06,2029-03-05"),
         };
         ExportEngine engine = Export(cases.Select(c => (GenericMessageItem)WriterItems.Appointment(c.name, c.recurrence)).ToArray());

@@ -43,7 +43,6 @@ namespace TORTEZA.SysMessagingItems
     public enum WeekDays
     {
         Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, WeekDays, WeekEndDays, EveryDay,
-        Sun = Sunday, Mon = Monday, Tue = Tuesday, Wed = Wednesday, Thu = Thursday, Fri = Friday, Sat = Saturday,
         WEEKDAYS = WeekDays, WeekDayEveryWeek = WeekDays, WEEKEND_DAYS = WeekEndDays, WeekEndDayEveryWeek = WeekEndDays, ANY_DAY = EveryDay
     }
 

@@ -994,31 +994,31 @@ namespace TORTEZA.ICSWriter
                         result = "BYDAY=SU,SA;";
                         break;
 
-                    case WeekDays.Sun:                        
+                    case WeekDays.Sunday:                        
                         result = "BYDAY=SU;";
                         break;
                                                 
-                    case WeekDays.Mon:                        
+                    case WeekDays.Monday:                        
                         result = "BYDAY=MO;";                        
                         break;
 
-                    case WeekDays.Tue:                        
+                    case WeekDays.Tuesday:                        
                         result = "BYDAY=TU;";                        
                         break;
 
-                    case WeekDays.Wed:                        
+                    case WeekDays.Wednesday:                        
                         result = "BYDAY=WE;";                        
                         break;
 
-                    case WeekDays.Thu:                       
+                    case WeekDays.Thursday:                       
                         result = "BYDAY=TH;";                        
                         break;
 
-                    case WeekDays.Fri:                        
+                    case WeekDays.Friday:                        
                         result = "BYDAY=FR;";                        
                         break;
 
-                    case WeekDays.Sat:                       
+                    case WeekDays.Saturday:                       
                         result = "BYDAY=SA;";                        
                         break;
                 }
