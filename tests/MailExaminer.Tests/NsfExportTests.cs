@@ -138,11 +138,12 @@ public class NsfExportTests : IClassFixture<NsfExportTests.NotesInstall>
         DateTime from = new DateTime(2024, 5, 2), until = new DateTime(2024, 12, 2);
         string dest = NewFolder();
 
-        Export(dest, "Calendar",
+        ExportEngine engine = Export(dest, "Calendar",
             appointment("monthly", new Recurrence { RecurrencePattern = RecType.RecursMonthly, RecurrenceStartDate = from, RecurrenceEndDate = until, MonthlyRecurrence = new Monthly { RecSubType = RecSubType.RecursMthByDate, DayOfMonth = "2", Interval = 1, EndBy = true } }),
             appointment("weekly", new Recurrence { RecurrencePattern = RecType.RecursWeekly, RecurrenceStartDate = from, WeeklyRecurrence = new Weekly { WeekDays = "1;4", Interval = 2, NoEndDate = true } }),
             appointment("daily", new Recurrence { RecurrencePattern = RecType.RecursDaily, RecurrenceStartDate = from, DailyRecurrence = new Daily { Interval = 3, Occurrence = 5, EndAfter = true }, MoveRecurrence = MoveRecurrence.Following }));
 
+        Assert.Equal(3, engine.Exported);
         NotesDatabaseClass db = Open(Path.Combine(dest, "Export.nsf"));
         NotesDocumentClass monthly = Doc(db, "monthly"), weekly = Doc(db, "weekly"), daily = Doc(db, "daily");
         Assert.Equal(new object[] { "Appointment" }, Values(monthly, "Form"));

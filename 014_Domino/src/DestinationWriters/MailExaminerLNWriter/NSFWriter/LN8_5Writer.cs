@@ -1004,22 +1004,22 @@ namespace TORTEZA.NSFWriter
         {
             try
             {
-                if (m_LotusNotesSession != null)
+                if (m_LotusNotesSession != null && Marshal.IsComObject(m_LotusNotesSession))
                 {
                     Marshal.ReleaseComObject(m_LotusNotesSession); // release  objects
                     m_LotusNotesSession = null;
                 }
-                if (m_MailNotesDatabase != null)
+                if (m_MailNotesDatabase != null && Marshal.IsComObject(m_MailNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_MailNotesDatabase); // release  objects
                     m_MailNotesDatabase = null;
                 }
-                if (m_NamesNotesDatabase != null)
+                if (m_NamesNotesDatabase != null && Marshal.IsComObject(m_NamesNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_NamesNotesDatabase); // release  objects
                     m_NamesNotesDatabase = null;
                 }
-                if (m_JornalNotesDatabase != null)
+                if (m_JornalNotesDatabase != null && Marshal.IsComObject(m_JornalNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_JornalNotesDatabase); // release  objects
                     m_JornalNotesDatabase = null;
@@ -2781,10 +2781,11 @@ namespace TORTEZA.NSFWriter
 
                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToCalDoc", "Document object is null or folder path is null");
                 }
-                Marshal.ReleaseComObject(CalDoc);
-                if (selectedObject != null)
+                if (Marshal.IsComObject(CalDoc))
+                    Marshal.ReleaseComObject(CalDoc);
+                if (selectedObject != null && Marshal.IsComObject(selectedObject))
                     Marshal.ReleaseComObject(selectedObject);
-                if (RTISelectedDoc != null)
+                if (RTISelectedDoc != null && Marshal.IsComObject(RTISelectedDoc))
                     Marshal.ReleaseComObject(RTISelectedDoc);
             }
             catch (Exception ex)
