@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CSVWriter;
 using ExportModule;
+using Office365EWSWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
+using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
 
 namespace MailExaminer
@@ -16,7 +19,11 @@ namespace MailExaminer
         public static readonly Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>> Writers = new Dictionary<Settings.ExportAs, Func<CreateWriterParams, IWriter>>
         {
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
+            { Settings.ExportAs.Office365, p => new Office365EWSFactory().CreateInstance(MailboxWriterParams(p)) },
         };
+
+        /// <summary>The formats whose destination is a mailbox on a server rather than a folder.</summary>
+        public static readonly HashSet<Settings.ExportAs> MailboxFormats = new HashSet<Settings.ExportAs> { Settings.ExportAs.Office365 };
 
         public Settings.ExportAs Format { get; private set; }
         public string Destination { get; private set; }
@@ -43,13 +50,21 @@ namespace MailExaminer
         /// <summary>Exports the items of one folder; Exported and Failed count each item's outcome.</summary>
         public void Export(Folder p_objFolder, IEnumerable<GenericMessageItem> p_items)
         {
-            Directory.CreateDirectory(Destination);
+            if (!MailboxFormats.Contains(Format))
+                Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
+            if (l_objWriter == null)
+            {
+                // The writer refused to start (e.g. the mailbox log-in failed); it has logged why.
+                Failed += p_items.Count();
+                return;
+            }
             l_objWriter.OnExportSuccess += p_objInfo => { lock (this) Exported++; };
             l_objWriter.OnExportFailure += p_objInfo => { lock (this) Failed++; };
-            l_objWriter.DiskFullContinue = true;
+            if (!(l_objWriter is ImailBoxWriter2))
+                l_objWriter.DiskFullContinue = true;
             try
             {
                 l_objWriter.AddFolder(p_objFolder);
@@ -77,7 +92,26 @@ namespace MailExaminer
                         Failed++;
                 }
             }
+            (l_objWriter as ImailBoxWriter2)?.Resume();
             l_objWriter.Release();
+        }
+
+        /// <summary>A mailbox writer's parameters: the destination names the mailbox (else the one the settings
+        /// validated), the administrator and the impersonation come from the export settings.</summary>
+        static CreateMailboxWriterParams MailboxWriterParams(CreateWriterParams p_objParams)
+        {
+            ExchangeUserCredentials l_objSettings = Settings.GeneralSettings.m_objO365UserCredentials ?? new ExchangeUserCredentials();
+            return new CreateMailboxWriterParams
+            {
+                tempPath = Path.Combine(Path.GetTempPath(), "MailExaminer"),
+                userInfo = new ExchangeUserCredentials
+                {
+                    UserAdmin = l_objSettings.UserAdmin ?? new Credentials(),
+                    UseImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+                    SamAccountName = string.IsNullOrEmpty(p_objParams.p_strPath) ? l_objSettings.SamAccountName : p_objParams.p_strPath,
+                },
+                ISOffice365UserImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+            };
         }
 
         /// <summary>The output file name of an item: its subject, else its kind and its number.</summary>

@@ -5,11 +5,11 @@ using System.Windows.Forms;
 using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
 
-using TORTEZA.MessagingItems;
 
 using Logger;
 
 using Microsoft.Exchange.WebServices.Data;
+using ExchangeVersion = Microsoft.Exchange.WebServices.Data.ExchangeVersion;
 using TORTEZA.MessagingHelper;
 
 namespace Office365EWSWriter

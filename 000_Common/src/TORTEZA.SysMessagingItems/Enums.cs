@@ -31,7 +31,7 @@ namespace TORTEZA.SysMessagingItems
     public enum RecSubType
     {
         RecurrenceOnMonthDay, SubTypeByDay,
-        ABSOLUTE = RecurrenceOnMonthDay, RecursMthByDate = RecurrenceOnMonthDay
+        ABSOLUTE = RecurrenceOnMonthDay, RecursMthByDate = RecurrenceOnMonthDay, Type1 = RecurrenceOnMonthDay
     }
 
     public enum Weeks { First = 1, Second, Third, Fourth, Fifth, FIRST = First, SECOND = Second, THIRD = Third, FOURTH = Fourth, LAST = Fifth }

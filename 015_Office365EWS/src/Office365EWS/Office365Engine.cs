@@ -2608,11 +2608,11 @@ namespace Office365EWSWriter
             {
                 switch (p_WeekIndex)
                 {
-                    case 0: out_weekIndex = DayOfTheWeekIndex.First; break;
-                    case 1: out_weekIndex = DayOfTheWeekIndex.Second; break;
-                    case 2: out_weekIndex = DayOfTheWeekIndex.Third; break;
-                    case 3: out_weekIndex = DayOfTheWeekIndex.Fourth; break;
-                    case 4: out_weekIndex = DayOfTheWeekIndex.Last; break;
+                    case 1: out_weekIndex = DayOfTheWeekIndex.First; break;
+                    case 2: out_weekIndex = DayOfTheWeekIndex.Second; break;
+                    case 3: out_weekIndex = DayOfTheWeekIndex.Third; break;
+                    case 4: out_weekIndex = DayOfTheWeekIndex.Fourth; break;
+                    case 5: out_weekIndex = DayOfTheWeekIndex.Last; break;
                 }
             }
             catch (Exception ex)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using ItemInfo = TORTEZA.Writer.ItemInfo;
 using CreateParams = TORTEZA.Writer.CreateParams;
-using UpdateParams = TORTEZA.Writer.UpdateParams;
-using DeleteInfo = TORTEZA.Writer.DeleteInfo;
 using ExportCompleted = TORTEZA.Writer.IMailboxWriter.ExportCompleted;
 using CurrentMBStatus = TORTEZA.Writer.IMailboxWriter.CurrentMBStatus;
 using UserAuthentication = TORTEZA.Writer.IMailboxWriter.UserAuthentication;
@@ -19,7 +17,6 @@ using SysMessage = TORTEZA.SysMessagingItems.GenericMessageItem;
 using Folder = TORTEZA.SysMessagingItems.Folder;
 using Attachment = TORTEZA.SysMessagingItems.Attachment;
 using Mail = TORTEZA.SysMessagingItems.Mail;
-using AccountItem = TORTEZA.SysMessagingItems.AccountItem;
 using Appointment = TORTEZA.SysMessagingItems.AppointmentItem;
 using Contact = TORTEZA.SysMessagingItems.ContactItem;
 using DistList = TORTEZA.SysMessagingItems.DistListItem;
