@@ -7,9 +7,11 @@ using ExportModule;
 using TORTEZA.ExchangeWriter;
 using TORTEZA.NSFWriter;
 using TORTEZA.ICSWriter;
+using Office365EWSWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.VcardWriter;
 using TORTEZA.Writer;
+using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
 using TxtWriter;
 
@@ -30,7 +32,11 @@ namespace MailExaminer
             { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
             { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
             { Settings.ExportAs.MHT, p => new MHTWriter.MHTWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.Office365, p => new Office365EWSFactory().CreateInstance(MailboxWriterParams(p)) },
         };
+
+        /// <summary>The formats whose destination is a mailbox on a server rather than a folder.</summary>
+        public static readonly HashSet<Settings.ExportAs> MailboxFormats = new HashSet<Settings.ExportAs> { Settings.ExportAs.Office365, Settings.ExportAs.EXCHANGE };
 
         public Settings.ExportAs Format { get; private set; }
         public string Destination { get; private set; }
@@ -57,14 +63,21 @@ namespace MailExaminer
         /// <summary>Exports the items of one folder; Exported and Failed count each item's outcome.</summary>
         public void Export(Folder p_objFolder, IEnumerable<GenericMessageItem> p_items)
         {
-            if (Format != Settings.ExportAs.EXCHANGE)
+            if (!MailboxFormats.Contains(Format))
                 Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
+            if (l_objWriter == null)
+            {
+                // The writer refused to start (e.g. the mailbox log-in failed); it has logged why.
+                Failed += p_items.Count();
+                return;
+            }
             l_objWriter.OnExportSuccess += p_objInfo => { lock (this) Exported++; };
             l_objWriter.OnExportFailure += p_objInfo => { lock (this) Failed++; };
-            l_objWriter.DiskFullContinue = true;
+            if (!(l_objWriter is ImailBoxWriter2))
+                l_objWriter.DiskFullContinue = true;
             try
             {
                 l_objWriter.AddFolder(p_objFolder);
@@ -105,7 +118,26 @@ namespace MailExaminer
                         Failed++;
                 }
             }
+            (l_objWriter as ImailBoxWriter2)?.Resume();
             l_objWriter.Release();
+        }
+
+        /// <summary>A mailbox writer's parameters: the destination names the mailbox (else the one the settings
+        /// validated), the administrator and the impersonation come from the export settings.</summary>
+        static CreateMailboxWriterParams MailboxWriterParams(CreateWriterParams p_objParams)
+        {
+            ExchangeUserCredentials l_objSettings = Settings.GeneralSettings.m_objO365UserCredentials ?? new ExchangeUserCredentials();
+            return new CreateMailboxWriterParams
+            {
+                tempPath = Path.Combine(Path.GetTempPath(), "MailExaminer"),
+                userInfo = new ExchangeUserCredentials
+                {
+                    UserAdmin = l_objSettings.UserAdmin ?? new Credentials(),
+                    UseImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+                    SamAccountName = string.IsNullOrEmpty(p_objParams.p_strPath) ? l_objSettings.SamAccountName : p_objParams.p_strPath,
+                },
+                ISOffice365UserImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+            };
         }
 
         /// <summary>The NSF writer: one Notes database in the destination folder, named after the folder (the writer
