@@ -11,7 +11,7 @@ using TORTEZA.SysMessagingItems;
 namespace MailExaminer
 {
     /// <summary>The main window: the loaded folders, the list of the selected folder's items and the preview.</summary>
-    public class MainForm : Form
+    public partial class MainForm : Form
     {
         private readonly TreeView m_treeFolders = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly SplitContainer m_split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
@@ -37,6 +37,7 @@ namespace MailExaminer
             StatusStrip status = new StatusStrip();
             status.Items.Add(m_lblStatus);
             Controls.Add(status);
+            InitViews();
 
             m_treeFolders.AfterSelect += (sender, e) => ShowLoadedFolder(e.Node.Tag as LoadedFolder);
             m_mailsView.eGetMailObject += MailsView_eGetMailObject;
@@ -85,9 +86,11 @@ namespace MailExaminer
                 ShowFolderItems(p_objLoaded.Folder, p_objLoaded.Mails);
         }
 
-        /// <summary>Lists a folder's items in the list view of their kind (mails in MailsViewUserControl).</summary>
+        /// <summary>Lists a folder's items in the list view of their kind (mails in MailsViewUserControl, the others in MainForm.Views).</summary>
         public void ShowFolderItems(Folder p_objFolder, IEnumerable p_objItems)
         {
+            if (ShowItemsOfTheirKind(p_objFolder, p_objItems))
+                return;
             m_objShownFolder = p_objFolder;
             m_dictShownItems.Clear();
             DataTable table = MailTable();
@@ -98,7 +101,7 @@ namespace MailExaminer
                     continue;
                 string strKey = mail.m_objMailID.m_strGenericID;
                 m_dictShownItems[strKey] = mail;
-                table.Rows.Add(false, mail.m_objMailID, false, mail.Subject, string.IsNullOrEmpty(mail.SenderName) ? mail.SenderEmailAddress : mail.SenderName,
+                table.Rows.Add(false, mail.m_objMailID, mail.IsDeleted, mail.Subject, string.IsNullOrEmpty(mail.SenderName) ? mail.SenderEmailAddress : mail.SenderName,
                     mail.To, Date(mail.SentOn), Date(mail.ReceivedDateTime), mail.AttachmentCount, mail.Size, mail.MD5, mail.SHA1);
             }
             m_mailsView.ClearMailsViewUserCtrl();
@@ -108,6 +111,7 @@ namespace MailExaminer
             m_mailsView.UpdateMailsViewUserCtrl();
             if (table.Rows.Count > 0)
                 m_mailsView.SelectRow(0);
+            SelectItem(table.Rows.Count > 0 ? ShownItem(table.Rows[0]["Tag"]) : null);
             m_lblStatus.Text = p_objFolder.m_folderPath + ": " + table.Rows.Count + " item(s)";
         }
 
@@ -157,7 +161,7 @@ namespace MailExaminer
             GenericMessageItem item = ShownItem(p_objMailID);
             if (item != null)
             {
-                SelectedItem = item;
+                SelectItem(item);
                 Mail mail = item as Mail;
                 if (mail != null)
                     m_lblStatus.Text = "Selected: " + mail.Subject + " (" + mail.FileName + ")";

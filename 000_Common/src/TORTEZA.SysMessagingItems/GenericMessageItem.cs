@@ -12,6 +12,8 @@ namespace TORTEZA.SysMessagingItems
         public string IPMClass { get; set; }
         public string FileName { get; set; }
         public Hashtable m_objCustomPropertiesHash = new Hashtable();
+        /// <summary>The item was recovered from the mailbox's deleted items (the list views show it in red).</summary>
+        public bool IsDeleted { get; set; }
     }
 
     /// <summary>Base of the non-mailbox entities (chat, call and SMS records) the CSV writer exports by reflection.</summary>

@@ -21,21 +21,34 @@ namespace GalneVan.Widgets.BriroNex
         public static readonly ResourceFetcher LocalManager = new ResourceFetcher();
 
         /// <summary>Key code (Keys value) to the list command it runs.</summary>
-        public Dictionary<int, string> m_dictShortcutKeys = new Dictionary<int, string>
+        public Dictionary<int, string> m_dictShortcutKeys = new Dictionary<int, string>();
+
+        public ResourceFetcher()
         {
-            { (int)Keys.Down, "down" },
-            { (int)Keys.Up, "up" },
-            { (int)Keys.Space, "check" },
-            { (int)(Keys.Control | Keys.A), "checkall" },
-        };
+            Add();
+        }
+
+        /// <summary>Adds the list commands' shortcut keys (again where a view changed them).</summary>
+        public void Add()
+        {
+            m_dictShortcutKeys[(int)Keys.Down] = "down";
+            m_dictShortcutKeys[(int)Keys.Up] = "up";
+            m_dictShortcutKeys[(int)Keys.Space] = "check";
+            m_dictShortcutKeys[(int)(Keys.Control | Keys.A)] = "checkall";
+        }
+    }
+
+    /// <summary>State a list view keeps for its shortcut keys.</summary>
+    public class Common
+    {
+        public Dictionary<int, string> m_strShortcutKeys;
     }
 }
 
 namespace TORTEZA.GalneVan.Widgets.MailHelper
 {
-    /// <summary>State a list view keeps for its shortcut keys.</summary>
-    public class Common
+    /// <summary>The mail list's name for the list views' Common.</summary>
+    public class Common : global::GalneVan.Widgets.BriroNex.Common
     {
-        public Dictionary<int, string> m_strShortcutKeys;
     }
 }

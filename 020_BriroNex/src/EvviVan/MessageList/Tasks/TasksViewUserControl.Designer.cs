@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using GalneVan.Tools.SysMVPCommon;
 using GalneVan.Tools.SysDataGridView;
 using System.Reflection;
-using DevComponents.DotNetBar;
-using UIGadgets;
 
 namespace GalneVan.Widgets.BriroNex
 {

@@ -4,12 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GalneVan.Widgets.BriroNex.Properties;
-using GalneVan.Widgets.SysMapControl;
 using GalneVan.Tools.SysDataGridView;
 using GalneVan.Tools.SysTableLayout;
 using GalneVan.Tools.SysButton;
-using GalneVan.Logger;
-using GalneVan.Widgets.SysMessagingItems;
 using GalneVan.Tools.SysMVPCommon;
 
 namespace GalneVan.Widgets.BriroNex.ViewUserControls
@@ -693,7 +690,7 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
             this.sysTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 20F));
             this.sysTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 85.8156F));
             this.sysTableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 14.1844F));
-            this.sysTableLayoutPanel1.Controls.Add(this.label_SectionName, 0, 0);
+            this.sysTableLayoutPanel1.Controls.Add(this.label_SectionName, 1, 0);
             this.sysTableLayoutPanel1.Controls.Add(this.pictureBox_SectionIcon, 0, 0);
             this.sysTableLayoutPanel1.Controls.Add(this.sysBtnExport, 2, 0);
             this.sysTableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
