@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ExportModule.Presenter;
 using GalneVan.Tools;
 using GalneVan.Tools.SysButton;
 using GalneVan.Tools.SysComboBox;
@@ -10,16 +12,18 @@ using GalneVan.Tools.SysLabel;
 using GalneVan.Tools.SysTextBox;
 using MailExaminer;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.Writer.SysWriterCommon;
 
 namespace ExportModule.UserControls
 {
     /// <summary>
     /// The export form: the selected items of a folder go, in the chosen format, to the chosen destination folder.
     /// "Settings" opens the export settings of the format; "Export" runs the export engine and tells how many items were exported and how many failed.
+    /// Into a live mailbox (Exchange, Office 365) the destination is the mailbox, which must pass the user check first.
     /// </summary>
     public class ExportOptionView : Form
     {
-        /// <summary>The format of the export running or last run.</summary>
+        /// <summary>The format of the export (or of the user check) running or last run.</summary>
         public static Settings.ExportAs ExpAs;
 
         private readonly Folder m_objFolder;
@@ -91,6 +95,8 @@ namespace ExportModule.UserControls
                     l_objSettings.ExportBtnClicked();
                     l_objSettings.ReadAllExportSettings(ExpAs);
                 }
+                if (ExportEngine.MailboxFormats.Contains(ExpAs) && !MailboxValid(sysTxtDestination.Text))
+                    throw new InvalidOperationException(Settings.Message.m_InvalidUser);
                 ExportEngine l_objEngine = new ExportEngine(ExpAs, sysTxtDestination.Text);
                 l_objEngine.Export(m_objFolder, m_lstItems);
                 sysLblResult.Text = l_objEngine.Exported + " item(s) exported, " + l_objEngine.Failed + " failed.";
@@ -103,6 +109,22 @@ namespace ExportModule.UserControls
                 sysLblResult.Text = "The export stopped: " + l_objEx.Message;
                 SysUtil.ShowAlert("PrinoVex ", Settings.Constant.m_Product, sysLblResult.Text, Choice.OK);
             }
+        }
+
+        /// <summary>The user check of the mailbox (UserValidationControlPresenter) with the administrator of the saved settings;
+        /// the mailbox is row 0 of Settings.GeneralSettings.m_dtMailboxInfo, where the check puts the SMTP address it finds.</summary>
+        private static bool MailboxValid(string p_strMailbox)
+        {
+            DataTable l_dtInfo = Settings.GeneralSettings.m_dtMailboxInfo;
+            if (!l_dtInfo.Columns.Contains("User SMTP Address"))
+                l_dtInfo.Columns.Add("User SMTP Address");
+            l_dtInfo.Rows.Clear();
+            l_dtInfo.Rows.Add();
+            ExchangeUserCredentials l_objUser = (ExpAs == Settings.ExportAs.EXCHANGE ? Settings.GeneralSettings.m_objExchangeUserCredentials : Settings.GeneralSettings.m_objO365UserCredentials) ?? new ExchangeUserCredentials();
+            l_objUser.SamAccountName = p_strMailbox;
+            ValidateUserParam l_objParam = new ValidateUserParam();
+            new UserValidationControlPresenter(l_objUser, ExpAs).ValidateUser(l_objParam);
+            return l_objParam.m_blResult;
         }
     }
 }
