@@ -11,34 +11,6 @@ namespace TORTEZA.SysMessagingItems
         public GenericItemID Contact_ID { get; set; }
         /// <summary>The folder path under the spelling some parts use.</summary>
         public string FoldePath { get { return FolderPath; } set { FolderPath = value; } }
-        public string Subject { get; set; }
-        public string Body { get; set; }
-        public string HTMLBody { get; set; }
-        public string RTFBody { get; set; }
-        public string To { get; set; }
-        public string CC { get; set; }
-        public string BCC { get; set; }
-        public string Categories { get; set; }
-        public string Companies { get; set; }
-        public string ConversationTopic { get; set; }
-        public string ConversationIndex { get; set; }
-        public string BillingInformation { get; set; }
-        public string Mileage { get; set; }
-        public string FlagRequest { get; set; }
-        public string ReceivedByName { get; set; }
-        public string ReceivedOnBehalfOfName { get; set; }
-        public string SenderName { get; set; }
-        public string SenderEmailAddress { get; set; }
-        public string SenderEmailType { get; set; }
-        public string SentOnBehalfOfName { get; set; }
-        public string SentOnBehalfOfEmailAddress { get; set; }
-        public string SentOnBehalfOfEmailType { get; set; }
-        public string VotingOptions { get; set; }
-        public string VotingResponse { get; set; }
-        public string FolderPath { get; set; }
-        public string SourceFilePath { get; set; }
-        public string MD5 { get; set; }
-        public string SHA1 { get; set; }
         public string Account { get; set; }
         public string AssistantName { get; set; }
         public string AssistantTelephoneNumber { get; set; }
@@ -141,39 +113,14 @@ namespace TORTEZA.SysMessagingItems
         public string YomiCompanyName { get; set; }
         public string YomiFirstName { get; set; }
         public string YomiLastName { get; set; }
-        public bool AlternateRecipientAllowed { get; set; }
-        public bool AutoForwarded { get; set; }
-        public bool DeleteAfterSubmit { get; set; }
-        public bool DownloadPictures { get; set; }
-        public bool HidePaperClip { get; set; }
-        public bool NoAging { get; set; }
-        public bool OriginatorDeliveryReportRequested { get; set; }
-        public bool ReadReceiptRequested { get; set; }
-        public bool RecipientReassignmentProhibited { get; set; }
-        public bool UnRead { get; set; }
         public bool Journal { get; set; }
         public bool ReminderOverrideDefault { get; set; }
         public bool ReminderPlaySound { get; set; }
         public bool ReminderSet { get; set; }
         public bool Sent { get; set; }
-        public DateTime DeferredDeliveryTime { get; set; }
-        public DateTime ExpiryTime { get; set; }
-        public DateTime FlagDueBy { get; set; }
-        public DateTime ReceivedTime { get; set; }
-        public DateTime SentOn { get; set; }
-        public DateTime CreationTime { get; set; }
-        public DateTime LastModificationTime { get; set; }
         public DateTime Anniversary { get; set; }
         public DateTime Birthday { get; set; }
         public DateTime ReminderTime { get; set; }
-        public int Importance { get; set; }
-        public int Sensitivity { get; set; }
-        public int FlagIcon { get; set; }
-        public int FlagStatus { get; set; }
-        public int BodyFormat { get; set; }
-        public int InternetCodepage { get; set; }
-        public int Size { get; set; }
-        public int AttachmentCount { get; set; }
         public int FileUnderId { get; set; }
         public int Gender { get; set; }
         public int SelectedMailingAddress { get; set; }
