@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CSVWriter;
+using DocxWriter;
 using ExportModule;
 using TORTEZA.ExchangeWriter;
 using TORTEZA.NSFWriter;
 using TORTEZA.ICSWriter;
+using TORTEZA.MboxWriter;
+using TORTEZA.MessagingHelper;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.VcardWriter;
 using TORTEZA.Writer;
@@ -30,6 +33,9 @@ namespace MailExaminer
             { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
             { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
             { Settings.ExportAs.MHT, p => new MHTWriter.MHTWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.MSG, p => new MSGWriter.MSGManager(p.p_strPath) },
+            { Settings.ExportAs.MBOX, p => new MboxWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.DOC, p => new DocxWriterFactory().CreateInstance(p) },
         };
 
         public Settings.ExportAs Format { get; private set; }
@@ -46,11 +52,15 @@ namespace MailExaminer
         /// <summary>The writer's parameters, from the destination and the export settings.</summary>
         public virtual CreateWriterParams CreateWriterParams()
         {
+            // the export dialog's sub-type of DOC: "DOCX" (also when unset), "DOC" or "RTF"
+            WriterSubTypes l_objSubType;
+            Enum.TryParse("DOCUMNET_" + Settings.GeneralSettings.m_strExpAsSubType + "_Type", true, out l_objSubType);
             return new CreateWriterParams
             {
                 p_strPath = Destination,
                 objMode = Mode.Create,
                 csv_headers = CsvHeaders(),
+                objWriterSubTypes = l_objSubType,
             };
         }
 
@@ -77,16 +87,31 @@ namespace MailExaminer
             string l_strFolder = Destination;
             foreach (string l_strPart in (p_objFolder.m_folderPath ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
                 l_strFolder = Path.Combine(l_strFolder, string.Join("_", l_strPart.Split(Path.GetInvalidFileNameChars())));
+            Dictionary<Mail, string> l_dictEmls = new Dictionary<Mail, string>();
             foreach (GenericMessageItem l_objItem in p_items)
             {
                 if (!Selected(l_objItem))
                     continue;
+                // a writer takes a mail's EML as its own temporary file (the document writer deletes it): it gets a copy of it; the
+                // MSG, DOC and MBOX writers, which read each mail from its EML, get the EML made from the item when it has none (read from an MSG)
+                Mail l_objMail = l_objItem as Mail;
+                string l_strEml = Path.Combine(l_strTemp, Guid.NewGuid() + ".eml");
+                if (l_objMail != null && File.Exists(l_objMail.m_strEMLFilePath))
+                    File.Copy(l_objMail.m_strEMLFilePath, l_strEml);
+                else if (l_objMail != null && (Format == Settings.ExportAs.MSG || Format == Settings.ExportAs.DOC || Format == Settings.ExportAs.MBOX))
+                    new MailManipulator().convertEmailItemToEml(ref l_objMail, l_strEml, l_strTemp);
+                if (File.Exists(l_strEml))
+                {
+                    l_dictEmls[l_objMail] = l_objMail.m_strEMLFilePath;
+                    l_objMail.m_strEMLFilePath = l_strEml;
+                }
                 CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard || Format == Settings.ExportAs.vCard && Settings.GeneralSettings.m_ExportInToSingleVcard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
                 l_objParams.objGenericMsgItem = l_objItem;
                 l_objParams.DestinationFolderPath = l_strFolder;
                 l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);
                 l_objParams.TempStorageFolderPath = l_strTemp;
                 l_objParams.ShortFolderPath = Destination;
+                l_objParams.demoLimitationDetails = Settings.GeneralSettings.m_IsDemoVersion ? new DemoLimitationDetails { IS_DEMO_VERSION = true, HTMLDEMOTEXT = "<p>Exported by the demo version of PrinoVex MailExaminer.</p>" } : null;
                 l_objParams.pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk };
                 if (l_objItem is ContactItem && VcardVersion() != null)
                     ((ContactItem)l_objItem).OutlookVersion = VcardVersion();
@@ -94,8 +119,9 @@ namespace MailExaminer
                 try
                 {
                     bool l_blnAdded = l_objWriter.AddItem(p_objFolder, l_objParams);
-                    // Writers that report no event for an item (ICS, vCard, an item kind a writer does not handle) are counted by their answer.
-                    if (Exported + Failed == l_intReported)
+                    // Writers that report no event for an item (ICS, vCard, an item kind a writer does not handle) are counted by their answer;
+                    // the document writer queues the item and reports it later, from its worker threads.
+                    if (Format != Settings.ExportAs.DOC && Exported + Failed == l_intReported)
                         lock (this)
                             if (l_blnAdded) Exported++; else Failed++;
                 }
@@ -106,6 +132,15 @@ namespace MailExaminer
                 }
             }
             l_objWriter.Release();
+            foreach (KeyValuePair<Mail, string> l_objEml in l_dictEmls)
+                l_objEml.Key.m_strEMLFilePath = l_objEml.Value;
+            try
+            {
+                Directory.Delete(l_strTemp, true);
+            }
+            catch (IOException)
+            {
+            }
         }
 
         /// <summary>The NSF writer: one Notes database in the destination folder, named after the folder (the writer

@@ -1,4 +1,3 @@
-using TORTEZA.Interface;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using log4net;

@@ -151,7 +151,7 @@ namespace Stubs.Common
         /// <summary>Addresses separated by ',' or ';'; text that is no address is kept as a name.</summary>
         public static InternetAddressList Addresses(string text)
         {
-            if (InternetAddressList.TryParse(text ?? "", out var list) || InternetAddressList.TryParse(text.Replace(';', ','), out list))
+            if (InternetAddressList.TryParse(text ?? "", out var list) || InternetAddressList.TryParse((text ?? "").Replace(';', ','), out list))
                 return new InternetAddressList(list.Mailboxes);
             list = new InternetAddressList();
             if (!string.IsNullOrWhiteSpace(text)) list.Add(new MailboxAddress(text.Trim(), ""));

@@ -45,6 +45,14 @@ namespace TORTEZA.Writer
         public string ShortFolderPath { get; set; }
         public string CssStyleSheetFilePath { get; set; }
         public PdfPageDetails pdfPageDetails { get; set; }
+        public DemoLimitationDetails demoLimitationDetails { get; set; }
+    }
+
+    /// <summary>What a demo version does to an export: its flag and the text it adds.</summary>
+    public class DemoLimitationDetails
+    {
+        public bool IS_DEMO_VERSION;
+        public string HTMLDEMOTEXT;
     }
 
     /// <summary>How a writer lays out an item's pages and attachments.</summary>

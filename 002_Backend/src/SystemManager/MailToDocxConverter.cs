@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using TORTEZA.Writer;
-using TORTEZA.Logger;
 using TORTEZA.SysMessagingItems;
 
 using System.Collections;

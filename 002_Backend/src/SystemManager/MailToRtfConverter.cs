@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TORTEZA.Logger;
 using System.IO;
 using System.Reflection;
 using Microsoft.Office.Interop.Word;

@@ -279,7 +279,7 @@ namespace DocxWriter
             
             bool _Loop = true;
 
-            while (_Loop)
+            while (_Loop && !m_iscompleted)
             {
                 try
                 {
@@ -474,6 +474,7 @@ namespace DocxWriter
                     Thread.Sleep(1000);
 
                 }
+                lock (m_QueueLock) m_iscompleted = true;
             }
             catch (Exception ex)
             {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using TORTEZA.Writer;
+using CreateParams = TORTEZA.Writer.CreateParams;
 using TORTEZA.SysMessagingItems;
 using System.Windows.Forms;
 using TORTEZA.MessagingHelper;
@@ -990,11 +991,11 @@ namespace DocxWriter
                             {
                                 t.Text = t.Text.Replace("blind", p_MailObj.BCC);
                             }
-                            else if (string.IsNullOrEmpty(p_MailObj.BCC) && p_MailObj.BCC == null && t.Text.Contains("blind"))
+                            else if (string.IsNullOrEmpty(p_MailObj.BCC) && t.Text.Contains("blind"))
                             {
                                 t.Text = "";
                             }
-                            else if (string.IsNullOrEmpty(p_MailObj.CC) && p_MailObj.CC == null && t.Text.Contains("Carbon Copy"))
+                            else if (string.IsNullOrEmpty(p_MailObj.CC) && t.Text.Contains("Carbon Copy"))
                             {
                                 t.Text = "";
                             }
