@@ -46,7 +46,6 @@ namespace SelriVel.UI.MailPreview
 
         #region Properties
 
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         public static string Image_NoPreviewAvailableFilePath
         {
             get { return MessageClass.str_Image_NoPreviewAvailableFilePath; }
@@ -62,7 +61,6 @@ namespace SelriVel.UI.MailPreview
             HTML,
             RTF
         }
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         [Category("AttachmentTheme")]
         [Description("Select theme for showing attachments list(ComboBox or ListView)")]
         public AttachmentUITheme AttachmentTheme { get { return m_attachmentTheme; } set { m_attachmentTheme = value; } }
@@ -72,7 +70,6 @@ namespace SelriVel.UI.MailPreview
             yes,
             no
         }
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         [Category("ShowAttachmentPreview")]
         [Description("Select yes if you want to show the preview of selected attachment")]
         public PreviewAttachment ShowAttachmentPreview { get { return m_attachPreview; } set { m_attachPreview = value; } }
@@ -82,7 +79,6 @@ namespace SelriVel.UI.MailPreview
             WebBrowser,
             ActivexControl
         }
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         [Description("Specify whether you want to show attachment preview in webBrowser or activex control")]
         [Category("ShowAttachmentPreviewInControl")]
         public PreviewAttachmentInControl ShowAttachmentPreviewInControl { get { return m_PreviewAttachmentInControl; } set { m_PreviewAttachmentInControl = value; } }
@@ -96,7 +92,6 @@ namespace SelriVel.UI.MailPreview
         public static AttachmentUITheme m_attachmentTheme = AttachmentUITheme.ListView;
         public static PreviewAttachmentInControl m_PreviewAttachmentInControl = PreviewAttachmentInControl.WebBrowser;
         public static PreviewAttachment m_attachPreview = PreviewAttachment.yes;
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         [Category("ShowTagListInControl")]
         [Description("Specify whether you want to show Tag List in mail control")]
         public bool ShowTagListInControl
@@ -112,7 +107,6 @@ namespace SelriVel.UI.MailPreview
             }
         }
 
-        [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
         public bool Visiblity_MailHeaderBCC
         {
             get

@@ -9,8 +9,6 @@ using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 
-using SysLibrary;
-using Micorosoft.Local.Utilities;
 
 
 
