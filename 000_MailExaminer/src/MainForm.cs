@@ -10,7 +10,7 @@ using TORTEZA.SysMessagingItems;
 namespace MailExaminer
 {
     /// <summary>The main window: the loaded folders, the list of the selected folder's items and the preview.</summary>
-    public class MainForm : Form
+    public partial class MainForm : Form
     {
         private readonly TreeView m_treeFolders = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
         private readonly SplitContainer m_split = new SplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel1 };
@@ -35,6 +35,7 @@ namespace MailExaminer
             StatusStrip status = new StatusStrip();
             status.Items.Add(m_lblStatus);
             Controls.Add(status);
+            InitPreview();
 
             m_treeFolders.AfterSelect += (sender, e) => ShowLoadedFolder(e.Node.Tag as LoadedFolder);
             m_mailsView.eGetMailObject += MailsView_eGetMailObject;
@@ -104,6 +105,8 @@ namespace MailExaminer
             m_mailsView.UpdateMailsViewUserCtrl();
             if (table.Rows.Count > 0)
                 m_mailsView.SelectRow(0);
+            SelectedItem = table.Rows.Count > 0 ? m_dictShownItems[((GenericItemID)table.Rows[0]["Tag"]).m_strGenericID] : null;
+            ShowPreview();
             m_lblStatus.Text = p_objFolder.m_folderPath + ": " + table.Rows.Count + " item(s)";
         }
 
@@ -135,6 +138,7 @@ namespace MailExaminer
             if (id != null && m_dictShownItems.TryGetValue(id.m_strGenericID, out item))
             {
                 SelectedItem = item;
+                ShowPreview();
                 Mail mail = item as Mail;
                 if (mail != null)
                     m_lblStatus.Text = "Selected: " + mail.Subject + " (" + mail.FileName + ")";

@@ -1579,7 +1579,7 @@ namespace SelriVel.UI.MailPreview
                     objtoolStripLabel.TextImageRelation = TextImageRelation.TextBeforeImage;
                     try
                     {
-                        objtoolStripLabel.Image = Image.FromFile(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Icons\\tagDes.png");
+                        objtoolStripLabel.Image = Image.FromFile(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Icons", "tagDes.png"));
                     }
                     catch { }
                     objtoolStripLabel.DoubleClickEnabled = true;

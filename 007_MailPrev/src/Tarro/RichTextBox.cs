@@ -42,9 +42,12 @@ namespace Tarro.Windows.Forms
             {
                 if (s_MonoDocument == null)
                     return base.SelectionBackColor;
+                //the last run of text (tag) starting at or before the selection's first character (positions count from 1)
                 object l_Start = GetField(s_MonoDocument.GetValue(this), "selection_start");
-                object l_Line = GetField(l_Start, "line");
-                object l_Tag = l_Line.GetType().GetMethod("FindTag", FLAGS).Invoke(l_Line, new object[] { (int)GetField(l_Start, "pos") + 1 });
+                int l_Pos = (int)GetField(l_Start, "pos") + 1;
+                object l_Tag = GetField(GetField(l_Start, "line"), "tags");
+                while (GetField(l_Tag, "next") != null && (int)GetField(GetField(l_Tag, "next"), "start") <= l_Pos)
+                    l_Tag = GetField(l_Tag, "next");
                 return (Color)GetField(l_Tag, "back_color");
             }
             set

@@ -30,7 +30,7 @@ namespace SelriVel.UI.MailPreview
 
         private static byte[] NoPreviewAvailableArr = null;
 
-        internal static string str_Image_NoPreviewAvailableFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Images\\NoPreviewAvailable.gif";
+        internal static string str_Image_NoPreviewAvailableFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Images", "NoPreviewAvailable.gif");
 
         internal static byte[] NoPreviewAvailableBytes
         {
