@@ -5,9 +5,15 @@ using System.Linq;
 using CSVWriter;
 using ExportModule;
 using TORTEZA.ExchangeWriter;
+using TORTEZA.NSFWriter;
+using TORTEZA.ICSWriter;
+using Office365EWSWriter;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.VcardWriter;
 using TORTEZA.Writer;
+using TORTEZA.Writer.IMailboxWriter;
 using TORTEZA.Writer.SysWriterCommon;
+using TxtWriter;
 
 namespace MailExaminer
 {
@@ -20,7 +26,17 @@ namespace MailExaminer
             { Settings.ExportAs.CSV, p => new CSV_Writer_Factory().CreateInstance(p) },
             { Settings.ExportAs.PST, p => new PSTWriter.RedemptionWriter(p.p_strPath) },
             { Settings.ExportAs.EXCHANGE, p => new ExchangeFactory().CreateInstance(ExchangeParams(p.p_strPath)) },
+            { Settings.ExportAs.NSF, p => NsfWriter(p) },
+            { Settings.ExportAs.TXT, p => new TxtWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.vCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.SingleVCard, p => new vCardWriter(p.p_strPath) },
+            { Settings.ExportAs.ICS, p => new ConvertToICS(p.p_strPath) },
+            { Settings.ExportAs.MHT, p => new MHTWriter.MHTWriterFactory().CreateInstance(p) },
+            { Settings.ExportAs.Office365, p => new Office365EWSFactory().CreateInstance(MailboxWriterParams(p)) },
         };
+
+        /// <summary>The formats whose destination is a mailbox on a server rather than a folder.</summary>
+        public static readonly HashSet<Settings.ExportAs> MailboxFormats = new HashSet<Settings.ExportAs> { Settings.ExportAs.Office365, Settings.ExportAs.EXCHANGE };
 
         public Settings.ExportAs Format { get; private set; }
         public string Destination { get; private set; }
@@ -47,14 +63,21 @@ namespace MailExaminer
         /// <summary>Exports the items of one folder; Exported and Failed count each item's outcome.</summary>
         public void Export(Folder p_objFolder, IEnumerable<GenericMessageItem> p_items)
         {
-            if (Format != Settings.ExportAs.EXCHANGE)
+            if (!MailboxFormats.Contains(Format))
                 Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
+            if (l_objWriter == null)
+            {
+                // The writer refused to start (e.g. the mailbox log-in failed); it has logged why.
+                Failed += p_items.Count();
+                return;
+            }
             l_objWriter.OnExportSuccess += p_objInfo => { lock (this) Exported++; };
             l_objWriter.OnExportFailure += p_objInfo => { lock (this) Failed++; };
-            l_objWriter.DiskFullContinue = true;
+            if (!(l_objWriter is ImailBoxWriter2))
+                l_objWriter.DiskFullContinue = true;
             try
             {
                 l_objWriter.AddFolder(p_objFolder);
@@ -63,21 +86,31 @@ namespace MailExaminer
             {
             }
             int l_intIndex = 0;
+            // The item folder, named as the writers' AddFolder names it; fixed before the first item, as some writers rename the folder.
+            string l_strFolder = Destination;
+            foreach (string l_strPart in (p_objFolder.m_folderPath ?? "").Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                l_strFolder = Path.Combine(l_strFolder, string.Join("_", l_strPart.Split(Path.GetInvalidFileNameChars())));
             foreach (GenericMessageItem l_objItem in p_items)
             {
                 if (!Selected(l_objItem))
                     continue;
-                CreateParams l_objParams = new CreateParams
-                {
-                    objGenericMsgItem = l_objItem,
-                    DestinationFolderPath = Path.Combine(Destination, p_objFolder.m_folderPath ?? ""),
-                    DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex),
-                    TempStorageFolderPath = l_strTemp,
-                    pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk },
-                };
+                CreateParams l_objParams = Format == Settings.ExportAs.SingleVCard || Format == Settings.ExportAs.vCard && Settings.GeneralSettings.m_ExportInToSingleVcard ? new CreateParamsEx { m_DestinationPath = Destination } : new CreateParams();
+                l_objParams.objGenericMsgItem = l_objItem;
+                l_objParams.DestinationFolderPath = l_strFolder;
+                l_objParams.DestinationFileNameWithoutExtension = FileName(l_objItem, ++l_intIndex);
+                l_objParams.TempStorageFolderPath = l_strTemp;
+                l_objParams.ShortFolderPath = Destination;
+                l_objParams.pdfPageDetails = new PdfPageDetails { SaveAttachNativeFormat = Settings.GeneralSettings.m_bAsSaveOnDisk };
+                if (l_objItem is ContactItem && VcardVersion() != null)
+                    ((ContactItem)l_objItem).OutlookVersion = VcardVersion();
+                int l_intReported = Exported + Failed;
                 try
                 {
-                    l_objWriter.AddItem(p_objFolder, l_objParams);
+                    bool l_blnAdded = l_objWriter.AddItem(p_objFolder, l_objParams);
+                    // Writers that report no event for an item (ICS, vCard, an item kind a writer does not handle) are counted by their answer.
+                    if (Exported + Failed == l_intReported)
+                        lock (this)
+                            if (l_blnAdded) Exported++; else Failed++;
                 }
                 catch (Exception)
                 {
@@ -85,7 +118,34 @@ namespace MailExaminer
                         Failed++;
                 }
             }
+            (l_objWriter as ImailBoxWriter2)?.Resume();
             l_objWriter.Release();
+        }
+
+        /// <summary>A mailbox writer's parameters: the destination names the mailbox (else the one the settings
+        /// validated), the administrator and the impersonation come from the export settings.</summary>
+        static CreateMailboxWriterParams MailboxWriterParams(CreateWriterParams p_objParams)
+        {
+            ExchangeUserCredentials l_objSettings = Settings.GeneralSettings.m_objO365UserCredentials ?? new ExchangeUserCredentials();
+            return new CreateMailboxWriterParams
+            {
+                tempPath = Path.Combine(Path.GetTempPath(), "MailExaminer"),
+                userInfo = new ExchangeUserCredentials
+                {
+                    UserAdmin = l_objSettings.UserAdmin ?? new Credentials(),
+                    UseImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+                    SamAccountName = string.IsNullOrEmpty(p_objParams.p_strPath) ? l_objSettings.SamAccountName : p_objParams.p_strPath,
+                },
+                ISOffice365UserImpersonation = Settings.GeneralSettings.m_UseImpersonationO365,
+            };
+        }
+
+        /// <summary>The NSF writer: one Notes database in the destination folder, named after the folder (the writer
+        /// adds ".nsf", and a number when that database exists).</summary>
+        static IWriter NsfWriter(CreateWriterParams p_objParams)
+        {
+            p_objParams.p_strPath = Path.Combine(p_objParams.p_strPath, Path.GetFileName(p_objParams.p_strPath.TrimEnd('/', '\\')));
+            return new NSFWriterFactory().CreateInstance(p_objParams) ?? throw new InvalidOperationException("No Notes database was made: is Lotus Notes installed?");
         }
 
         /// <summary>The Exchange writer's parameters: the destination is the mailbox (account name or SMTP
@@ -158,7 +218,8 @@ namespace MailExaminer
             foreach (string l_strPart in l_strConvention.Split('_'))
             {
                 string l_strValue = l_strPart == "Date" ? (l_dtDate == default(DateTime) ? null : l_dtDate.ToString("yyyy-MM-dd HHmm"))
-                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress") : Text(p_objItem, l_strPart);
+                    : l_strPart == "From" ? Text(p_objItem, "SenderName") ?? Text(p_objItem, "SenderEmailAddress")
+                    : Text(p_objItem, l_strPart) ?? (l_strPart == "Subject" ? Text(p_objItem, "FullName") : null);
                 if (l_strValue != null)
                     l_lstParts.Add(l_strValue);
             }
@@ -170,6 +231,12 @@ namespace MailExaminer
         {
             string l_strText = p_objItem.GetType().GetProperty(p_strProperty)?.GetValue(p_objItem, null) as string;
             return string.IsNullOrEmpty(l_strText) ? null : l_strText;
+        }
+
+        /// <summary>The vCard version chosen in the vCard settings, or null when none is chosen.</summary>
+        static string VcardVersion()
+        {
+            return Settings.DefalutVcardSettings.Vcard4_0 ? "4.0" : Settings.DefalutVcardSettings.Vcard3_0 ? "3.0" : Settings.DefalutVcardSettings.Vcard2_1 ? "2.1" : null;
         }
 
         /// <summary>The CSV files and their columns (item property to header text) per item kind.</summary>

@@ -31,7 +31,7 @@ namespace TORTEZA.SysMessagingItems
     public enum RecSubType
     {
         RecurrenceOnMonthDay, SubTypeByDay,
-        ABSOLUTE = RecurrenceOnMonthDay, RecursMthByDate = RecurrenceOnMonthDay
+        ABSOLUTE = RecurrenceOnMonthDay, RecursMthByDate = RecurrenceOnMonthDay, Type1 = RecurrenceOnMonthDay
     }
 
     public enum Weeks { First = 1, Second, Third, Fourth, Fifth, FIRST = First, SECOND = Second, THIRD = Third, FOURTH = Fourth, LAST = Fifth }
@@ -43,7 +43,6 @@ namespace TORTEZA.SysMessagingItems
     public enum WeekDays
     {
         Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday, WeekDays, WeekEndDays, EveryDay,
-        Sun = Sunday, Mon = Monday, Tue = Tuesday, Wed = Wednesday, Thu = Thursday, Fri = Friday, Sat = Saturday,
         WEEKDAYS = WeekDays, WeekDayEveryWeek = WeekDays, WEEKEND_DAYS = WeekEndDays, WeekEndDayEveryWeek = WeekEndDays, ANY_DAY = EveryDay
     }
 

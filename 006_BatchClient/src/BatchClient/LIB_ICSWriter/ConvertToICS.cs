@@ -281,8 +281,8 @@ namespace TORTEZA.ICSWriter
                             + "X-MS-OLK-AUTOFILLLOCATION:FALSE\r\n" + "X-MS-OLK-CONFTYPE:0\r\n";
                         strContent += getAlarmData();
                         strContent += getStatusData();
-                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         strContent += getHTMLBodyData();
+                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         //appending generic details
                         addToFile(strPath, strContent);
                        
@@ -831,7 +831,7 @@ namespace TORTEZA.ICSWriter
                 strBodyTxt = m_objAppoitment.Body;
                 strBodyTxt = strBodyTxt.Replace("\r", "\\r");
                 strBodyTxt = strBodyTxt.Replace("\n", "\\n");
-                strReturnVal += "X-ALT-DESC;" + strBodyTxt + "\n\r\n";
+                strReturnVal += "X-ALT-DESC:" + strBodyTxt + "\n\r\n";
             }
             catch (Exception exp)
             {
@@ -883,8 +883,9 @@ namespace TORTEZA.ICSWriter
                                 strDays = getWeekDays(objWeekly.WeekDays);
                                 strReccurTxt += strDays;
                                 strReccurTxt = strReccurTxt.TrimEnd(',');
-                                strReccurTxt += ";WKST=SU\r\n";                                   
+                                strReccurTxt += ";WKST=SU";                                   
                             }
+                            strReccurTxt += "\r\n";
                             break;
                         case RecType.RecMonthly:
                             Monthly objMonthly = m_objRecurrence.MonthlyRecurrence;                            
@@ -949,7 +950,7 @@ namespace TORTEZA.ICSWriter
                                 strReccurTxt += getWeekDaysText(objYearly.WeekDaysEnum);
 
                                 strReccurTxt += "BYMONTH=" + month + ";";
-                                strReccurTxt += "BYSETPOS=" + week;
+                                strReccurTxt += "BYSETPOS=" + week + "\r\n";
                             }
                             else
                             {
@@ -993,31 +994,31 @@ namespace TORTEZA.ICSWriter
                         result = "BYDAY=SU,SA;";
                         break;
 
-                    case WeekDays.Sun:                        
+                    case WeekDays.Sunday:                        
                         result = "BYDAY=SU;";
                         break;
                                                 
-                    case WeekDays.Mon:                        
+                    case WeekDays.Monday:                        
                         result = "BYDAY=MO;";                        
                         break;
 
-                    case WeekDays.Tue:                        
+                    case WeekDays.Tuesday:                        
                         result = "BYDAY=TU;";                        
                         break;
 
-                    case WeekDays.Wed:                        
+                    case WeekDays.Wednesday:                        
                         result = "BYDAY=WE;";                        
                         break;
 
-                    case WeekDays.Thu:                       
+                    case WeekDays.Thursday:                       
                         result = "BYDAY=TH;";                        
                         break;
 
-                    case WeekDays.Fri:                        
+                    case WeekDays.Friday:                        
                         result = "BYDAY=FR;";                        
                         break;
 
-                    case WeekDays.Sat:                       
+                    case WeekDays.Saturday:                       
                         result = "BYDAY=SA;";                        
                         break;
                 }
@@ -1099,7 +1100,7 @@ namespace TORTEZA.ICSWriter
                 {                    
                     try
                     {                        
-                        text += "ORGANIZER;CN=" + chair ;
+                        text += "ORGANIZER;CN=" + chair + ":mailto:" + chair + "\r\n";
                     }
                     catch (Exception exp)
                     {

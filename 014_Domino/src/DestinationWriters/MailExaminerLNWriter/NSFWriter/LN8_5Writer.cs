@@ -35,7 +35,7 @@ namespace TORTEZA.NSFWriter
         #region Declaration
 
         //Maintain Log File
-        public static TORTEZA.Logger.ExceptionLogger m_objLogFile = new TORTEZA.Logger.ExceptionLogger("LN8_5Writer");
+        public static Logger.ExceptionLogger m_objLogFile = new Logger.ExceptionLogger("LN8_5Writer");
         Mode m_objMode;
         //Lotus Notes Database Handle
         public UIntPtr m_dbHandle1 = UIntPtr.Zero;
@@ -1004,22 +1004,22 @@ namespace TORTEZA.NSFWriter
         {
             try
             {
-                if (m_LotusNotesSession != null)
+                if (m_LotusNotesSession != null && Marshal.IsComObject(m_LotusNotesSession))
                 {
                     Marshal.ReleaseComObject(m_LotusNotesSession); // release  objects
                     m_LotusNotesSession = null;
                 }
-                if (m_MailNotesDatabase != null)
+                if (m_MailNotesDatabase != null && Marshal.IsComObject(m_MailNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_MailNotesDatabase); // release  objects
                     m_MailNotesDatabase = null;
                 }
-                if (m_NamesNotesDatabase != null)
+                if (m_NamesNotesDatabase != null && Marshal.IsComObject(m_NamesNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_NamesNotesDatabase); // release  objects
                     m_NamesNotesDatabase = null;
                 }
-                if (m_JornalNotesDatabase != null)
+                if (m_JornalNotesDatabase != null && Marshal.IsComObject(m_JornalNotesDatabase))
                 {
                     Marshal.ReleaseComObject(m_JornalNotesDatabase); // release  objects
                     m_JornalNotesDatabase = null;
@@ -2781,10 +2781,11 @@ namespace TORTEZA.NSFWriter
 
                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToCalDoc", "Document object is null or folder path is null");
                 }
-                Marshal.ReleaseComObject(CalDoc);
-                if (selectedObject != null)
+                if (Marshal.IsComObject(CalDoc))
+                    Marshal.ReleaseComObject(CalDoc);
+                if (selectedObject != null && Marshal.IsComObject(selectedObject))
                     Marshal.ReleaseComObject(selectedObject);
-                if (RTISelectedDoc != null)
+                if (RTISelectedDoc != null && Marshal.IsComObject(RTISelectedDoc))
                     Marshal.ReleaseComObject(RTISelectedDoc);
             }
             catch (Exception ex)
@@ -3315,12 +3316,12 @@ namespace TORTEZA.NSFWriter
                         case RecType.RecursMonthly:
                             if (Reccurence_Record.MonthlyRecurrence.RecSubType == RecSubType.RecursMthByDate)
                             {
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, Reccurence_Record.MonthlyRecurrence.DayOfMonth);
                             }
                             else
                             {
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, Reccurence_Record.MonthlyRecurrence.Week_Day);
                             }
                             if (string.IsNullOrEmpty(Reccurence_Record.MonthlyRecurrence.RepeatforUnit))
