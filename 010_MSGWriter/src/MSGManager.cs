@@ -6,19 +6,11 @@ using TORTEZA.Writer;
 namespace MSGWriter
 {
     /// <summary>The MSG writer: each mail goes to MailToMSGConverter, each appointment to CalendarToMSGConverter.</summary>
-    public class MSGManager : IWriter
+    public class MSGManager : WriterBase
     {
-        public event ExportSuccess OnExportSuccess;
-        public event ExportFailure OnExportFailure;
-        public event ExportDriveFull OnExportDriveFull;
-        public event ExportFileNameChanged onExportFileNameChanged;
-
         private readonly string m_DestinationFolderPath;
-        private readonly Guid m_guid = Guid.NewGuid();
         private readonly MailToMSGConverter m_objMailToMSGConverter = new MailToMSGConverter();
         private readonly CalendarToMSGConverter m_objCalendarToMSGConverter = new CalendarToMSGConverter();
-
-        public bool DiskFullContinue { get; set; }
 
         public MSGManager(string p_strDestinationFolderPath)
         {
@@ -29,13 +21,13 @@ namespace MSGWriter
             m_objCalendarToMSGConverter.eOnLongPathToExport += RaiseOnFileNameChanged;
         }
 
-        public bool AddFolder(Folder p_objFolder)
+        public override bool AddFolder(Folder p_objFolder)
         {
             Directory.CreateDirectory(Path.Combine(m_DestinationFolderPath, p_objFolder.m_folderPath ?? ""));
             return true;
         }
 
-        public bool AddItem(Folder p_objFolder, CreateParams p_objParams)
+        public override bool AddItem(Folder p_objFolder, CreateParams p_objParams)
         {
             ItemInfo l_objInfo = new ItemInfo { FolderPath = p_objFolder.m_folderPath };
             string l_strSavedFilePath = null;
@@ -69,50 +61,8 @@ namespace MSGWriter
             return l_blnSaved;
         }
 
-        public bool AddFolderItems(Folder p_objFolder, GenericMessageItem[] p_objItems)
+        public override void Release()
         {
-            return false;
-        }
-
-        public bool AddFolderItems(Folder p_objFolder, CreateParams[] p_objParams)
-        {
-            bool l_blnAll = true;
-            foreach (CreateParams l_objParams in p_objParams)
-                l_blnAll &= AddItem(p_objFolder, l_objParams);
-            return l_blnAll;
-        }
-
-        public Guid GetWriterID()
-        {
-            return m_guid;
-        }
-
-        public void Release()
-        {
-        }
-
-        public void RaiseOnExportSuccess(ItemInfo p_objItemInfo)
-        {
-            if (OnExportSuccess != null)
-                OnExportSuccess(p_objItemInfo);
-        }
-
-        public void RaiseOnExportFailure(ItemInfo p_objItemInfo)
-        {
-            if (OnExportFailure != null)
-                OnExportFailure(p_objItemInfo);
-        }
-
-        public void RaiseOnExportDriveFull()
-        {
-            if (OnExportDriveFull != null)
-                OnExportDriveFull();
-        }
-
-        public void RaiseOnFileNameChanged(ExportFileInfo p_objExportFileInfo)
-        {
-            if (onExportFileNameChanged != null)
-                onExportFileNameChanged(p_objExportFileInfo);
         }
     }
 }

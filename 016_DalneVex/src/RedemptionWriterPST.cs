@@ -75,16 +75,6 @@ namespace PSTWriter
             return l_blResult;
         }
 
-        public override bool AddFolderItems(Folder p_objFolder, GenericMessageItem[] p_objItems)
-        {
-            throw new NotSupportedException();
-        }
-
-        public override bool AddFolderItems(Folder p_objFolder, CreateParams[] p_objParams)
-        {
-            throw new NotSupportedException();
-        }
-
         public override Guid GetWriterID()
         {
             return m_writerGUID;

@@ -15,7 +15,7 @@ namespace TORTEZA.MboxWriter
 	/// Each mail is its MIME (its EML) after a "From " line; lines of the
 	/// mail that begin with "From " (after any '>') get one more '>' (mboxrd quoting).
 	/// </summary>
-	class MboxWriterExecution : IWriter
+	class MboxWriterExecution : WriterBase
 	{
 		static readonly ILog m_objLogger = LogManager.GetLogger("MboxWriter");
 		/// <summary>Bytes and chars one to one, so a mail's bytes pass unchanged through the line quoting.</summary>
@@ -23,23 +23,15 @@ namespace TORTEZA.MboxWriter
 		static readonly Regex s_objFromLine = new Regex("^(>*From )", RegexOptions.Multiline);
 
 		readonly CreateWriterParams m_objCreateParam;
-		readonly Guid m_WriterId = Guid.NewGuid();
 		/// <summary>The .mbox file of each folder path written in this export.</summary>
 		readonly Dictionary<string, string> m_dictMboxFiles = new Dictionary<string, string>();
-
-		public event ExportSuccess OnExportSuccess;
-		public event ExportFailure OnExportFailure;
-		public event ExportDriveFull OnExportDriveFull;
-		public event ExportFileNameChanged onExportFileNameChanged;
-
-		public bool DiskFullContinue { get; set; }
 
 		public MboxWriterExecution(CreateWriterParams p_objCreateParam)
 		{
 			m_objCreateParam = p_objCreateParam;
 		}
 
-		public bool AddFolder(Folder p_objFolder)
+		public override bool AddFolder(Folder p_objFolder)
 		{
 			return GetMboxFile(p_objFolder) != null;
 		}
@@ -63,7 +55,7 @@ namespace TORTEZA.MboxWriter
 			return l_strFile;
 		}
 
-		public bool AddItem(Folder p_objFolder, CreateParams p_objParams)
+		public override bool AddItem(Folder p_objFolder, CreateParams p_objParams)
 		{
 			Mail l_objMail = p_objParams.objGenericMsgItem as Mail;
 			ItemInfo l_objInfo = new ItemInfo { Type = ItemType.Mail, FolderPath = p_objFolder.m_folderPath };
@@ -96,50 +88,8 @@ namespace TORTEZA.MboxWriter
 			return "From " + l_strSender + " " + l_dtDate.ToString("ddd MMM d HH:mm:ss yyyy", System.Globalization.CultureInfo.InvariantCulture) + "\n" + l_strMime + "\n\n";
 		}
 
-		public bool AddFolderItems(Folder p_objFolder, GenericMessageItem[] p_objItems)
+		public override void Release()
 		{
-			return false;
-		}
-
-		public bool AddFolderItems(Folder p_objFolder, CreateParams[] p_objParams)
-		{
-			bool l_blnAll = true;
-			foreach (CreateParams l_objParams in p_objParams)
-				l_blnAll &= AddItem(p_objFolder, l_objParams);
-			return l_blnAll;
-		}
-
-		public Guid GetWriterID()
-		{
-			return m_WriterId;
-		}
-
-		public void Release()
-		{
-		}
-
-		public void RaiseOnExportSuccess(ItemInfo p_objItemInfo)
-		{
-			if (OnExportSuccess != null)
-				OnExportSuccess(p_objItemInfo);
-		}
-
-		public void RaiseOnExportFailure(ItemInfo p_objItemInfo)
-		{
-			if (OnExportFailure != null)
-				OnExportFailure(p_objItemInfo);
-		}
-
-		public void RaiseOnExportDriveFull()
-		{
-			if (OnExportDriveFull != null)
-				OnExportDriveFull();
-		}
-
-		public void RaiseOnFileNameChanged(ExportFileInfo p_objExportFileInfo)
-		{
-			if (onExportFileNameChanged != null)
-				onExportFileNameChanged(p_objExportFileInfo);
 		}
 	}
 }
