@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using ExportModule;
+using ExportModule.UserControls;
 using Settings = ExportModule.Settings;
 using MailExaminer;
 using MimeKit;
@@ -154,15 +156,20 @@ public class MsgMboxDocxExportTests
     }
 
     [Fact]
-    public void MailsBecomeRtfFilesThatHoldTheHeaderFieldsAndTheBody()
+    public void MailsChosenAsRtfInTheExportFormBecomeRtfFilesThatHoldTheHeaderFieldsAndTheBody()
     {
         string dest = NewFolder("rtf");
-        Settings.GeneralSettings.m_strExpAsSubType = "RTF";
         Mail mail = NewMail("Plan", "Größe {3}");
 
-        ExportEngine engine = Export(Settings.ExportAs.DOC, dest, "Inbox", mail);
+        using (ExportOptionView view = new ExportOptionView(new Folder { m_folderPath = "Inbox", m_strFolderName = "Inbox" }, new List<GenericMessageItem> { mail }))
+        {
+            view.Show();
+            view.sysCmbExportAs.SelectedItem = Settings.ExportAs.DOC;
+            view.sysCmbSubType.SelectedItem = "RTF";
+            view.sysTxtDestination.Text = dest;
+            Assert.Contains(Dialogs.CloseEach(() => view.sysBtnExport.PerformClick()), a => a.Contains("1 item(s) exported, 0 failed"));
+        }
 
-        Assert.Equal(1, engine.Exported);
         string text = System.Net.WebUtility.HtmlDecode(RtfPipe.Rtf.ToHtml(File.ReadAllText(Path.Combine(dest, "Inbox", "Plan.rtf"))));
         Assert.Contains("From: ann@example.com", text);
         Assert.Contains("Subject: Plan", text);

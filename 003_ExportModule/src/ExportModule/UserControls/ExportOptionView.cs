@@ -32,6 +32,8 @@ namespace ExportModule.UserControls
         public SysComboBox sysCmbExportAs = new SysComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(110, 47), Width = 180 };
         public SysTextBox sysTxtDestination = new SysTextBox { Location = new Point(110, 82), Width = 330, CueText = "Folder the files go to (Live Exchange: the mailbox)" };
         public SysButton sysBtnBrowse = new SysButton { Text = "Browse...", Location = new Point(450, 80), Size = new Size(80, 25) };
+        /// <summary>The DOC writer's output: DOCX, DOC or RTF.</summary>
+        public SysComboBox sysCmbSubType = new SysComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(390, 47), Width = 70 };
         public SysButton sysBtnSettings = new SysButton { Text = "Settings", Location = new Point(300, 45), Size = new Size(80, 25) };
         public SysButton sysBtnExport = new SysButton { Text = "Export", Location = new Point(360, 160), Size = new Size(80, 27) };
         public SysButton sysBtnClose = new SysButton { Text = "Close", Location = new Point(450, 160), Size = new Size(80, 27), DialogResult = DialogResult.Cancel };
@@ -48,7 +50,7 @@ namespace ExportModule.UserControls
             BackColor = Color.White;
             ClientSize = new Size(545, 200);
             Controls.AddRange(new Control[] { new SysLabel { Text = "Export " + p_lstItems.Count + " selected item(s) of " + (p_objFolder.m_strFolderName ?? p_objFolder.m_folderPath), Location = new Point(15, 15), AutoSize = true, Font = new Font(Font, FontStyle.Bold) },
-                new SysLabel { Text = "Export as", Location = new Point(15, 50), AutoSize = true }, sysCmbExportAs, sysBtnSettings,
+                new SysLabel { Text = "Export as", Location = new Point(15, 50), AutoSize = true }, sysCmbExportAs, sysBtnSettings, sysCmbSubType,
                 new SysLabel { Text = "Destination", Location = new Point(15, 85), AutoSize = true }, sysTxtDestination, sysBtnBrowse, sysLblResult, sysBtnExport, sysBtnClose });
             CancelButton = sysBtnClose;
             foreach (Settings.ExportAs l_Format in ExportEngine.Writers.Keys.OrderBy(f => f.ToString()))
@@ -57,6 +59,10 @@ namespace ExportModule.UserControls
             if (sysCmbExportAs.SelectedIndex < 0 && sysCmbExportAs.Items.Count > 0)
                 sysCmbExportAs.SelectedIndex = 0;
             sysTxtDestination.Text = Settings.GeneralSettings.m_strDestinationFolderPath;
+            sysCmbSubType.Items.AddRange(new object[] { "DOCX", "DOC", "RTF" });
+            sysCmbSubType.SelectedItem = Settings.GeneralSettings.m_strExpAsSubType ?? "DOCX";
+            sysCmbSubType.Visible = Settings.ExportAs.DOC.Equals(sysCmbExportAs.SelectedItem);
+            sysCmbExportAs.SelectedIndexChanged += (s, e) => sysCmbSubType.Visible = Settings.ExportAs.DOC.Equals(sysCmbExportAs.SelectedItem);
             sysBtnBrowse.Click += sysBtnBrowse_Click;
             sysBtnSettings.Click += sysBtnSettings_Click;
             sysBtnExport.Click += sysBtnExport_Click;
@@ -84,6 +90,7 @@ namespace ExportModule.UserControls
             ExpAs = (Settings.ExportAs)sysCmbExportAs.SelectedItem;
             Settings.GeneralSettings.m_strSelectedExportType = ExpAs.ToString();
             Settings.GeneralSettings.m_strDestinationFolderPath = sysTxtDestination.Text;
+            Settings.GeneralSettings.m_strExpAsSubType = (string)sysCmbSubType.SelectedItem;
             try
             {
                 Cursor = Cursors.WaitCursor;
