@@ -15,7 +15,7 @@ namespace MailExaminer
 {
     /// <summary>
     /// The list views of contacts, appointments, tasks, notes and journals (020) in place of the mail list, and the
-    /// tab pages on the right that show the selected item: the note (021's DetailNoteView), the appointment's body
+    /// tab pages on the right of the mail preview that show the selected item: the note (021's DetailNoteView), the appointment's body
     /// (NormalCalendarViewPresenter), the folder path (HierarchicalViewPresenter) and a mail's hops (EmailHopViewPresenter).
     /// </summary>
     public partial class MainForm
@@ -33,7 +33,7 @@ namespace MailExaminer
         private static readonly string[] RECURRENCE_NAMES = { "", "Daily", "Weekly", "Monthly", "Yearly", "Custom" };
 
         private readonly Dictionary<Type, ItemsList> m_dictItemsLists = new Dictionary<Type, ItemsList>();
-        private readonly TabControl m_tabPreview = new TabControl { Name = "m_tabPreview", Dock = DockStyle.Right, Width = 420 };
+        private readonly TabControl m_tabPreview = new TabControl { Name = "m_tabPreview", Dock = DockStyle.Right, Width = 320 };
         private readonly TabPage m_pageNote = new TabPage("Note");
         private readonly TabPage m_pageCalendar = new TabPage("Calendar");
         private readonly TabPage m_pageFolder = new TabPage("Folder");
@@ -43,21 +43,9 @@ namespace MailExaminer
         private readonly SysRichTextBox m_rtbCalendarBody = new SysRichTextBox { Name = "m_rtbCalendarBody", Dock = DockStyle.Fill, ReadOnly = true };
         private readonly TextBox m_txtFolderPath = new TextBox { Name = "m_txtFolderPath", Dock = DockStyle.Top, ReadOnly = true };
         private readonly ListView m_lvHops = new ListView { Name = "m_lvHops", Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
-        private string[] m_arrHighlightWords = new string[0];
 
         /// <summary>The appointment body as the calendar page shows it (NormalCalendarViewPresenter's result).</summary>
         public string CalendarBody { get; private set; }
-
-        /// <summary>The words the calendar page highlights in an appointment's body (the search box's words).</summary>
-        public string[] HighlightWords
-        {
-            get { return m_arrHighlightWords; }
-            set
-            {
-                m_arrHighlightWords = value ?? new string[0];
-                ShowItemTabs(SelectedItem);
-            }
-        }
 
         private void InitViews()
         {
@@ -71,6 +59,7 @@ namespace MailExaminer
             m_pageHops.Controls.Add(m_lvHops);
             m_split.Panel2.Controls.Add(new Splitter { Dock = DockStyle.Right });
             m_split.Panel2.Controls.Add(m_tabPreview);
+            m_txtSearch.TextChanged += (sender, e) => ShowItemTabs(SelectedItem);
             //the list views not shown have no parent: they go with the form
             Disposed += (sender, e) =>
             {
@@ -243,10 +232,11 @@ namespace MailExaminer
         private void SelectItem(GenericMessageItem p_objItem)
         {
             SelectedItem = p_objItem;
+            ShowPreview();
             ShowItemTabs(p_objItem);
         }
 
-        /// <summary>Shows the tab pages of an item: a note, an appointment's body, its folder path, a mail's hops.</summary>
+        /// <summary>Shows the tab pages of an item: a note, an appointment's body (the search box's words highlighted), its folder path, a mail's hops.</summary>
         private void ShowItemTabs(GenericMessageItem p_objItem)
         {
             m_tabPreview.TabPages.Clear();
@@ -264,7 +254,7 @@ namespace MailExaminer
             {
                 //the presenter writes the highlighted body into the item it gets: it gets a copy of the bodies
                 AppointmentItem shown = new AppointmentItem { HTMLBody = appointment.HTMLBody, RTFBody = appointment.RTFBody, Body = appointment.Body, InternetCodepage = appointment.InternetCodepage };
-                new NormalCalendarViewPresenter { m_arrHighlightWords = m_arrHighlightWords }.InitViewDetails(shown);
+                new NormalCalendarViewPresenter { m_arrHighlightWords = SearchText.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries) }.InitViewDetails(shown);
                 CalendarBody = !string.IsNullOrEmpty(shown.HTMLBody) ? shown.HTMLBody : !string.IsNullOrEmpty(shown.RTFBody) ? shown.RTFBody : shown.Body;
                 bool bHtml = !string.IsNullOrEmpty(shown.HTMLBody);
                 m_webCalendarBody.Visible = bHtml;

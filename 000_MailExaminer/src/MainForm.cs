@@ -37,6 +37,7 @@ namespace MailExaminer
             StatusStrip status = new StatusStrip();
             status.Items.Add(m_lblStatus);
             Controls.Add(status);
+            InitPreview();
             InitViews();
 
             m_treeFolders.AfterSelect += (sender, e) => ShowLoadedFolder(e.Node.Tag as LoadedFolder);

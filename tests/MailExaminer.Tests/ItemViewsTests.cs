@@ -187,9 +187,9 @@ public class ItemViewsTests
 
             Assert.Equal(new[] { "Calendar", "Folder" }, Tabs(form));
             Assert.Equal(BODY, form.CalendarBody);
-            form.HighlightWords = new[] { "plan" };
+            form.SearchText = "plan";
             Assert.Equal("<html><body><p>Review the <b><span style=\"background-color:yellow\">Plan</span></b> for Q2.</p></body></html>", form.CalendarBody);
-            form.HighlightWords = new[] { "plan" };
+            form.SearchText = "plan ";
             Assert.Equal(1, form.CalendarBody.Split(new[] { "<span" }, StringSplitOptions.None).Length - 1);
             Assert.Equal(BODY, appointments[0].HTMLBody);
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ExportModule.Presenter;
 using GalneVan.Tools;
 using GalneVan.Tools.SysButton;
 using GalneVan.Tools.SysComboBox;
@@ -10,16 +12,18 @@ using GalneVan.Tools.SysLabel;
 using GalneVan.Tools.SysTextBox;
 using MailExaminer;
 using TORTEZA.SysMessagingItems;
+using TORTEZA.Writer.SysWriterCommon;
 
 namespace ExportModule.UserControls
 {
     /// <summary>
     /// The export form: the selected items of a folder go, in the chosen format, to the chosen destination folder.
     /// "Settings" opens the export settings of the format; "Export" runs the export engine and tells how many items were exported and how many failed.
+    /// Into a live mailbox (Exchange, Office 365) the destination is the mailbox, which must pass the user check first.
     /// </summary>
     public class ExportOptionView : Form
     {
-        /// <summary>The format of the export running or last run.</summary>
+        /// <summary>The format of the export (or of the user check) running or last run.</summary>
         public static Settings.ExportAs ExpAs;
 
         private readonly Folder m_objFolder;
@@ -28,6 +32,8 @@ namespace ExportModule.UserControls
         public SysComboBox sysCmbExportAs = new SysComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(110, 47), Width = 180 };
         public SysTextBox sysTxtDestination = new SysTextBox { Location = new Point(110, 82), Width = 330, CueText = "Folder the files go to (Live Exchange: the mailbox)" };
         public SysButton sysBtnBrowse = new SysButton { Text = "Browse...", Location = new Point(450, 80), Size = new Size(80, 25) };
+        /// <summary>The DOC writer's output: DOCX, DOC or RTF.</summary>
+        public SysComboBox sysCmbSubType = new SysComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(390, 47), Width = 70 };
         public SysButton sysBtnSettings = new SysButton { Text = "Settings", Location = new Point(300, 45), Size = new Size(80, 25) };
         public SysButton sysBtnExport = new SysButton { Text = "Export", Location = new Point(360, 160), Size = new Size(80, 27) };
         public SysButton sysBtnClose = new SysButton { Text = "Close", Location = new Point(450, 160), Size = new Size(80, 27), DialogResult = DialogResult.Cancel };
@@ -44,7 +50,7 @@ namespace ExportModule.UserControls
             BackColor = Color.White;
             ClientSize = new Size(545, 200);
             Controls.AddRange(new Control[] { new SysLabel { Text = "Export " + p_lstItems.Count + " selected item(s) of " + (p_objFolder.m_strFolderName ?? p_objFolder.m_folderPath), Location = new Point(15, 15), AutoSize = true, Font = new Font(Font, FontStyle.Bold) },
-                new SysLabel { Text = "Export as", Location = new Point(15, 50), AutoSize = true }, sysCmbExportAs, sysBtnSettings,
+                new SysLabel { Text = "Export as", Location = new Point(15, 50), AutoSize = true }, sysCmbExportAs, sysBtnSettings, sysCmbSubType,
                 new SysLabel { Text = "Destination", Location = new Point(15, 85), AutoSize = true }, sysTxtDestination, sysBtnBrowse, sysLblResult, sysBtnExport, sysBtnClose });
             CancelButton = sysBtnClose;
             foreach (Settings.ExportAs l_Format in ExportEngine.Writers.Keys.OrderBy(f => f.ToString()))
@@ -53,6 +59,10 @@ namespace ExportModule.UserControls
             if (sysCmbExportAs.SelectedIndex < 0 && sysCmbExportAs.Items.Count > 0)
                 sysCmbExportAs.SelectedIndex = 0;
             sysTxtDestination.Text = Settings.GeneralSettings.m_strDestinationFolderPath;
+            sysCmbSubType.Items.AddRange(new object[] { "DOCX", "DOC", "RTF" });
+            sysCmbSubType.SelectedItem = Settings.GeneralSettings.m_strExpAsSubType ?? "DOCX";
+            sysCmbSubType.Visible = Settings.ExportAs.DOC.Equals(sysCmbExportAs.SelectedItem);
+            sysCmbExportAs.SelectedIndexChanged += (s, e) => sysCmbSubType.Visible = Settings.ExportAs.DOC.Equals(sysCmbExportAs.SelectedItem);
             sysBtnBrowse.Click += sysBtnBrowse_Click;
             sysBtnSettings.Click += sysBtnSettings_Click;
             sysBtnExport.Click += sysBtnExport_Click;
@@ -80,6 +90,7 @@ namespace ExportModule.UserControls
             ExpAs = (Settings.ExportAs)sysCmbExportAs.SelectedItem;
             Settings.GeneralSettings.m_strSelectedExportType = ExpAs.ToString();
             Settings.GeneralSettings.m_strDestinationFolderPath = sysTxtDestination.Text;
+            Settings.GeneralSettings.m_strExpAsSubType = (string)sysCmbSubType.SelectedItem;
             try
             {
                 Cursor = Cursors.WaitCursor;
@@ -91,6 +102,8 @@ namespace ExportModule.UserControls
                     l_objSettings.ExportBtnClicked();
                     l_objSettings.ReadAllExportSettings(ExpAs);
                 }
+                if (ExportEngine.MailboxFormats.Contains(ExpAs) && !MailboxValid(sysTxtDestination.Text))
+                    throw new InvalidOperationException(Settings.Message.m_InvalidUser);
                 ExportEngine l_objEngine = new ExportEngine(ExpAs, sysTxtDestination.Text);
                 l_objEngine.Export(m_objFolder, m_lstItems);
                 sysLblResult.Text = l_objEngine.Exported + " item(s) exported, " + l_objEngine.Failed + " failed.";
@@ -103,6 +116,22 @@ namespace ExportModule.UserControls
                 sysLblResult.Text = "The export stopped: " + l_objEx.Message;
                 SysUtil.ShowAlert("PrinoVex ", Settings.Constant.m_Product, sysLblResult.Text, Choice.OK);
             }
+        }
+
+        /// <summary>The user check of the mailbox (UserValidationControlPresenter) with the administrator of the saved settings;
+        /// the mailbox is row 0 of Settings.GeneralSettings.m_dtMailboxInfo, where the check puts the SMTP address it finds.</summary>
+        private static bool MailboxValid(string p_strMailbox)
+        {
+            DataTable l_dtInfo = Settings.GeneralSettings.m_dtMailboxInfo;
+            if (!l_dtInfo.Columns.Contains("User SMTP Address"))
+                l_dtInfo.Columns.Add("User SMTP Address");
+            l_dtInfo.Rows.Clear();
+            l_dtInfo.Rows.Add();
+            ExchangeUserCredentials l_objUser = (ExpAs == Settings.ExportAs.EXCHANGE ? Settings.GeneralSettings.m_objExchangeUserCredentials : Settings.GeneralSettings.m_objO365UserCredentials) ?? new ExchangeUserCredentials();
+            l_objUser.SamAccountName = p_strMailbox;
+            ValidateUserParam l_objParam = new ValidateUserParam();
+            new UserValidationControlPresenter(l_objUser, ExpAs).ValidateUser(l_objParam);
+            return l_objParam.m_blResult;
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Windows;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
