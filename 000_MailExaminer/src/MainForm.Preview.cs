@@ -17,6 +17,8 @@ namespace MailExaminer
 
         private MailControl m_mailControl;
         private readonly TextBox m_txtSearch = new TextBox { Dock = DockStyle.Fill };
+        /// <summary>The list of the shown folder's items on the left, the mail preview on the right.</summary>
+        private readonly SplitContainer m_splitPreview = new SplitContainer { Dock = DockStyle.Fill };
 
         private void InitPreview()
         {
@@ -29,11 +31,10 @@ namespace MailExaminer
             m_mailControl.EventGetSelectedAttachmentData += tag => tag is Attachment a && a.EmbeddedMessage == null ? a.AsArray : null;
             m_mailControl.EventGetPreviewData += p => p._SelectedAttachmentTag is Attachment a && a.EmbeddedMessage != null ? new Event_Attachment_ReturnParams { _PreviewObject = a.EmbeddedMessage } : null;
 
-            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill };
             m_split.Panel2.Controls.Remove(m_mailsView);
-            split.Panel1.Controls.Add(m_mailsView);
-            split.Panel2.Controls.Add(m_mailControl);
-            m_split.Panel2.Controls.Add(split);
+            m_splitPreview.Panel1.Controls.Add(m_mailsView);
+            m_splitPreview.Panel2.Controls.Add(m_mailControl);
+            m_split.Panel2.Controls.Add(m_splitPreview);
 
             Panel searchBar = new Panel { Dock = DockStyle.Top, Height = m_txtSearch.PreferredHeight + 4, Padding = new Padding(2) };
             searchBar.Controls.Add(m_txtSearch);

@@ -28,7 +28,7 @@ namespace MailExaminer
         public MainForm(string p_strFolder)
         {
             Text = "MailExaminer - " + Path.GetFileName((p_strFolder ?? "").TrimEnd('/', '\\'));
-            Width = 1200;
+            Width = 1400;
             Height = 800;
 
             m_split.Panel1.Controls.Add(m_treeFolders);
@@ -58,6 +58,7 @@ namespace MailExaminer
         {
             base.OnLoad(e);
             m_split.SplitterDistance = 250;
+            m_splitPreview.SplitterDistance = m_splitPreview.Width / 2;
         }
 
         private static TreeNode FirstNodeWithItems(TreeNodeCollection p_objNodes)
