@@ -84,6 +84,12 @@ namespace MailExaminer
                 contactsView.AssignDataTable(p_dtRows);
                 contactsView.UpdateContactsViewUserCtrl();
             });
+            //Outlook keeps distribution lists in the contacts folder: they list with the contacts, the members' addresses as their e-mail
+            AddItemsList(typeof(DistListItem), contactsView, contacts, i => ((DistListItem)i).DistList_ID, i =>
+            {
+                DistListItem d = (DistListItem)i;
+                return new object[] { d.DLName, null, null, string.Join("; ", d.Members.Select(m => m.EmailID)), null, null };
+            }, m_dictItemsLists[typeof(ContactItem)].Show);
 
             DataTable calendar = ListTable("Calendar", ("Subject", typeof(string)), ("Location", typeof(string)), ("Start", typeof(DateTime)),
                 ("End", typeof(DateTime)), ("Organizer", typeof(string)), ("Recurrence", typeof(string)));
@@ -178,7 +184,7 @@ namespace MailExaminer
         }
 
         /// <summary>
-        /// Lists items that are not mails in the list view of their kind (the first item's) in place of the mail list;
+        /// Lists items that are not mails in the list view of their kind (the first item's, with the items it also lists) in place of the mail list;
         /// false, with the mail list in place, when the items are mails (or there are none).
         /// </summary>
         private bool ShowItemsOfTheirKind(Folder p_objFolder, IEnumerable p_objItems)
@@ -195,11 +201,14 @@ namespace MailExaminer
             m_objShownFolder = p_objFolder;
             m_dictShownItems.Clear();
             DataTable table = list.Columns.Clone();
-            foreach (GenericMessageItem item in p_objItems.OfType<GenericMessageItem>().Where(i => i.GetType() == first.GetType()))
+            foreach (GenericMessageItem item in p_objItems.OfType<GenericMessageItem>())
             {
-                GenericItemID id = list.ID(item);
+                ItemsList itemList;
+                if (!m_dictItemsLists.TryGetValue(item.GetType(), out itemList) || itemList.View != list.View)
+                    continue;
+                GenericItemID id = itemList.ID(item);
                 m_dictShownItems[id.m_strGenericID] = item;
-                table.Rows.Add(new object[] { false, id, item.IsDeleted }.Concat(list.Row(item)).ToArray());
+                table.Rows.Add(new object[] { false, id, item.IsDeleted }.Concat(itemList.Row(item)).ToArray());
             }
             m_dtShown = table;
             SelectItem(null);

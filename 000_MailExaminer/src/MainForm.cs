@@ -42,21 +42,23 @@ namespace MailExaminer
 
             m_treeFolders.AfterSelect += (sender, e) => ShowLoadedFolder(e.Node.Tag as LoadedFolder);
             m_mailsView.eGetMailObject += MailsView_eGetMailObject;
+            m_mailsView.evt_TopCkBoxChecked += m_mailsView.StoreCkBoxValue;
             m_mailsView.eve_del_Export_From_Grid += (p_objID, p_intRow, p_intColumn) => ExportSelected(m_dtShown, p_objID);
 
             if (!string.IsNullOrEmpty(p_strFolder) && Directory.Exists(p_strFolder))
                 AddLoadedFolder(MailFolderLoader.Load(p_strFolder), m_treeFolders.Nodes);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            //the first folder is shown once the list views are loaded: their header box is made at their load
             if (m_treeFolders.Nodes.Count > 0)
             {
                 m_treeFolders.ExpandAll();
                 m_treeFolders.SelectedNode = FirstNodeWithItems(m_treeFolders.Nodes) ?? m_treeFolders.Nodes[0];
                 ShowLoadedFolder((LoadedFolder)m_treeFolders.SelectedNode.Tag);
             }
-        }
-
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
             m_split.SplitterDistance = 250;
             m_splitPreview.SplitterDistance = m_splitPreview.Width / 2;
         }

@@ -119,10 +119,62 @@ public class ItemViewsTests
         }
     }
 
-    [Fact]
-    public void ExportSelectedInTheContactListExportsTheTickedContacts()
+    /// <summary>A left click as the window system delivers it: button down and up at the control's middle.</summary>
+    static void MouseClick(Control p_ctlControl)
     {
-        ContactItem[] contacts = { new ContactItem { FullName = "Ann Lee", Contact_ID = Id("c1") }, new ContactItem { FullName = "Bob Ray", Contact_ID = Id("c2") }, new ContactItem { FullName = "Cid Moe", Contact_ID = Id("c3") } };
+        MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+        IntPtr middle = (IntPtr)((p_ctlControl.Height / 2 << 16) | p_ctlControl.Width / 2);
+        wndProc.Invoke(p_ctlControl, new object[] { Message.Create(p_ctlControl.Handle, 0x201, (IntPtr)1, middle) });
+        wndProc.Invoke(p_ctlControl, new object[] { Message.Create(p_ctlControl.Handle, 0x202, IntPtr.Zero, middle) });
+    }
+
+    [Fact]
+    public void TheMailListsHeaderBoxTicksOrUnticksEveryRowAndUntickingTheLastRowSelectsIt()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "ItemViewsTests-" + Guid.NewGuid().ToString("N"), "Box");
+        Directory.CreateDirectory(Path.Combine(root, "Inbox"));
+        for (int i = 0; i < 4; i++)
+            File.WriteAllText(Path.Combine(root, "Inbox", i + ".eml"), "Subject: m" + i + "\r\n\r\nbody\r\n");
+        try
+        {
+            using (MainForm form = new MainForm(root))
+            {
+                form.Show();
+                Application.DoEvents();
+                SysDataGridView grid = Find<SysDataGridView>(form, "sysDataGridViewMails");
+                CheckBox header = grid.Controls.OfType<CheckBox>().Single();
+                Func<bool[]> ticks = () => grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]).ToArray();
+                Action<int, int> clickCell = (p_iColumn, p_iRow) =>
+                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(p_iColumn, p_iRow) });
+
+                Assert.True(header.Enabled);
+                clickCell(0, 0);
+                Assert.Equal(CheckState.Indeterminate, header.CheckState);
+                MouseClick(header);
+                Assert.Equal(new[] { true, true, true, true }, ticks());
+                MouseClick(header);
+                Assert.Equal(new[] { false, false, false, false }, ticks());
+                MouseClick(header);
+                Assert.Equal(new[] { true, true, true, true }, ticks());
+                MouseClick(header);
+
+                clickCell(0, 0);
+                clickCell(1, 1);
+                clickCell(0, 0);
+                Assert.Equal("m0", form.SelectedItem.Subject);
+                Assert.Equal(CheckState.Unchecked, header.CheckState);
+            }
+        }
+        finally
+        {
+            Directory.Delete(Path.GetDirectoryName(root), true);
+        }
+    }
+
+    [Fact]
+    public void ExportSelectedInTheContactListExportsTheTickedContactsAndDistributionLists()
+    {
+        GenericMessageItem[] contacts = { new ContactItem { FullName = "Ann Lee", Contact_ID = Id("c1") }, new ContactItem { FullName = "Bob Ray", Contact_ID = Id("c2") }, new ContactItem { FullName = "Cid Moe", Contact_ID = Id("c3") }, WriterItems.List("Team") };
         string dest = Path.Combine(Path.GetTempPath(), "ItemViewsTests-" + Guid.NewGuid().ToString("N"));
         try
         {
@@ -134,6 +186,8 @@ public class ItemViewsTests
                 SysDataGridView grid = Find<SysDataGridView>(form, "sysDataGridViewContacts");
                 grid.m_dtCacheSource.Rows[0]["Select All"] = true;
                 grid.m_dtCacheSource.Rows[2]["Select All"] = true;
+                grid.m_dtCacheSource.Rows[3]["Select All"] = true;
+                Assert.Equal(new object[] { "Team", "ann@example.com; bob@example.com" }, new[] { grid.m_dtCacheSource.Rows[3]["Full Name"], grid.m_dtCacheSource.Rows[3]["E-mail"] });
                 List<string> alerts = new List<string>();
                 Dialogs.CloseEach(() => Find<Button>(form, "sysBtnExport").PerformClick(), dialog =>
                 {
@@ -143,9 +197,9 @@ public class ItemViewsTests
                     alerts = Dialogs.CloseEach(() => view.sysBtnExport.PerformClick());
                 });
 
-                Assert.Contains(alerts, a => a.Contains("2 item(s) exported, 0 failed"));
+                Assert.Contains(alerts, a => a.Contains("3 item(s) exported, 0 failed"));
             }
-            Assert.Equal(new[] { "Ann Lee.vcf", "Cid Moe.vcf" }, Directory.GetFiles(dest, "*.vcf", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { "Ann Lee.vcf", "Cid Moe.vcf", "Team.vcf" }, Directory.GetFiles(dest, "*.vcf", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(n => n));
         }
         finally
         {

@@ -122,6 +122,7 @@ public class MailLoadTests : IDisposable
 
         using (MainForm form = new MainForm(m_strRoot))
         {
+            form.Show();
             SysDataGridView grid = (SysDataGridView)form.Controls.Find("sysDataGridViewMails", true).Single();
             Assert.Equal(new[] { "One" }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (string)r["Subject"]));
 

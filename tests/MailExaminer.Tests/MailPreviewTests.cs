@@ -11,6 +11,7 @@ using SelriVel.UI.MailPreview;
 using SelriVel.UI.MailPreview.Forms;
 using Xunit;
 using TarroRichTextBox = Tarro.Windows.Forms.RichTextBox;
+using Items = TORTEZA.SysMessagingItems;
 
 /// <summary>The preview of the selected mail (007's MailControl in MainForm), its search-hit highlighting and its attachment previews.</summary>
 public class MailPreviewTests : IDisposable
@@ -140,6 +141,11 @@ public class MailPreviewTests : IDisposable
             Assert.StartsWith("Attachment Preview(travel.eml)", dialogs[1]);
             Assert.Contains("Travel plans", dialogs[1]);
             Assert.EndsWith("| ", dialogs[1]);
+
+            //another kind's items leave nothing of the mail in the preview
+            form.SearchText = "";
+            form.ShowFolderItems(new Items.Folder { m_folderPath = "Mailbox\\Contacts" }, new[] { new Items.ContactItem { FullName = "Ann", Contact_ID = new Items.GenericItemID("r", "m", "f", "c1") } });
+            Assert.DoesNotContain(All(preview), c => c.Visible && c.Text.Contains("Budget"));
         }
     }
 

@@ -25,7 +25,9 @@ public class TxtExportTests
         Assert.Contains("Attachments: plan.txt; note.eml;", text);
         Assert.Contains("Hello Bob, see the plan.", text);
         Assert.Equal("the plan", File.ReadAllText(Path.Combine(folder, "Plan", "0.txt")));
-        Assert.Equal("Inner note", MimeKit.MimeMessage.Load(Path.Combine(folder, "Plan", "1.eml")).Subject);
+        MimeKit.MimeMessage inner = MimeKit.MimeMessage.Load(Path.Combine(folder, "Plan", "1.eml"));
+        Assert.Equal("Inner note", inner.Subject);
+        Assert.Equal("Normal", inner.Headers["X-Priority"]); // an item's importance is Normal unless it says otherwise
         string contact = File.ReadAllText(Path.Combine(folder, "Carl Dunn.txt"));
         Assert.Contains("Email1Address: carl@example.com", contact);
         Assert.Contains("Met at the fair", contact);

@@ -59,7 +59,8 @@ namespace TORTEZA.SysMessagingItems
         public DateTime SentOn { get; set; }
         public DateTime CreationTime { get; set; }
         public DateTime LastModificationTime { get; set; }
-        public int Importance { get; set; }
+        /// <summary>0 low, 1 normal (unless the item says otherwise), 2 high.</summary>
+        public int Importance { get; set; } = 1;
         public int Sensitivity { get; set; }
         public int FlagIcon { get; set; }
         public int FlagStatus { get; set; }

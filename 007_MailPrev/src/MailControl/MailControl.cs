@@ -1264,6 +1264,8 @@ namespace SelriVel.UI.MailPreview
                 richTextBoxFrom.Text = "";
                 this.richTextBoxBody.Text = "";
                 toolStripAttachmentsList.Items.Clear();
+                pnlSubjectValue.Controls.Remove(richTextbox);
+                toolStrip_Tag.Items.Clear();
 
                 richTextBoxBody.Visible = false;
                 webBrowser_Body.Visible = true;

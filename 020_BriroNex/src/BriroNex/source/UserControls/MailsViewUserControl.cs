@@ -519,6 +519,9 @@ namespace GalneVan.Widgets.BriroNex
                 m_CkBox.Size = new Size(16, 16);
 
                 m_CkBox.ThreeState = true;
+                //the click sets the next state itself: Mono's three-state box cycles in another order than .NET's
+                m_CkBox.AutoCheck = false;
+                m_CkBox.Click += (sender1, e1) => { bool bCheck = m_CkBox.CheckState != CheckState.Checked; m_CkBox.CheckState = CheckState.Unchecked; m_CkBox.Checked = bCheck; };
                 m_CkBox.BackColor = Color.Transparent;
 
                 // set checkbox header to center of header cell
