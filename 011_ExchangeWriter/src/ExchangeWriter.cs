@@ -2677,7 +2677,9 @@ namespace TORTEZA.ExchangeWriter
                                     {
                                         if (!string.IsNullOrEmpty(strFileName) && !string.IsNullOrEmpty(m_tempPath))
                                         {
-                                            strFileName = strFileName + objAttachment.Extension;
+                                            //The reader's file name may already end with the extension
+                                            if (!strFileName.EndsWith(objAttachment.Extension + "", StringComparison.OrdinalIgnoreCase))
+                                                strFileName = strFileName + objAttachment.Extension;
                                             // Create Directory if it does not exist.
                                             if (!Directory.Exists(filePath))
                                             {

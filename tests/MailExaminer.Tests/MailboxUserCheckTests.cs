@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using ExportModule;
 using ExportModule.UserControls;
+using Redemption;
 using TORTEZA.SysMessagingItems;
 using Xunit;
 
 // The user check of the live-mailbox exports through the dialogs: the Office 365 administrator checked before his
-// settings are saved, the destination mailbox checked before the export runs (EWS stand-in's mailboxes on disk).
+// settings are saved, the destination mailbox checked before the export runs (EWS stand-in's mailboxes on disk; for
+// Exchange, in the directory stand-in stubs/ActiveDirectory, and the Redemption stand-in's mailboxes).
 [Collection("Office365")]
 public class MailboxUserCheckTests : IDisposable
 {
@@ -54,12 +59,12 @@ public class MailboxUserCheckTests : IDisposable
         }
     }
 
-    static string ExportToOffice365(string mailbox)
+    static string Export(string mailbox, Settings.ExportAs format = Settings.ExportAs.Office365, params GenericMessageItem[] items)
     {
-        using (ExportOptionView view = new ExportOptionView(new Folder { m_folderPath = "\\Export\\Inbox", m_strMailboxName = "Export", m_strFolderName = "Inbox" }, new GenericMessageItem[] { new TaskItem { Subject = "t" } }))
+        using (ExportOptionView view = new ExportOptionView(new Folder { m_folderPath = "\\Export\\Inbox", m_strMailboxName = "Export", m_strFolderName = "Inbox" }, items.Length > 0 ? items : new GenericMessageItem[] { new TaskItem { Subject = "t" } }))
         {
             view.Show();
-            view.sysCmbExportAs.SelectedItem = Settings.ExportAs.Office365;
+            view.sysCmbExportAs.SelectedItem = format;
             view.sysTxtDestination.Text = mailbox;
             return Dialogs.CloseEach(() => view.sysBtnExport.PerformClick()).Single();
         }
@@ -82,10 +87,61 @@ public class MailboxUserCheckTests : IDisposable
     {
         SaveAdmin("pw");
 
-        Assert.Contains(Settings.Message.m_InvalidUser, ExportToOffice365("nobody@contoso.com"));
+        Assert.Contains(Settings.Message.m_InvalidUser, Export("nobody@contoso.com"));
         Assert.False(Directory.Exists(Path.Combine(root, "nobody@contoso.com")));
 
-        Assert.Contains("item(s) exported", ExportToOffice365(Jane)); // the items themselves need the writer's internet check
+        Assert.Contains("item(s) exported", Export(Jane)); // the items themselves need the writer's internet check
         Assert.True(File.Exists(Path.Combine(root, Jane, "Export", "Inbox", "folder.xml")));
+    }
+
+    /// <summary>A port of 127.0.0.1 that nothing listens on.</summary>
+    internal static int FreePort()
+    {
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        return port;
+    }
+
+    [Fact]
+    public void AnExchangeExportIsRefusedForAMailboxNotInTheDirectoryAndReachesTheMailboxOfAUserInIt()
+    {
+        Environment.SetEnvironmentVariable("REDEMPTION_MAILBOX_ROOT", root);
+        int port = FreePort();
+        File.WriteAllText(Path.Combine(root, "users.ldif"), "dn: dc=example,dc=com\nobjectClass: organization\nobjectClass: dcObject\no: example\ndc: example\n\n"
+            + "dn: cn=admin,dc=example,dc=com\nobjectClass: person\ncn: admin\nsn: admin\nuserPassword: secret\n\n"
+            + "dn: cn=jdoe,dc=example,dc=com\nobjectClass: user\ncn: jdoe\nsAMAccountName: jdoe\nmail: jdoe@example.com\n");
+        string directory = StandardReader.Run("sh", Path.Combine(StandardReader.Tests(), "..", "stubs", "ActiveDirectory", "start.sh") + " " + port + " " + Path.Combine(root, "users.ldif")).Last();
+        try
+        {
+            using (ExportSettings settings = new ExportSettings(false, "EXCHANGE"))
+            {
+                settings.Show();
+                LiveExchange exchange = Find<LiveExchange>(settings);
+                exchange.sysChkUseAdminCredential.Checked = true;
+                exchange.sysTxtBxAdminName.Text = "cn=admin,dc=example,dc=com";
+                exchange.sysTxtBxAdminPass.Text = "secret";
+                exchange.sysTxtServerIP.Text = "127.0.0.1";
+                exchange.sysTxtActDirIP.Text = "127.0.0.1:" + port;
+                exchange.comBxExchangeVersion.SelectedItem = "Exchange 2013";
+                Assert.Contains("Settings saved successfully.", Dialogs.CloseEach(() => ((Button)settings.Controls.Find("sysBtnSave", true)[0]).PerformClick()).Single());
+            }
+            Assert.Contains(Settings.Message.m_InvalidUser, Export("nobody", Settings.ExportAs.EXCHANGE));
+            Assert.Contains("3 item(s) exported, 0 failed.", Export("jdoe", Settings.ExportAs.EXCHANGE, WriterItems.Mail("Plan"), WriterItems.Contact("Carl", "Dunn"), WriterItems.Appointment("Review")));
+        }
+        finally
+        {
+            Process.GetProcessById(int.Parse(File.ReadAllText(Path.Combine(directory, "slapd.pid")))).Kill();
+            Directory.Delete(directory, true);
+        }
+
+        RDOSession session = new RDOSession();
+        session.LogonExchangeMailbox("jdoe", "localhost");
+        RDOMail[] saved = session.GetFolderFromPath(@"Export\Inbox").Items.ToArray();
+        Assert.Equal(new[] { "IPM.Note", "IPM.Contact", "IPM.Appointment" }, saved.Select(i => i.MessageClass));
+        Assert.Equal(new[] { "Plan", "ann@example.com", "plan.txt" }, new[] { saved[0].Subject, saved[0].SenderEmailAddress, saved[0].Attachments[1].FileName });
+        Assert.Equal("carl@example.com", ((RDOContactItem)saved[1]).Email1Address);
+        Assert.Equal(new[] { "Review", "Room 4" }, new[] { saved[2].Subject, ((RDOAppointmentItem)saved[2]).Location });
     }
 }

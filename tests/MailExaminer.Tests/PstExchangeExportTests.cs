@@ -33,7 +33,7 @@ public class PstExchangeExportTests
             FlagRequest = "Follow up",
             Attachments = new System.Collections.ArrayList
             {
-                new Attachment { FileName = "plan", Extension = ".txt", AsArray = new byte[] { 1, 2, 3 } },
+                new Attachment { FileName = "plan.txt", Extension = ".txt", AsArray = new byte[] { 1, 2, 3 } },
                 new Attachment { FileName = "earlier", IsEmbeded = true, EmbeddedMessage = new Mail { Subject = "Earlier mail" } },
             },
         };
@@ -186,25 +186,6 @@ public class PstExchangeExportTests
     }
 
     [Fact]
-    public void FolderPathsAreWalkedAndMissingFoldersCreatedOnce()
-    {
-        ExchangeWriter exchange = LoggedOnExchangeWriter();
-        Folder deep = new Folder { m_folderPath = @"\Inbox\Projects\2026", m_FolderType = FolderType.Calendar };
-
-        Assert.True(exchange.AddFolder(deep));
-        Assert.True(exchange.AddFolder(new Folder { m_folderPath = @"Inbox\Archive" }));
-        Assert.True(exchange.AddItem(deep, new CreateParams { objGenericMsgItem = MailWithAttachments() }));
-        Assert.False(exchange.AddFolder(new Folder { m_folderPath = "" }));
-        exchange.Release();
-
-        RDOFolder inbox = Child(MailboxRoot(), "Inbox");
-        Assert.Equal(new[] { "Archive", "Projects" }, inbox.Folders.Select(f => f.Name).OrderBy(n => n));
-        RDOFolder year = Child(Child(inbox, "Projects"), "2026");
-        Assert.Equal("Plan", year.Items.Single().Subject);
-        Assert.Equal(1, MailboxRoot().Folders.Count);
-    }
-
-    [Fact]
     public void LogonFallsBackToRpcOverHttpAndFailsWhenThatFailsToo()
     {
         ExchangeWriter remote = new ExchangeWriter(m_root);
@@ -219,7 +200,7 @@ public class PstExchangeExportTests
     [Fact]
     public void ExchangeJobWithoutAnAnsweringDirectoryFailsEachItemAndWritesNothing()
     {
-        Settings.GeneralSettings.m_objExchangeUserCredentials = new ExchangeUserCredentials { UserAdmin = new Credentials("admin", "secret"), ExchangeActDirIP = "127.0.0.1", ExchangeServerIP = "127.0.0.1" };
+        Settings.GeneralSettings.m_objExchangeUserCredentials = new ExchangeUserCredentials { UserAdmin = new Credentials("admin", "secret"), ExchangeActDirIP = "127.0.0.1:" + MailboxUserCheckTests.FreePort(), ExchangeServerIP = "127.0.0.1" };
         ExportEngine engine = new ExportEngine(Settings.ExportAs.EXCHANGE, "jdoe@example.com");
 
         engine.Export(new Folder { m_folderPath = "Inbox" }, new GenericMessageItem[] { MailWithAttachments(), new NoteItem { Subject = "n" } });

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
@@ -56,7 +57,10 @@ namespace ExportModule.UserControls
         private void CheckIP()
         {
             IPAddress l_objIP;
-            m_bisValidIP = IPAddress.TryParse(sysTxtServerIP.Text, out l_objIP) && IPAddress.TryParse(sysTxtActDirIP.Text, out l_objIP);
+            Uri l_objAD;
+            //The Active Directory address may name its port (127.0.0.1:389), as an LDAP path does
+            m_bisValidIP = IPAddress.TryParse(sysTxtServerIP.Text, out l_objIP) && (IPAddress.TryParse(sysTxtActDirIP.Text, out l_objIP)
+                || Uri.TryCreate("ldap://" + sysTxtActDirIP.Text, UriKind.Absolute, out l_objAD) && l_objAD.PathAndQuery == "/" && IPAddress.TryParse(l_objAD.DnsSafeHost, out l_objIP));
         }
     }
 }
