@@ -71,7 +71,7 @@ namespace MailExaminer
             return loaded;
         }
 
-        /// <summary>The folder's path inside its mailbox, parts separated by '\' (the mailbox's own name first).</summary>
+        /// <summary>The folder's path inside its mailbox as the readers give it: each part after a '\' (the mailbox's own name first).</summary>
         private static string FolderPathInMailbox(string p_strPath, string p_strMailboxName)
         {
             List<string> parts = new List<string>();
@@ -81,7 +81,7 @@ namespace MailExaminer
                 if (dir.Name == p_strMailboxName)
                     break;
             }
-            return string.Join("\\", parts);
+            return "\\" + string.Join("\\", parts);
         }
 
         /// <summary>One .eml or .msg file as a Mail; null (and a log line) when the file holds no mail.</summary>

@@ -219,7 +219,7 @@ public class ItemViewsTests
                     "192.168.1.23 > 198.51.100.7 @ TUE, 05 MAR 2024 02:31:07 -0800",
                     "198.51.100.7 > 10.28.90.11 @ TUE, 05 MAR 2024 02:31:08 -0800",
                 }, Find<ListView>(form, "m_lvHops").Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " > " + i.SubItems[1].Text + " @ " + i.SubItems[2].Text));
-                Assert.Equal("Box\\Inbox", Find<TextBox>(form, "m_txtFolderPath").Text);
+                Assert.Equal("\\Box\\Inbox", Find<TextBox>(form, "m_txtFolderPath").Text);
             }
         }
         finally

@@ -95,7 +95,7 @@ public class MailLoadTests : IDisposable
 
         LoadedFolder inbox = root.SubFolders.Single();
         LoadedFolder sent = inbox.SubFolders.Single();
-        Assert.Equal("Mailbox\\Inbox\\Sent", sent.Folder.m_folderPath);
+        Assert.Equal("\\Mailbox\\Inbox\\Sent", sent.Folder.m_folderPath);
         Assert.Equal("Mailbox", sent.Folder.m_strMailboxName);
         Mail fromEml = inbox.Mails.Single();
         Assert.Equal("Grüße aus Köln", fromEml.Subject);

@@ -118,7 +118,7 @@ public class MailPreviewTests : IDisposable
             Assert.Contains(All(preview).OfType<RichTextBox>(), b => b.Visible && b.Text == "Budget 2021");
             Assert.Equal(MailFolderLoader.Load(m_strRoot).SubFolders[0].Mails[0].SentOn.ToString(), Text(preview, "lblSentOn"));
             Assert.Equal("Hello Bob,\nthe Budget for 2021 is ready (see budget.pdf).", Text(preview, "richTextBoxBody"));
-            Assert.Equal("Mailbox\\Inbox", Text(preview, "richTextBox_FolderPath"));
+            Assert.Equal("\\Mailbox\\Inbox", Text(preview, "richTextBox_FolderPath"));
 
             form.SearchText = "budget hello";
 

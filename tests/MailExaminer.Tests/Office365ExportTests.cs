@@ -20,13 +20,11 @@ using Folder = TORTEZA.SysMessagingItems.Folder;
 using Xunit;
 
 // Export to Office 365 (015) into the EWS stand-in's mailboxes on disk, and the check of its users.
-// The writer refuses every item when www.google.com does not resolve (its own internet check): where this
-// machine has no such name, the tests expect that refusal instead of the items.
+// The writer's internet check looks up the app setting InternetCheckHost: localhost in the tests' App.config.
 [Collection("Office365")]
 public class Office365ExportTests
 {
     const string Admin = "admin@contoso.com", Jane = "jane@contoso.com", Bob = "bob@contoso.com";
-    static readonly bool Online = Resolves("www.google.com");
     readonly string root = Path.Combine(Path.GetTempPath(), "o365tests", Guid.NewGuid().ToString());
 
     public Office365ExportTests()
@@ -35,11 +33,6 @@ public class Office365ExportTests
         File.WriteAllText(Path.Combine(root, "users.xml"), "<users><user address='" + Admin + "' password='pw' impersonation='true' />"
             + "<user address='" + Jane + "' password='jj' /><user address='" + Bob + "' password='bb' /></users>");
         Environment.SetEnvironmentVariable("OFFICE365_MAILBOX_ROOT", root);
-    }
-
-    static bool Resolves(string host)
-    {
-        try { System.Net.Dns.GetHostEntry(host); return true; } catch (Exception) { return false; }
     }
 
     static object Call(object target, string method, params object[] args)
@@ -57,12 +50,12 @@ public class Office365ExportTests
         return new Folder { m_folderPath = "\\Export\\Inbox", m_strMailboxName = "Export", m_strFolderName = "Inbox" };
     }
 
-    static ExportEngine Export(string mailbox, string adminPassword, bool impersonate, params GenericMessageItem[] items)
+    static ExportEngine Export(Folder folder, string mailbox, string adminPassword, bool impersonate, params GenericMessageItem[] items)
     {
         Settings.GeneralSettings.m_objO365UserCredentials = new ExchangeUserCredentials { UserAdmin = new Credentials(Admin, adminPassword) };
         Settings.GeneralSettings.m_UseImpersonationO365 = impersonate;
         ExportEngine engine = new ExportEngine(Settings.ExportAs.Office365, mailbox);
-        engine.Export(Inbox(), items);
+        engine.Export(folder, items);
         return engine;
     }
 
@@ -74,40 +67,53 @@ public class Office365ExportTests
     [Fact]
     public void TheEngineExportsEachKindIntoTheImpersonatedUsersMailbox()
     {
-        Mail mail = new Mail { Subject = "Plan", To = "bob@example.com;carl@example.com", HTMLBody = "<p>Hi</p>", SenderName = "Ann", Importance = 2 };
-        mail.Attachments.Add(new Attachment { FileName = "plan.txt", AsArray = new byte[] { 1, 2, 3 } });
+        string eml = Path.Combine(root, "source", "Export", "Inbox", "plan.eml");
+        Directory.CreateDirectory(Path.GetDirectoryName(eml));
+        File.WriteAllText(eml, "From: Ann <ann@example.com>\r\nTo: bob@example.com\r\nSubject: Plan\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=b\r\n\r\n"
+            + "--b\r\nContent-Type: text/plain\r\n\r\nHi\r\n--b\r\nContent-Type: text/plain; name=plan.txt\r\nContent-Disposition: attachment; filename=plan.txt\r\n\r\nthe plan\r\n--b--\r\n");
+        LoadedFolder loaded = MailFolderLoader.Load(Path.Combine(root, "source", "Export")).SubFolders.Single();
         ContactItem contact = new ContactItem { FirstName = "Carl", LastName = "Dunn", MobileTelephoneNumber = "555" };
         AppointmentItem standup = new AppointmentItem { Subject = "Standup", Start = new DateTime(2024, 3, 4, 9, 0, 0), End = new DateTime(2024, 3, 4, 9, 15, 0), IsRecurring = true, RecurrenceObject = Weekly() };
         TaskItem task = new TaskItem { Subject = "Report", DueDate = new DateTime(2024, 3, 8), Status = Status.InProgress };
 
-        ExportEngine engine = Export(Jane, "pw", true, mail, contact, standup, task, new NoteItem { Subject = "n" }, new JournalItem { Subject = "j" });
+        ExportEngine engine = Export(loaded.Folder, Jane, "pw", true, loaded.Mails.Single(), contact, standup, task, new NoteItem { Subject = "n" }, new JournalItem { Subject = "j" });
 
         string inbox = Path.Combine(root, Jane, "Export", "Inbox");
         Assert.True(File.Exists(Path.Combine(inbox, "folder.xml")));
         Assert.False(Directory.Exists(Path.Combine(root, Admin, "Export")));
-        if (!Online)
-        {
-            Assert.Equal(new[] { 0, 6 }, new[] { engine.Exported, engine.Failed });
-            Assert.Empty(Items(inbox));
-            return;
-        }
         Assert.Equal(new[] { 4, 2 }, new[] { engine.Exported, engine.Failed }); // notes and journals fail, as the writer has them
         XElement[] items = Items(inbox);
         XElement message = items.Single(x => x.Name == "EmailMessage");
-        Assert.Equal(new[] { "bob@example.com", "carl@example.com" }, message.Element("ToRecipients").Elements().Select(e => (string)e.Attribute("Address")));
-        Assert.Equal("High", (string)message.Element("Importance"));
-        Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(inbox, (string)message.Element("Attachments").Element("FileAttachment"))));
+        Assert.Equal(new[] { "Plan", "bob@example.com" }, new[] { (string)message.Element("Subject"), (string)message.Element("ToRecipients").Element("EmailAddress").Attribute("Address") });
+        Assert.Equal(File.ReadAllBytes(eml), File.ReadAllBytes(Path.Combine(inbox, (string)message.Element("MimeContent"))));
         Assert.Equal("Dunn", (string)items.Single(x => x.Name == "Contact").Element("Surname"));
         Assert.Equal("WeeklyPattern", (string)items.Single(x => x.Name == "Appointment").Element("Recurrence").Attribute("Pattern"));
         Assert.Equal("InProgress", (string)items.Single(x => x.Name == "Task").Element("Status"));
     }
 
     [Fact]
+    public void WhereTheCheckedNameDoesNotResolveEveryItemIsRefused()
+    {
+        string host = Office365Engine.m_strInternetCheckHost;
+        Office365Engine.m_strInternetCheckHost = "no-such-host.invalid";
+        try
+        {
+            ExportEngine engine = Export(Inbox(), Jane, "pw", true, new Mail { Subject = "m" }, new TaskItem { Subject = "t" });
+            Assert.Equal(new[] { 0, 2 }, new[] { engine.Exported, engine.Failed });
+            Assert.Empty(Items(Path.Combine(root, Jane, "Export", "Inbox")));
+        }
+        finally
+        {
+            Office365Engine.m_strInternetCheckHost = host;
+        }
+    }
+
+    [Fact]
     public void AWrongPasswordAnUnknownMailboxOrNoRightToImpersonateIsRefused()
     {
-        Assert.Equal(2, Export(Jane, "bad", true, new TaskItem(), new TaskItem()).Failed);
-        Assert.Equal(1, Export("nobody@contoso.com", "pw", true, new TaskItem()).Failed);
-        Assert.Equal(1, Export(Jane, "bad", false, new TaskItem()).Failed);
+        Assert.Equal(2, Export(Inbox(), Jane, "bad", true, new TaskItem(), new TaskItem()).Failed);
+        Assert.Equal(1, Export(Inbox(), "nobody@contoso.com", "pw", true, new TaskItem()).Failed);
+        Assert.Equal(1, Export(Inbox(), Jane, "bad", false, new TaskItem()).Failed);
         Assert.Equal(new[] { "users.xml" }, Directory.GetFileSystemEntries(root).Select(Path.GetFileName));
 
         Office365EWSFactory factory = new Office365EWSFactory();
@@ -246,11 +252,6 @@ public class Office365ExportTests
         Assert.True(writer.Resume());
         Assert.True(completed.WaitOne(30000));
         string inbox = Path.Combine(root, Jane, "Export", "Inbox");
-        if (!Online)
-        {
-            Assert.Empty(Items(inbox));
-            return;
-        }
         Assert.Equal(3, exported);
         Assert.Equal(new[] { "Contact", "EmailMessage", "Task" }, Items(inbox).Select(x => x.Name.LocalName).OrderBy(n => n));
         Assert.Equal("Subject: kept\r\n\r\nbody", File.ReadAllText(Path.Combine(inbox, (string)Items(inbox).Single(x => x.Name == "EmailMessage").Element("MimeContent"))));

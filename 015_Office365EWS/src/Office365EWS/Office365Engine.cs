@@ -38,6 +38,8 @@ namespace Office365EWSWriter
         internal bool isExportStopped;
         internal SerializeParams m_objSerializeParams;
         internal string m_strTempPath;
+        //The name the internet check looks up: the app setting InternetCheckHost, else www.google.com
+        internal static string m_strInternetCheckHost = System.Configuration.ConfigurationManager.AppSettings["InternetCheckHost"] ?? "www.google.com";
         
         // Private Variable(s)
 
@@ -530,7 +532,7 @@ namespace Office365EWSWriter
         {
             try
             {
-                System.Net.IPHostEntry hostEntry = System.Net.Dns.GetHostEntry("www.google.com");
+                System.Net.IPHostEntry hostEntry = System.Net.Dns.GetHostEntry(m_strInternetCheckHost);
                 return true;
             }
             catch (Exception Exception1) 

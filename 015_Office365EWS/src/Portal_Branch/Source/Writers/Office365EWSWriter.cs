@@ -541,7 +541,7 @@ namespace Office365EWSWriter
         {
             try
             {
-                System.Net.IPHostEntry host = Dns.GetHostEntry("www.google.com");
+                System.Net.IPHostEntry host = Dns.GetHostEntry(Office365Engine.m_strInternetCheckHost);
                 return true;
             }
             catch (Exception)
