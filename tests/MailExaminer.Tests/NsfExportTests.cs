@@ -10,6 +10,7 @@ using TORTEZA.SysMessagingItems;
 using Xunit;
 
 // The writer keeps its Notes session in a static field: these tests share one Notes install.
+[Collection("Notes install")]
 public class NsfExportTests : IClassFixture<NsfExportTests.NotesInstall>
 {
     /// <summary>Stands in for a Notes install: the registry values it leaves, its notes.ini and its templates.</summary>

@@ -9,6 +9,8 @@ using Microsoft.Win32;
 using Xunit;
 
 // The internet and Google Apps checks ask outside hosts: these tests leave them off.
+// They write the registry values of a Notes install, as the NSF tests do: not beside those.
+[Collection("Notes install")]
 public class PrerequisiteTests
 {
     static readonly string BinDir = AppDomain.CurrentDomain.BaseDirectory;
