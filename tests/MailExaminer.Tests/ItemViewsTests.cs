@@ -42,8 +42,8 @@ public class ItemViewsTests
 
     static T Find<T>(MainForm p_objForm, string p_strName) where T : Control => (T)p_objForm.Controls.Find(p_strName, true).Single();
 
-    static void ClickRow(DataGridView p_objGrid, int p_iRow) =>
-        typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objGrid, new object[] { new DataGridViewCellEventArgs(1, p_iRow) });
+    static void ClickRow(DataGridView p_objGrid, int p_iRow, int p_iColumn = 1) =>
+        typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objGrid, new object[] { new DataGridViewCellEventArgs(p_iColumn, p_iRow) });
 
     static string[] Tabs(MainForm p_objForm) => Find<TabControl>(p_objForm, "m_tabPreview").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
 
@@ -144,11 +144,9 @@ public class ItemViewsTests
                 SysDataGridView grid = Find<SysDataGridView>(form, "sysDataGridViewMails");
                 CheckBox header = grid.Controls.OfType<CheckBox>().Single();
                 Func<bool[]> ticks = () => grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]).ToArray();
-                Action<int, int> clickCell = (p_iColumn, p_iRow) =>
-                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new DataGridViewCellEventArgs(p_iColumn, p_iRow) });
 
                 Assert.True(header.Enabled);
-                clickCell(0, 0);
+                ClickRow(grid, 0, 0);
                 Assert.Equal(CheckState.Indeterminate, header.CheckState);
                 MouseClick(header);
                 Assert.Equal(new[] { true, true, true, true }, ticks());
@@ -158,9 +156,9 @@ public class ItemViewsTests
                 Assert.Equal(new[] { true, true, true, true }, ticks());
                 MouseClick(header);
 
-                clickCell(0, 0);
-                clickCell(1, 1);
-                clickCell(0, 0);
+                ClickRow(grid, 0, 0);
+                ClickRow(grid, 1);
+                ClickRow(grid, 0, 0);
                 Assert.Equal("m0", form.SelectedItem.Subject);
                 Assert.Equal(CheckState.Unchecked, header.CheckState);
             }
