@@ -77,6 +77,7 @@ namespace MailExaminer
                 Directory.CreateDirectory(Destination);
             string l_strTemp = Path.Combine(Path.GetTempPath(), "MailExaminer", Guid.NewGuid().ToString());
             Directory.CreateDirectory(l_strTemp);
+            string l_strFolderPath = p_objFolder.m_folderPath;
             IWriter l_objWriter = Writers[Format](CreateWriterParams());
             if (l_objWriter == null)
             {
@@ -148,6 +149,8 @@ namespace MailExaminer
             l_objWriter.Release();
             foreach (KeyValuePair<Mail, string> l_objEml in l_dictEmls)
                 l_objEml.Key.m_strEMLFilePath = l_objEml.Value;
+            // the ICS writer renames the folder it is given: the window's folder keeps its path for the next export
+            p_objFolder.m_folderPath = l_strFolderPath;
             try
             {
                 Directory.Delete(l_strTemp, true);

@@ -10,7 +10,9 @@ public class IcsExportTests
     static ExportEngine Export(params GenericMessageItem[] p_items)
     {
         ExportEngine engine = new ExportEngine(Settings.ExportAs.ICS, WriterItems.NewDestination());
-        engine.Export(WriterItems.Folder("Calendar"), p_items);
+        Folder folder = WriterItems.Folder("Calendar");
+        engine.Export(folder, p_items);
+        Assert.Equal("Calendar", folder.m_folderPath); // the next export of the folder finds it where it was
         return engine;
     }
 
