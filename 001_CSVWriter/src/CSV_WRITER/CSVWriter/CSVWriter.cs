@@ -106,6 +106,7 @@ namespace CSVWriter
             m_destination_text_file_for_html = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".txt";
             m_destination_text_file_for_rtf = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".txt";
             m_source_rtf_file = temp_storage + "\\" + System.Guid.NewGuid().ToString() + ".rtf";
+            m_item_bool = false;
 
             object temp = null;
             try
@@ -691,8 +692,11 @@ namespace CSVWriter
             {
                 throw;
             }
-            foreach (CSVExport.CSVExport l_objExport in exportInstance.Values)
-                l_objExport.saveCSVFile();
+            finally
+            {
+                foreach (CSVExport.CSVExport l_objExport in exportInstance.Values)
+                    l_objExport.saveCSVFile();
+            }
         }
 
         #endregion
