@@ -265,7 +265,10 @@ namespace DocxWriter
                         Thread.Sleep(1000);
                     }
                 }
-                m_MailQueue.Enqueue(p_Params);
+                lock (m_QueueLock)
+                {
+                    m_MailQueue.Enqueue(p_Params);
+                }
 
             }
             catch (Exception ex)
@@ -379,6 +382,7 @@ namespace DocxWriter
             try
             {
                 EnqueMail(p_Params);
+                itemCreated = true;
             }
             catch (Exception ex)
             {
@@ -410,6 +414,7 @@ namespace DocxWriter
                     try
                     {
                         objInfo = new ItemInfo();
+                        blnDiskFull = false;
 
                         if (p_Params[index].objGenericMsgItem != null)
                         {
