@@ -22,7 +22,7 @@ namespace DocxWriter
             string emlFileName = string.Empty, emlPath = string.Empty, rtfSavedPath = string.Empty;
 
             m_wordapplication = new Microsoft.Office.Interop.Word.Application();
-            m_wordDoc = new Microsoft.Office.Interop.Word.Document();
+            m_wordDoc = null;
 
             emlFileName = Path.GetFileNameWithoutExtension(SavedFilePath);
             emlPath = Path.GetDirectoryName(SavedFilePath);
