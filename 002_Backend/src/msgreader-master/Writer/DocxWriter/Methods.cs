@@ -423,6 +423,7 @@ namespace DocxWriter
             {
                 MessageClass.ObjLogger.Error("Methods->WriteTemplate :: " + ex.Message);
                 MessageClass.ObjLogger.Error("StackTrace ::" + ex.StackTrace);
+                throw;
             }
         }
         #endregion
@@ -556,8 +557,12 @@ namespace DocxWriter
                     }
                     catch (Exception ex)
                     {
+                        MessageClass.ObjLogger.Error("DOCMethodClass ->ConvertEmailToDoc", ex);
+                        MessageClass.ObjLogger.Error("Stack Strace :: " + ex.StackTrace);
                         if (ex.Message.Contains("There is not enough space on the disk"))
                         {
+                            if (eDriveFullInfo != null)
+                                eDriveFullInfo();
                         }
                     }
                 }
