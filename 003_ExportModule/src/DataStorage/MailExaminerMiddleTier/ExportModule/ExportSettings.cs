@@ -608,7 +608,7 @@ namespace ExportModule
                     pnlControlContainer.Controls.Add(m_objNamingControl);
 
                     sysTblPnl.Controls.Add(pnlControlContainer, 0, sysTblPnl.RowCount - 1);
-                    pControlList.Add("NamingConvention", m_objNamingControl);
+                    pControlList.Add("AttachmentNamingConvention", m_objNamingControl);
                 }
             }
             catch (Exception Ex)
@@ -1914,7 +1914,7 @@ namespace ExportModule
                 if (lControlObj != null)
                 {
                     m_objCategoryControl = (CategoryControl)lControlObj;
-                    if (f_TempExportType == "PDF")
+                    if (f_TempExportType == "PDF" || f_TempExportType=="PRINT")
                         f_TempExportType += "Advance";
                     if (f_TempExportType == "EXCHANGE")
                         f_TempExportType = "ExchangeAdvance";
@@ -2362,7 +2362,7 @@ namespace ExportModule
                     SaveMailboxMappingCSVtoXML(Settings.GeneralSettings.m_strExchCSVFilePath);
                 }
                 else
-                    SaveIsCSVOptoinSelected(!Settings.GeneralSettings.m_strExchUseCSV);
+                    SaveIsCSVOptoinSelected(Settings.GeneralSettings.m_strExchUseCSV);
             }
             catch (Exception)
             {
