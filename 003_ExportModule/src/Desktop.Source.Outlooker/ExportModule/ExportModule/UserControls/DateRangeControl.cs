@@ -78,14 +78,8 @@ namespace ExportModule.UserControls
             try
             {
                 this.DataGrid_DateRange.Rows.Add(new object[] { startdate, enddate });
-                if (!GeneralSettings.FromDateRange.Contains(startdate))
-                {
-                    GeneralSettings.FromDateRange.Add(startdate);
-                }
-                if (!GeneralSettings.ToDateRange.Contains(enddate))
-                {
-                    GeneralSettings.ToDateRange.Add(enddate);
-                }
+                GeneralSettings.FromDateRange.Add(startdate);
+                GeneralSettings.ToDateRange.Add(enddate);
             }
             catch (Exception)
             {
@@ -104,8 +98,17 @@ namespace ExportModule.UserControls
                 foreach (DataGridViewRow row in this.DataGrid_DateRange.SelectedRows)
                 {
                     this.DataGrid_DateRange.Rows.RemoveAt(row.Index);
-                    GeneralSettings.FromDateRange.Remove((DateTime) row.Cells[0].Value);
-                    GeneralSettings.ToDateRange.Remove((DateTime) row.Cells[1].Value);
+                    DateTime startdate = (DateTime) row.Cells[0].Value;
+                    DateTime enddate = (DateTime) row.Cells[1].Value;
+                    for (int i = 0; i < GeneralSettings.FromDateRange.Count; i++)
+                    {
+                        if (GeneralSettings.FromDateRange[i].Equals(startdate) && GeneralSettings.ToDateRange[i].Equals(enddate))
+                        {
+                            GeneralSettings.FromDateRange.RemoveAt(i);
+                            GeneralSettings.ToDateRange.RemoveAt(i);
+                            break;
+                        }
+                    }
                 }
             }
             catch (Exception)
