@@ -175,7 +175,8 @@ namespace ExportModule.UserControls
                 {
                     if (bool.Parse(node.Attributes[Settings.XMLDoc.m_strVisibility].Value))
                     {
-                        objAttachmentPreference = new AttachmentPreference();
+                        if (null == objAttachmentPreference)
+                            objAttachmentPreference = new AttachmentPreference();
                         if (!controlList.ContainsKey("AttachmentPreference"))
                             controlList.Add("AttachmentPreference", objAttachmentPreference);
                     }
