@@ -191,7 +191,7 @@ namespace CSVExport
             if (temp.Contains("\"") && temp.Contains(","))
             {
                 temp = temp.Replace("\"", "\"\"");
-                temp = "\" " + temp + " \" ";
+                temp = "\"" + temp + "\"";
             }
             else
             {
