@@ -392,8 +392,8 @@ namespace TORTEZA.ICSWriter
                             + "X-MS-OLK-AUTOFILLLOCATION:FALSE\r\n" + "X-MS-OLK-CONFTYPE:0\r\n";
                         strContent += getAlarmData();
                         strContent += getStatusData();
-                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         strContent += getHTMLBodyData();
+                        strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                         //appending generic details
                         addToFile(strPath, strContent);
                     }
@@ -487,8 +487,8 @@ namespace TORTEZA.ICSWriter
                         + "X-MS-OLK-AUTOFILLLOCATION:FALSE\r\n" + "X-MS-OLK-CONFTYPE:0\r\n";
                     strContent += getAlarmData();
                     strContent += getStatusData();
-                    strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                     strContent += getHTMLBodyData();
+                    strContent += "END:VEVENT\r\n" + "END:VCALENDAR\r\n";
                     ics = System.Text.Encoding.UTF8.GetBytes(strContent); 
                    
                 }
@@ -524,6 +524,7 @@ namespace TORTEZA.ICSWriter
             {
                 m_objLogFile.LogError(CLASS_NAME, METHOD_NAME, "ConvertToICS class -> SaveIcs() : " + e.Message);
                 m_objLogFile.LogError(CLASS_NAME, METHOD_NAME, "Stack Strace :: " + e.StackTrace);
+                throw;
             }
         }
 
@@ -554,9 +555,10 @@ namespace TORTEZA.ICSWriter
                 }
 
                 //rename while the file already exists
+                string strBase = strTemp;
                 while (File.Exists(strTemp) == true)
                 {
-                    strTemp = m_DestinationFolderPath + @"\" + Path.GetFileNameWithoutExtension(strTemp) + Convert.ToString(++counter) + ".ics";
+                    strTemp = Path.Combine(Path.GetDirectoryName(strBase), Path.GetFileNameWithoutExtension(strBase) + Convert.ToString(++counter) + ".ics");
                 }
             }
             catch (ICSWriterException ex)
