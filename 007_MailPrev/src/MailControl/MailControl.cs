@@ -128,7 +128,7 @@ namespace SelriVel.UI.MailPreview
                     }
                     else
                     {
-                        tableLayout_Header.RowStyles[4] = new RowStyle(SizeType.Percent);
+                        tableLayout_Header.RowStyles[4] = new RowStyle(SizeType.Absolute, 22F);
                     }
                 }
                 catch (Exception Ex)
@@ -648,6 +648,7 @@ namespace SelriVel.UI.MailPreview
                             {
                                 objAttachmentPreview = new AttachmentPreview(attachmentName, null, m_PreviewAttachmentInControl, null);
                                 objAttachmentPreview.ShowDialog();
+                                return;
                             }
                           
                         }
