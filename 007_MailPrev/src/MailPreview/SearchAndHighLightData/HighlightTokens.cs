@@ -141,6 +141,8 @@ namespace SelriVel.UI.MailPreview
             catch (Exception objException)
             {
                 MessageClass.m_objLogFile.LogError("HighlightTokens", "HighLightRichTextBox", objException);
+                if (p_objRichTextBox != null)
+                    p_objRichTextBox.Visible = true;
             }
         }
         /// <summary>
