@@ -98,8 +98,15 @@ namespace TORTEZA.MessagingHelper
                             enc = System.Text.Encoding.GetEncoding("utf-8");
                         else
                         {
-                            enc = System.Text.Encoding.GetEncoding(encoding);
-                            msg.BodyEncoding = enc;
+                            try
+                            {
+                                enc = System.Text.Encoding.GetEncoding(encoding);
+                                msg.BodyEncoding = enc;
+                            }
+                            catch (ArgumentException)
+                            {
+                                enc = System.Text.Encoding.GetEncoding("utf-8");
+                            }
                         }
                     }
                     strbodyRTF = enc.GetString(p_emailItem.ByteArrHtmlBody);
