@@ -460,6 +460,7 @@ namespace TORTEZA.MessagingHelper
                 catch (Exception ex)
                 {
                     m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
+                    return false;
                 }
             }
             finally
@@ -508,7 +509,7 @@ namespace TORTEZA.MessagingHelper
                 catch (Exception ex)
                 {
                     m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
-
+                    return false;
                 }
                 finally
                 {
@@ -522,6 +523,7 @@ namespace TORTEZA.MessagingHelper
             else
             {
                 m_objLogFile.Info("File does not Exists.");
+                return false;
             }
 
 
@@ -550,6 +552,7 @@ namespace TORTEZA.MessagingHelper
                     catch(Exception ex)
                     {
                         m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
+                        return bResult;
                     }
                 }
                 else 
