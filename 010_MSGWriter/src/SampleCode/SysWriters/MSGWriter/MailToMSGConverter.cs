@@ -204,10 +204,10 @@ namespace MSGWriter
             if (this.m_DriveFullInfoHandler != null)
               this.m_DriveFullInfoHandler();
             Thread.Sleep(30000);
-            this.convertMailToMSG_2(ObjParams, out SavedFilePath, out FileNameChanged, out OriginalPath);
+            result = this.convertMailToMSG_2(ObjParams, out SavedFilePath, out FileNameChanged, out OriginalPath);
             flag1 = false;
           }
-          if (!flag1)
+          if (flag1)
             result = this.RetryIfIOError(destinationFilePath, (Mail) ObjParams.objGenericMsgItem, out SavedFilePath);
         }
         catch (Exception ex)
