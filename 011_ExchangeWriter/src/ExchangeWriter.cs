@@ -151,6 +151,10 @@ namespace TORTEZA.ExchangeWriter
                 connected = m_rdoSession.LoggedOn;
             }
 
+            if (!connected && m_rdoSession != null)
+            {
+                connected = m_rdoSession.LoggedOn;
+            }
             return connected;
         }
 
@@ -274,6 +278,20 @@ namespace TORTEZA.ExchangeWriter
                     adSearcher.SearchRoot = de;
                     adSearcher.SearchScope = SearchScope.Subtree;
                     serverName = adSearcher.SearchRoot.Name;
+                    SearchResult adResult = adSearcher.FindOne();
+                    if (adResult != null && adResult.Properties[Constants.General.MS_EXCHANGE_HOME_SERVER_NAME].Count > 0)
+                    {
+                        string homeServer = adResult.Properties[Constants.General.MS_EXCHANGE_HOME_SERVER_NAME][0].ToString();
+                        if (homeServer.ToUpper().LastIndexOf("CN=") > 0)
+                        {
+                            homeServer = homeServer.Substring(homeServer.ToUpper().LastIndexOf("CN="));
+                            homeServer = homeServer.ToUpper().Replace("CN=", "");
+                        }
+                        if (!string.IsNullOrEmpty(homeServer))
+                        {
+                            serverName = homeServer;
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -2437,6 +2455,10 @@ namespace TORTEZA.ExchangeWriter
                             {
                                 p_rdoMailItem.set_Fields("http://schemas.microsoft.com/mapi/proptag/0x10130102", p_mailItem.ByteArrHtmlBody);
                             }
+                            else if (!string.IsNullOrEmpty(p_mailItem.HTMLBody))
+                            {
+                                p_rdoMailItem.HTMLBody = p_mailItem.HTMLBody;
+                            }
                         }
                         else if (!string.IsNullOrEmpty(p_mailItem.HTMLBody))
                         {
@@ -2673,7 +2695,7 @@ namespace TORTEZA.ExchangeWriter
                                             ((RDOMail)p_rdoMailItem).Attachments.Add(MsgItem1, rdoAttachmentType.olEmbeddeditem, iCtr, strFileName);
                                         }
                                     }
-                                    else
+                                    else if (!objAttachment.Hidden || objAttachment.AttachmentContactPhoto)
                                     {
                                         if (!string.IsNullOrEmpty(strFileName) && !string.IsNullOrEmpty(m_tempPath))
                                         {
@@ -2797,6 +2819,10 @@ namespace TORTEZA.ExchangeWriter
                     if (iStart != -1)
                     {
                         iStart += sStart.Length;
+                        if (iStart < p_strHtmlBody.Length && p_strHtmlBody[iStart] == '"')
+                        {
+                            iStart++;
+                        }
                         iEnd = p_strHtmlBody.IndexOf(@"""", iStart + 1);
                         if (iEnd == -1)
                         {
