@@ -85,7 +85,7 @@ namespace TORTEZA.ExchangeWriter
                 m_objLogFile.LogError("ExchangeFactory", "CreateInstance", exchOpenEx.Message);
                 m_objLogFile.LogError("ExchangeFactory", "CreateInstance", exchOpenEx.StackTrace);
             }
-            return m_objExchWriter;
+            return null;
         }
     }
 }
