@@ -110,7 +110,7 @@ namespace MHTWriter
                             {
                                 if (!string.IsNullOrEmpty(SavedAttachmentFilePath))
                                 {
-                                    strHyperLink += "  ,  <a href= '" + SavedAttachmentFilePath + "'>" + AttachmentNameWithExtension + "</a>";
+                                    strHyperLink += "  ,  <a href= '" + System.Net.WebUtility.HtmlEncode(SavedAttachmentFilePath) + "'>" + System.Net.WebUtility.HtmlEncode(AttachmentNameWithExtension) + "</a>";
                                 }
                             }
                         }
@@ -460,11 +460,11 @@ namespace MHTWriter
 
                 result = Regex.Replace(result, @"<( )*script([^>])*>", "<script>", RegexOptions.IgnoreCase);
                 result = Regex.Replace(result, @"(<( )*(/)( )*script( )*>)", "</script>", RegexOptions.IgnoreCase);
-                result = Regex.Replace(result, "(<script>).*(</script>)", string.Empty, RegexOptions.IgnoreCase);
+                result = Regex.Replace(result, "(<script>).*?(</script>)", string.Empty, RegexOptions.IgnoreCase);
 
                 result = Regex.Replace(result, @"<( )*style([^>])*>", "<style>", RegexOptions.IgnoreCase);
                 result = Regex.Replace(result, @"(<( )*(/)( )*style( )*>)", "</style>", RegexOptions.IgnoreCase);
-                result = Regex.Replace(result, "(<style>).*(</style>)", string.Empty, RegexOptions.IgnoreCase);
+                result = Regex.Replace(result, "(<style>).*?(</style>)", string.Empty, RegexOptions.IgnoreCase);
 
                 result = Regex.Replace(result, @"<( )*td([^>])*>", "\t", RegexOptions.IgnoreCase);
 
@@ -480,7 +480,7 @@ namespace MHTWriter
 
                 result = Regex.Replace(result, @"<[^>]*>", string.Empty, RegexOptions.IgnoreCase);
 
-                result = Regex.Replace(result, @" ", " ", RegexOptions.IgnoreCase);
+                result = Regex.Replace(result, @"&nbsp;", " ", RegexOptions.IgnoreCase);
 
                 result = Regex.Replace(result, @"&bull;", " * ", RegexOptions.IgnoreCase);
                 result = Regex.Replace(result, @"&lsaquo;", "<", RegexOptions.IgnoreCase);
@@ -1658,7 +1658,7 @@ namespace MHTWriter
                                         string ContentID = objEmail.AddRelatedData(AttachNameWithExtension, File.ReadAllBytes(objEmbededMail.m_strEMLFilePath));
                                         DeleteFile(objEmbededMail.m_strEMLFilePath);
                                         ContentID = ContentID.Replace("CID-", "cid:");
-                                        strHyperLink += "  ,  <a href=" + ContentID + ">" + AttachNameWithExtension + "</a>";
+                                        strHyperLink += "  ,  <a href=" + ContentID + ">" + System.Net.WebUtility.HtmlEncode(AttachNameWithExtension) + "</a>";
                                     }
                                 }
                             }
@@ -1666,12 +1666,12 @@ namespace MHTWriter
                             {                                
                                 objEmail.AddDataAttachment(AttachNameWithExtension, objAttachment.AsArray);
                                 string ContentID = objEmail.AddRelatedData(AttachNameWithExtension, objAttachment.AsArray);
-                                BoundaryIndex = BoundaryIndex + 1;
+                                BoundaryIndex = objEmail.NumAttachments - 1;
                                 ContentID = ReplaceCIDKeyWordWithEmptyString(ContentID);
                                 objEmail.AddAttachmentHeader(BoundaryIndex, "Content-ID", ContentID);
 
                                 ContentID = AddCIDKeywordToContentID(ContentID);
-                                strHyperLink += "  ,  <a href=" + ContentID + ">" + AttachNameWithExtension + "</a>" ;
+                                strHyperLink += "  ,  <a href=" + ContentID + ">" + System.Net.WebUtility.HtmlEncode(AttachNameWithExtension) + "</a>" ;
                             }                            
                         }
                         catch (Exception ex)
@@ -1751,8 +1751,11 @@ namespace MHTWriter
                 Chilkat.Mht objMHT = new Chilkat.Mht();
                 objMHT.HtmlToMHTFile(HtmlContent, MHTFilePath);
             }
-            catch (Exception)
-            {               
+            catch (Exception Ex)
+            {
+                MessageClass.ObjLogger.Error("Methods->CreateMHT :: ", Ex);
+                MessageClass.ObjLogger.Error("StackTrace :: " + Ex.StackTrace);
+                throw;
             }
         }
 
