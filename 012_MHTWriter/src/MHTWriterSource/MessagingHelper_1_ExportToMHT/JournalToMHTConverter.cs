@@ -207,7 +207,7 @@ namespace MHTWriter
                 objMethods.AddHtmlHeaderDetails(CSSFilePath, ref sb);
 
                 //Step2: Add the Journal Item Subject as a heading in the protented MHT file
-                sb.Append("<h1 align=center>" + objJournalItem.Subject + "</h1>");
+                sb.Append("<h1 align=center>" + System.Net.WebUtility.HtmlEncode(objJournalItem.Subject) + "</h1>");
 
                 sb.Append("<table border=1 align=center>");
 
