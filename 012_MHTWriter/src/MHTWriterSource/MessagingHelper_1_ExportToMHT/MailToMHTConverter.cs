@@ -183,7 +183,7 @@ namespace MHTWriter
                         {
                             foreach (Attachment ObjAttachment in ObjParams.objGenericMsgItem.Attachments)
                             {
-                                string FilePath = DirectoryPath + Path.DirectorySeparatorChar + ObjAttachment.DisplayName;                                
+                                string FilePath = DirectoryPath + Path.DirectorySeparatorChar + RemoveInvalidCharsFromFileName(ObjAttachment.DisplayName);                                
 
                                 //If file path does not end with the attachment extension, then append the extension
                                 if (!String.IsNullOrEmpty(ObjAttachment.Extension) && FilePath.EndsWith(ObjAttachment.Extension) == false)
@@ -236,7 +236,7 @@ namespace MHTWriter
                                     }
                                     else
                                     {
-                                        FilePath = DirectoryPath + Path.DirectorySeparatorChar + ObjAttachment.DisplayName + Count++;
+                                        FilePath = DirectoryPath + Path.DirectorySeparatorChar + RemoveInvalidCharsFromFileName(ObjAttachment.DisplayName) + Count++;
                                         using (fs = new FileStream(FilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.Write))
                                         {
                                             fs.Write(ObjAttachment.AsArray, 0, ObjAttachment.AsArray.Length);
