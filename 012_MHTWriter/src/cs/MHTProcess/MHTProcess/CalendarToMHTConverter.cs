@@ -271,7 +271,7 @@ namespace MHTWriter
 
                     case "busystatus":
                         strValue = objMethods.GetBusyString(objAppointmentItem.BusyStatus);
-                        bString = false;
+                        bString = true;
                         break;
 
                     case "importance":
@@ -286,6 +286,7 @@ namespace MHTWriter
 
                     case "recurrencetype":
                         strValue = objMethods.GetRecurrenceTypeString(objAppointmentItem.RecurrenceType);
+                        bString = true;
                         break;
 
                     case "recurrenceobject":
