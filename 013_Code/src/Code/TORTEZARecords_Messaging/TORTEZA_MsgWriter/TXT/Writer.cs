@@ -45,11 +45,11 @@ namespace TxtWriter
                 //txt file creation 
                 SavedFilePath = p_objParams.DestinationFolderPath.TrimEnd(new char[] { '\\' }) + @"\" + strSaveFileNameWithoutExtn + ".txt";
                 journalFormattedTxt = getJournalFormattedTxt(p_objParams);
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
                TxtFileCreationSucceeded = writeFileToDisk(SavedFilePath, f_diskFullInfo, journalFormattedTxt);
 
                 //attachment saving 
-                saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
+                TxtFileCreationSucceeded &= saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
                
             }
             catch (Exception excGeneralError)
@@ -81,6 +81,7 @@ namespace TxtWriter
                 foreach (string AddPropertyTxt in m_objHelper.m_ObjJournalList)
                 {
                     sMethodProName = AddPropertyTxt;
+                    objValue = null;
                     try
                     {
                         objValue = tGenericMsgType.GetProperty(sMethodProName).GetValue(objGenericMsgItem);
@@ -233,6 +234,8 @@ namespace TxtWriter
                     }
                     catch (Exception excError)
                     {
+                        Message.m_objLogger.Error(CLASS_NAME + "->" + sFuncName + " :: ", excError);
+                        Message.m_objLogger.Error("StackTrace :: " + excError.StackTrace);
                         if (excError.Message.Contains("There is not enough space on the disk"))
                         {
                             raiseEvent();
