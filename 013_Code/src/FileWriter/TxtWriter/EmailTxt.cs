@@ -38,9 +38,10 @@ namespace TxtWriter
                 DestinationFileName = m_objHelper.RemoveInvalidCharsFromFileName(p_objParams.DestinationFileNameWithoutExtension);
                 DestinationFilePath = p_objParams.DestinationFolderPath.TrimEnd('\\') + @"\" + DestinationFileName + ".txt";
                 strMailContent = generateEmailTxtWithMailObject(p_objParams,f_diskFullInfo);
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref DestinationFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref DestinationFilePath);
                 success=writeFileToDisk(DestinationFilePath,f_diskFullInfo,strMailContent);
-                saveAttachmentToDisk(DestinationFilePath,p_objParams.objGenericMsgItem, f_diskFullInfo);
+                SavedFilePath = DestinationFilePath;
+                success = saveAttachmentToDisk(DestinationFilePath,p_objParams.objGenericMsgItem, f_diskFullInfo) && success;
             }
             catch (Exception ex)
             {
@@ -123,6 +124,8 @@ namespace TxtWriter
                         }
                         else
                         {
+                            Message.m_objLogger.Error("EmailTxt->" + funcName + " :: ", ex);
+                            Message.m_objLogger.Error("StackTrace :: " + ex.StackTrace);
                             success = false;
                             break;
                         }
