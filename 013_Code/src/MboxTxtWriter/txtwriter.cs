@@ -64,6 +64,10 @@ namespace TxtWriter
                                     String FolderName = m_objHelper.RemoveInvalidCharsFromFileName(arrayOfFolders[i]);
                                     _emailFolderPath = CreateFolder(_emailFolderPath, FolderName, out isCreated);
                                     folderCreated = isCreated;
+                                    if (_emailFolderPath == null)
+                                    {
+                                        break;
+                                    }
                                 }
                                 catch (Exception)
                                 {
