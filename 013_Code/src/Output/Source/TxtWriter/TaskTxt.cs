@@ -58,10 +58,10 @@ namespace TxtWriter
                 strFileNameWithoutExtension = m_objHelper.RemoveInvalidCharsFromFileName(p_objParams.DestinationFileNameWithoutExtension);
                 SavedFilePath = p_objParams.DestinationFolderPath.TrimEnd('\\') + "\\" + strFileNameWithoutExtension + ".txt";
                 content = getTasksFormattedTxt(p_objParams);
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
                 blnReturnValue = writeFileToDisk(SavedFilePath, f_diskFullInfo, content);
                 //As we are exporting properties to txt files, we need to export ,if any Attachments found..
-                saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
+                blnReturnValue = saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo) && blnReturnValue;
             }
             catch (Exception ex)
             {
@@ -106,6 +106,7 @@ namespace TxtWriter
                     }
                     catch (Exception)
                     {
+                        val = null;
                     }
                     #endregion Get Data.
 
@@ -302,6 +303,8 @@ namespace TxtWriter
                     }
                     catch (Exception exWrite)
                     {
+                        Message.m_objLogger.Error(CLASS_NAME + "->" + strMethodNameString + " :: ", exWrite);
+                        Message.m_objLogger.Error("StackTrace :: " + exWrite.StackTrace);
                         if (exWrite.Message.Contains("There is not enough space on the disk"))
                         {
                             raiseEvent();
