@@ -37,11 +37,11 @@ namespace TxtWriter
                 m_strAppointmentContent = getAppointmentTxt(p_objParams);
 
                 //Handle for the MAX PATH CHear....
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
 
                 success = writeFileToDisk(SavedFilePath, f_diskFullInfo, m_strAppointmentContent);
 
-                saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
+                success &= saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
             }
             catch (Exception ex)
             {
@@ -79,6 +79,7 @@ namespace TxtWriter
                     }
                     catch (Exception)
                     {
+                        CalendarPropertyValue = null;
                     }
                     if (CalendarPropertyName == "HTMLBody" && CalendarPropertyValue != null && appendBody)
                     {
@@ -237,6 +238,8 @@ namespace TxtWriter
                     }
                     catch (Exception expInner)
                     {
+                        Message.m_objLogger.Error("AppointmentTxt->" + methodName + " :: ", expInner);
+                        Message.m_objLogger.Error("StackTrace :: " + expInner.StackTrace);
                         if (expInner.Message.Contains("There is not enough space on the disk"))
                         {
                             raiseEvent();
