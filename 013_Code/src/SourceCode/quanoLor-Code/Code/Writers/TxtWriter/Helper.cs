@@ -401,7 +401,7 @@ namespace TxtWriter
                                                                       @"(<( )*(/)( )*script( )*>)", "</script>",
                                                                       RegexOptions.IgnoreCase);
                 result = Regex.Replace(result,
-                                                                      @"(<script>).*(</script>)", string.Empty,
+                                                                      @"(<script>).*?(</script>)", string.Empty,
                                                                       RegexOptions.IgnoreCase);
 
                 // remove all styles (prepare first by clearing attributes)
@@ -412,7 +412,7 @@ namespace TxtWriter
                                                                       @"(<( )*(/)( )*style( )*>)", "</style>",
                                                                       RegexOptions.IgnoreCase);
                 result = Regex.Replace(result,
-                                                                      "(<style>).*(</style>)", string.Empty,
+                                                                      "(<style>).*?(</style>)", string.Empty,
                                                                       RegexOptions.IgnoreCase);
 
                 // insert tabs in spaces of <td> tags
@@ -447,7 +447,7 @@ namespace TxtWriter
 
                 // replace special characters:
                 result = Regex.Replace(result,
-                                                                      @" ", " ",
+                                                                      @"&nbsp;", " ",
                                                                       RegexOptions.IgnoreCase);
 
                 result = Regex.Replace(result,
