@@ -45,13 +45,13 @@ namespace TxtWriter
 
                 content = getNotesFormattedTxt(p_objParams);
 
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
 
                 // write content to file
                 blnStatus = writeFileToDisk(SavedFilePath, f_diskFullInfo, content);
 
                 // saving attachment to disk
-                saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo);
+                blnStatus = saveAttachmentToDisk(SavedFilePath, p_objParams.objGenericMsgItem, f_diskFullInfo) && blnStatus;
             }
             catch (Exception ex)
             {
@@ -226,6 +226,8 @@ namespace TxtWriter
                     }
                     catch (Exception sEx)
                     {
+                        Message.m_objLogger.Error(CLASS_NAME + "->" + METHOD_NAME + " :: " + attachmentFileName + " :: ", sEx);
+                        Message.m_objLogger.Error("StackTrace :: " + sEx.StackTrace);
                         if (sEx.Message.Contains("There is not enough space on the disk"))
                         {
                             raiseEvent();
