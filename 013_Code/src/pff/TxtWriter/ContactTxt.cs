@@ -52,11 +52,11 @@ namespace TxtWriter
 
                 strContactstxt = getContatcsFormattedTxt(p_objParams);
 
-                GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
+                FileNameChanged = GetShortFilePathIfExceedsLongPath(p_objParams.ShortFolderPath, ref SavedFilePath);
 
                 blSaveFile = writeFileToDisk(SavedFilePath, f_diskFullInfo, strContactstxt);
 
-                saveAttachmentToDisk(SavedFilePath,p_objParams.objGenericMsgItem, f_diskFullInfo);
+                blSaveFile = saveAttachmentToDisk(SavedFilePath,p_objParams.objGenericMsgItem, f_diskFullInfo) && blSaveFile;
             }
             catch (Exception ex)
             {
@@ -267,6 +267,8 @@ namespace TxtWriter
                     }
                     catch (Exception ex)
                     {
+                        Message.m_objLogger.Error(CLASS_NAME + "->" + strMethodName + " :: ", ex);
+                        Message.m_objLogger.Error("StackTrace :: " + ex.StackTrace);
                         if (ex.Message.Contains("There is not enough space on the disk"))
                         {
                             raiseEvent();
