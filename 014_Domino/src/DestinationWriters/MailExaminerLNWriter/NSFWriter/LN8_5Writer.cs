@@ -216,6 +216,7 @@ namespace TORTEZA.NSFWriter
             NSFWriterParams p_objCreateParams = null;
             try
             {
+                m_objMode = p_objCreateParam.objMode;
                 if (p_objCreateParam.GetType() == typeof(TORTEZA.Writer.SysWriterCommon.NSFWriterParams))
                 {
                     p_objCreateParams = (TORTEZA.Writer.SysWriterCommon.NSFWriterParams)p_objCreateParam;
@@ -229,7 +230,6 @@ namespace TORTEZA.NSFWriter
                 }
                 m_DestionationPath = p_objCreateParam.p_strPath;
 
-                m_objMode = p_objCreateParam.objMode;
                 m_Size = p_objCreateParam.SizeLimit;
                 m_IsHTML = p_objCreateParam.IsHtml;
                 this.eDriveFullInfo += new ExportDriveFullInfo(LN8_5Writer_eDriveFullInfo);
@@ -793,6 +793,7 @@ namespace TORTEZA.NSFWriter
             catch (Exception ex)
             {
 
+                f_IsValid = false;
                 m_objLogFile.LogError("LN8_5Writer", "Add()", ex);
                 if (ex.Message.Contains("Insufficient disk space"))
                 {
@@ -826,6 +827,7 @@ namespace TORTEZA.NSFWriter
             uint closeDontDeleteFlag = 2;
             uint completeItemFlag = 4;
             NotesView NViewMail = null;
+            bool isAdded = false;
             try
             {
                 if (m_LotusNotesSession == null)
@@ -864,7 +866,9 @@ namespace TORTEZA.NSFWriter
 
 
 
-                        MIMEStreamItemize(this.m_NoteHandle, MIME_ITEM_SRC, 0, closeDontDeleteFlag | completeItemFlag, dest_hMIMEStream);
+                        ushort itemizeStatus = MIMEStreamItemize(this.m_NoteHandle, MIME_ITEM_SRC, 0, closeDontDeleteFlag | completeItemFlag, dest_hMIMEStream);
+                        isAdded = itemizeStatus == 0 && NSFNoteUpdate(this.m_NoteHandle, 0) == 0;
+                        NSFNoteClose(this.m_NoteHandle);
                     }
                     catch (Exception ex)
                     {
@@ -877,7 +881,7 @@ namespace TORTEZA.NSFWriter
             {
                 m_objLogFile.LogError("LN8_5Writer", funName, ex);
             }
-            return true;
+            return isAdded;
 
         }
 
@@ -1083,8 +1087,7 @@ namespace TORTEZA.NSFWriter
 
                             if (objMail.m_objMail != null)
                             {
-                                writeMailToNsf(p_objMail, p_strFolder);
-                                flagtocon = true;
+                                flagtocon = writeMailToNsf(objMail.m_objMail, p_strFolder);
                             }
                             else
                             {
@@ -1097,6 +1100,10 @@ namespace TORTEZA.NSFWriter
                             flagtocon = false;
                             m_objLogFile.LogInformation("unsuccesfull conversion eml to mail object(sysmesagingitem)");
                         }
+                    }
+                    else
+                    {
+                        flagtocon = false;
                     }
 
                 }
@@ -2061,6 +2068,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception ex)
             {
+                flag = false;
                 m_objLogFile.LogError("LN8_5Writer", "writeMailToNsf", ex);
             }
             return flag;
@@ -2321,12 +2329,12 @@ namespace TORTEZA.NSFWriter
 
 
                     TaskDoc = assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Form, "Task");
-                    if (obj_Task.StartDate != DateTime.Now)
+                    if (obj_Task.StartDate != DateTime.MinValue)
                     {
                         TaskDoc.AppendItemValue(CommonItemLiterals.STARTDATE, obj_Task.StartDate);
                     }
 
-                    if (obj_Task.DueDate != DateTime.Now)
+                    if (obj_Task.DueDate != DateTime.MinValue)
                     {
                         TaskDoc.AppendItemValue(CommonTaskLiterals.DueDate, obj_Task.DueDate);
                     }
@@ -2607,6 +2615,8 @@ namespace TORTEZA.NSFWriter
                         }
                         catch (Exception ex)
                         {
+                            flag = false;
+                            m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToMailDoc", ex);
                         }
                     }
                     else
@@ -3264,10 +3274,10 @@ namespace TORTEZA.NSFWriter
             try
             {
                 Recurrence Reccurence_Record = p_objCal.RecurrenceObject;
-                CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
-                CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
                 if (Reccurence_Record != null)
                 {
+                    CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
+                    CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
                     switch (Reccurence_Record.RecurrencePattern)
                     {
                         case RecType.RecursDaily:
