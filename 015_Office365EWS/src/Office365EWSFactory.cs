@@ -77,6 +77,7 @@ namespace Office365EWSWriter
             catch (Exception err)
             {
                 m_objLogFile.LogError("Office365EWSFactory", "CreateInstance", err);
+                return null;
             }
             return writerOffice365;
         }
