@@ -187,6 +187,7 @@ namespace Office365EWSWriter
             {
                 if (m_isItemSerialised)
                 {
+                    m_objOffice365Engine.eve_ExportDeserialisedObj -= new Office365Engine.ExportDeserialisedObj(ExportSerializdsItem);
                     m_objOffice365Engine.eve_ExportDeserialisedObj += new Office365Engine.ExportDeserialisedObj(ExportSerializdsItem);
                     m_noOfSerItem = m_objOffice365Engine.m_noOfSerItem;
                     retval = m_objOffice365Engine.DeSerializeObjects(SerializeobjPath);
@@ -413,14 +414,14 @@ namespace Office365EWSWriter
                             {
                                 m_objArrParams[0].f_Folder = p_objFolder;
                                 m_objArrParams[0].f_objCreateParams = objTempParams;
-                                System.Threading.ThreadPool.QueueUserWorkItem(ThreadPoolCallBack, m_objArrParams[0]);
+                                System.Threading.ThreadPool.QueueUserWorkItem(ThreadPoolCallBack, CopyThreadParams(m_objArrParams[0]));
                                 m_intFlag = 1;
                             }
                             else
                             {
                                 m_objArrParams[1].f_Folder = p_objFolder;
                                 m_objArrParams[1].f_objCreateParams = objTempParams;
-                                System.Threading.ThreadPool.QueueUserWorkItem(ThreadPoolCallBack, m_objArrParams[1]);
+                                System.Threading.ThreadPool.QueueUserWorkItem(ThreadPoolCallBack, CopyThreadParams(m_objArrParams[1]));
                                 m_intFlag = 0;
                             }
                         }
@@ -435,6 +436,21 @@ namespace Office365EWSWriter
             return retval;
         }
 
+        private ThreadParams CopyThreadParams(ThreadParams p_objSource)
+        {
+            ThreadParams objCopy = new ThreadParams();
+            objCopy.f_objFolderID = p_objSource.f_objFolderID;
+            objCopy.f_objCreateParams = p_objSource.f_objCreateParams;
+            objCopy.f_Result = p_objSource.f_Result;
+            objCopy.f_Folder = p_objSource.f_Folder;
+            objCopy.IsProcessing = p_objSource.IsProcessing;
+            objCopy.f_objExchangeService = p_objSource.f_objExchangeService;
+            objCopy.f_objMail = p_objSource.f_objMail;
+            objCopy.f_objCal = p_objSource.f_objCal;
+            objCopy.f_objContact = p_objSource.f_objContact;
+            return objCopy;
+        }
+
         private void ThreadPoolCallBack(object p_objThreadParams)
         {
             string strName = "ThreadPoolCallBack";
@@ -447,6 +463,9 @@ namespace Office365EWSWriter
                     Microsoft.Exchange.WebServices.Data.FolderId objExFolder = GetFolderID(p_objThread.f_Folder.m_folderPath);
                     if (objExFolder == null)
                     {
+                        ItemInfo objNoFolderInfo = new ItemInfo();
+                        objNoFolderInfo.ReaderID = m_writerGUID.ToString();
+                        RaiseOnExportFailure(objNoFolderInfo);
                         return;
                     }
                     if (m_objOffice365Engine.m_CurrentFolderID == null)
@@ -461,7 +480,7 @@ namespace Office365EWSWriter
                         retval = m_objOffice365Engine.addItem(objExFolder, p_objAnyMessageItem, ref objInfo, p_objThread.f_objExchangeService);
                         if (m_objOffice365Engine.m_isItemDeSerialised)
                         {
-                            m_noOfExpoertedSerItem++;
+                            System.Threading.Interlocked.Increment(ref m_noOfExpoertedSerItem);
                         }
                     }
                     if (retval)
