@@ -691,7 +691,7 @@ namespace PSTWriter
                                                 string[] strDayOfMonth = objRecurrence.MonthlyRecurrence.DayOfMonth.Split(';');
                                                 foreach (string strDay in strDayOfMonth)
                                                 {
-                                                    objRedRDORecurrencePattern.DayOfMonth |= Convert.ToInt32(strDay);
+                                                    objRedRDORecurrencePattern.DayOfMonth = Convert.ToInt32(strDay);
                                                 }
                                             }
 
@@ -806,25 +806,25 @@ namespace PSTWriter
                                                         switch (strDay)
                                                         {
                                                             case "1":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowMonday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowMonday;
                                                                 break;
                                                             case "2":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowTuesday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowTuesday;
                                                                 break;
                                                             case "3":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowWednesday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowWednesday;
                                                                 break;
                                                             case "4":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowThursday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowThursday;
                                                                 break;
                                                             case "5":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowFriday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowFriday;
                                                                 break;
                                                             case "6":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSaturday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowSaturday;
                                                                 break;
                                                             case "0":
-                                                                objRedRDORecurrencePattern.DayOfWeekMask = (int)rdoDaysOfWeek.dowSunday;
+                                                                objRedRDORecurrencePattern.DayOfWeekMask |= (int)rdoDaysOfWeek.dowSunday;
                                                                 break;
                                                             default:
                                                                 break;
@@ -863,6 +863,8 @@ namespace PSTWriter
                                             }
                                         }
                                     }
+                                    else
+                                        goto case RecType.NONE;
                                     break;
 
                                 case RecType.YEARLY:
@@ -1006,6 +1008,8 @@ namespace PSTWriter
                                             }
                                         }
                                     }
+                                    else
+                                        goto case RecType.NONE;
                                     break;
 
                                 case RecType.NONE:
