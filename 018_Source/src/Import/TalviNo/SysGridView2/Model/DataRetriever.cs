@@ -390,6 +390,7 @@ namespace GalneVan.Tools.SysGridView2.Model
                     {
                         bool first = true;
                         filterValue = " (";
+                        list = (List<String>)filter.Value;
                         foreach (string v in list)
                         {
                             if (!first) filterValue += ",";
