@@ -118,6 +118,8 @@ namespace GalneVan.Tools.SysGridView2
                 {
                     m_FilterEnabled = true;
                     groupBox_NumericFilter.Enabled = true;
+                    if (comboBox1_Operator.SelectedIndex < 0)
+                        comboBox1_Operator.SelectedIndex = 0;
                 }
                 else
                 {
