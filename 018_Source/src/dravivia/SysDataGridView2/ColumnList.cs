@@ -179,9 +179,9 @@ namespace SysDataGridView2
             List<string> list = null;
             try
             {
-                list = (from d in ((DataView)this.DGV_COLUMN_LIST.DataSource).Table.AsEnumerable()
-                        where Convert.ToBoolean(d[0])
-                        select Convert.ToString(d[1])).ToList<string>();
+                list = (from DataGridViewRow d in this.DGV_COLUMN_LIST.Rows
+                        where Convert.ToBoolean(d.Cells[0].Value)
+                        select Convert.ToString(d.Cells[1].Value)).ToList<string>();
             }
             catch (Exception exception)
             {
@@ -194,9 +194,9 @@ namespace SysDataGridView2
             List<string> list = null;
             try
             {
-                list = (from d in ((DataView)this.DGV_COLUMN_LIST.DataSource).Table.AsEnumerable()
-                        where !Convert.ToBoolean(d[0])
-                        select Convert.ToString(d[1])).ToList<string>();
+                list = (from DataGridViewRow d in this.DGV_COLUMN_LIST.Rows
+                        where !Convert.ToBoolean(d.Cells[0].Value)
+                        select Convert.ToString(d.Cells[1].Value)).ToList<string>();
             }
             catch (Exception exception)
             {
