@@ -728,7 +728,7 @@ namespace GalneVan.Tools.SysPrerequesite
         private bool checkMsOffice()
         {
             bool status = false;
-            int key = -1;
+            UIntPtr key = UIntPtr.Zero;
             try
             {
                string strKeyName = "SOFTWARE\\Microsoft\\Office\\12.0\\Word";
@@ -745,6 +745,7 @@ namespace GalneVan.Tools.SysPrerequesite
                                      0, (int)(RegSAM.QueryValue | RegSAM.WOW64_64Key), out key);
                     if (retValue == 0)
                     {
+                        RegCloseKey(key);
                         status = true;
                     }
                     else
@@ -754,6 +755,7 @@ namespace GalneVan.Tools.SysPrerequesite
                 }
                 else
                 {
+                    RegCloseKey(key);
                     status = true;
                 }
                      
@@ -772,10 +774,10 @@ namespace GalneVan.Tools.SysPrerequesite
             string lpSubKey,
             uint ulOptions,
             int samDesired,
-            out int phkResult);
+            out UIntPtr phkResult);
 
         [DllImport("Advapi32.dll")]
-        static extern uint RegCloseKey(int hKey);
+        static extern uint RegCloseKey(UIntPtr hKey);
 
         [DllImport("kernel32.dll")]
         internal static extern void GetNativeSystemInfo(ref SYSTEM_INFO lpSystemInfo);
