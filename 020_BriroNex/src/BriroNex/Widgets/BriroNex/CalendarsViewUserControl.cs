@@ -226,9 +226,9 @@ namespace GalneVan.Widgets.BriroNex
                             if (this.sysDataGridViewCalendar.CurrentCell == null)
                                 break;
                             //Look for SelectAll, if it is checked then uncheck it, else the other way around.
-                            if (bool.Parse(this.sysDataGridViewCalendar[0, this.sysDataGridViewCalendar.CurrentCell.RowIndex].Value.ToString()))
+                            if (!bool.Parse(this.sysDataGridViewCalendar[0, this.sysDataGridViewCalendar.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                this.sysDataGridViewCalendar.m_dtCacheSource.Rows[this.sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = false;
+                                this.sysDataGridViewCalendar.m_dtCacheSource.Rows[this.sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = true;
                                 //if all rows are checked, check the header checkbox without processing its change event.
                                 if (this.sysDataGridViewCalendar.RowCount == this.sysDataGridViewCalendar.m_dtCacheSource.Select("[Select All] = true").Length)
                                 {
@@ -251,7 +251,7 @@ namespace GalneVan.Widgets.BriroNex
                             }
                             else
                             {
-                                this.sysDataGridViewCalendar.m_dtCacheSource.Rows[this.sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = true;
+                                this.sysDataGridViewCalendar.m_dtCacheSource.Rows[this.sysDataGridViewCalendar.CurrentCell.RowIndex]["Select All"] = false;
                                 //if all rows are unchecked, uncheck the header checkbox without processing its change event.
                                 if (this.sysDataGridViewCalendar.RowCount == this.sysDataGridViewCalendar.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
@@ -264,7 +264,8 @@ namespace GalneVan.Widgets.BriroNex
                                 }
                                 else if (this.m_CkBox.CheckState == CheckState.Checked || this.m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    this.ProcessChkedChange = false;
+                                    if (this.m_CkBox.CheckState == CheckState.Unchecked)
+                                        this.ProcessChkedChange = false;
                                     this.m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
@@ -663,7 +664,8 @@ namespace GalneVan.Widgets.BriroNex
                             }
                             else if (this.m_CkBox.CheckState == CheckState.Checked || this.m_CkBox.CheckState == CheckState.Unchecked)
                             {
-                                this.ProcessChkedChange = false;
+                                if (this.m_CkBox.CheckState == CheckState.Unchecked)
+                                    this.ProcessChkedChange = false;
                                 this.m_CkBox.CheckState = CheckState.Indeterminate;
                             }
                         }
