@@ -225,9 +225,9 @@ namespace GalneVan.Widgets.BriroNex
                 case "check":
                     if (this.sysDataGridViewMails.CurrentCell != null)
                     {
-                        if (Boolean.Parse(this.sysDataGridViewMails[0, this.sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
+                        if (!Boolean.Parse(this.sysDataGridViewMails[0, this.sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
                         {
-                            sysDataGridViewMails.m_dtCacheSource.Rows[this.sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = false;
+                            sysDataGridViewMails.m_dtCacheSource.Rows[this.sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = true;
 
                             if (this.sysDataGridViewMails.RowCount == this.sysDataGridViewMails.m_dtCacheSource.Select("[Select All] = true").Length)
                             {
@@ -256,9 +256,9 @@ namespace GalneVan.Widgets.BriroNex
                                 }
                             }
                         }
-                        else if (!Boolean.Parse(this.sysDataGridViewMails[0, this.sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
+                        else if (Boolean.Parse(this.sysDataGridViewMails[0, this.sysDataGridViewMails.CurrentCell.RowIndex].Value.ToString()))
                         {
-                            this.sysDataGridViewMails.m_dtCacheSource.Rows[this.sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = true;
+                            this.sysDataGridViewMails.m_dtCacheSource.Rows[this.sysDataGridViewMails.CurrentCell.RowIndex]["Select All"] = false;
 
                             if (this.sysDataGridViewMails.RowCount == this.sysDataGridViewMails.m_dtCacheSource.Select("[Select All] = false").Length)
                             {
@@ -276,7 +276,8 @@ namespace GalneVan.Widgets.BriroNex
                                 if (m_CkBox.CheckState == CheckState.Checked ||
                                     m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    ProcessChkedChange = false;
+                                    if (m_CkBox.CheckState == CheckState.Unchecked)
+                                        ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
@@ -474,7 +475,8 @@ namespace GalneVan.Widgets.BriroNex
                             if (m_CkBox.CheckState == CheckState.Checked ||
                                 m_CkBox.CheckState == CheckState.Unchecked)
                             {
-                                ProcessChkedChange = false;
+                                if (m_CkBox.CheckState == CheckState.Unchecked)
+                                    ProcessChkedChange = false;
                                 m_CkBox.CheckState = CheckState.Indeterminate;
                             }
                         }
