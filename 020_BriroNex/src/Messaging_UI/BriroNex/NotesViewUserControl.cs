@@ -206,9 +206,9 @@ namespace GalneVan.Widgets.BriroNex
                     case "check":
                         if (sysDataGridViewNotes.CurrentCell != null)
                         {
-                            if (bool.Parse(sysDataGridViewNotes[0, sysDataGridViewNotes.CurrentCell.RowIndex].Value.ToString()) == true)
+                            if (bool.Parse(sysDataGridViewNotes[0, sysDataGridViewNotes.CurrentCell.RowIndex].Value.ToString()) == false)
                             {
-                                sysDataGridViewNotes.m_dtCacheSource.Rows[sysDataGridViewNotes.CurrentCell.RowIndex]["Select All"] = false;
+                                sysDataGridViewNotes.m_dtCacheSource.Rows[sysDataGridViewNotes.CurrentCell.RowIndex]["Select All"] = true;
                                 if (sysDataGridViewNotes.RowCount == sysDataGridViewNotes.m_dtCacheSource.Select("[Select All] = true").Count())
                                 {
                                     if (m_CkBox.CheckState == CheckState.Unchecked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -234,7 +234,7 @@ namespace GalneVan.Widgets.BriroNex
                             }
                             else
                             {
-                                sysDataGridViewNotes.m_dtCacheSource.Rows[sysDataGridViewNotes.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewNotes.m_dtCacheSource.Rows[sysDataGridViewNotes.CurrentCell.RowIndex]["Select All"] = false;
                                 if (sysDataGridViewNotes.RowCount == sysDataGridViewNotes.m_dtCacheSource.Select("[Select All] = false").Count())
                                 {
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -248,7 +248,8 @@ namespace GalneVan.Widgets.BriroNex
                                 {
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                     {
-                                        ProcessChkedChange = false;
+                                        if (m_CkBox.CheckState == CheckState.Unchecked)
+                                            ProcessChkedChange = false;
                                         m_CkBox.CheckState = CheckState.Indeterminate;
                                     }
                                 }
@@ -497,7 +498,7 @@ namespace GalneVan.Widgets.BriroNex
                     return;
 
                 ColumnIndex = this.sysDataGridViewNotes.HitTest(e.X, e.Y).ColumnIndex;
-                if (RowIndex > 0)
+                if (RowIndex >= 0)
                     this.sysBtnExport.Enabled = true;
 
                 if (e.Button == MouseButtons.Right)
@@ -551,7 +552,8 @@ namespace GalneVan.Widgets.BriroNex
                             {
                                 if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    ProcessChkedChange = false;
+                                    if (m_CkBox.CheckState == CheckState.Unchecked)
+                                        ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
