@@ -59,7 +59,10 @@ namespace SysPreviewControls.UserControls
                         if (!string.IsNullOrEmpty(note.HTMLBody))
                         {
                             this.webBrowser.Navigate("about:blank");
-                            this.webBrowser.Document.Write(string.Empty);
+                            if (this.webBrowser.Document != null)
+                            {
+                                this.webBrowser.Document.Write(string.Empty);
+                            }
                             this.webBrowser.DocumentText = note.HTMLBody;
                         }
                     }
