@@ -416,7 +416,8 @@ namespace TORTEZA.VcardWriter
                             //Department
                             if (!string.IsNullOrEmpty(objContact.Department))
                             {
-                                strValue += objContact.Department.ToString().TrimEnd(null).Replace(";", @"\;");
+                                strValue = objContact.Department.ToString().TrimEnd(null).Replace(";", @"\;");
+                                strVCardData += (string.IsNullOrEmpty(objContact.CompanyName) ? Environment.NewLine + "ORG:;" : "") + strValue;
                             }
 
 
@@ -620,7 +621,10 @@ namespace TORTEZA.VcardWriter
                             {
                                 strValue = objContact.FaceBook.ToString().TrimEnd(null).Replace(";", @"\;");
                                 Data = strValue.Split(':');
-                                strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=facebook: " + Data[1] + ":" + Data[2];
+                                if (Data.Length > 2)
+                                    strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=facebook: " + Data[1] + ":" + Data[2];
+                                else
+                                    strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=facebook:" + strValue;
                             }
                             //GaduGadu
                             if (!String.IsNullOrEmpty(objContact.GaduGadu))
@@ -629,8 +633,10 @@ namespace TORTEZA.VcardWriter
                                 if (objContact.m_enumContactType.Equals(ContactItem.ContactType.GmailContact))
                                 {
                                     Data = strValue.Split(':');
+                                    strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=gadugadu: " + Data[1] + ":" + Data[2];
                                 }
-                                strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=gadugadu: " + Data[1] + ":" + Data[2];
+                                else
+                                    strVCardData += Environment.NewLine + "IMPP;X-SERVICE-TYPE=gadugadu:" + strValue;
                             }
 
                             //XROLE
@@ -1468,6 +1474,7 @@ namespace TORTEZA.VcardWriter
             {
                 MessageClass.m_ObjLogger.Error("vCardWriter=>SavevCard=>" + ex.Message);
                 MessageClass.m_ObjLogger.Error("vCardWriter=>SavevCard=>" + ex.StackTrace);
+                throw;
             }
             finally
             {
