@@ -166,9 +166,9 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                     case "check":
                         if (sysDataGridViewJournals.CurrentCell != null)
                         {
-                            if (Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
+                            if (!Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = false;
+                                sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = true;
                                 if (sysDataGridViewJournals.RowCount == sysDataGridViewJournals.m_dtCacheSource.Select("[Select All] = true").Length)
                                 {
                                     if (m_CkBox.CheckState == CheckState.Unchecked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -186,9 +186,9 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                                         m_CkBox.CheckState = CheckState.Indeterminate;
                                     }
                             }
-                            else if (!Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
+                            else if (Boolean.Parse(sysDataGridViewJournals[0, sysDataGridViewJournals.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewJournals.m_dtCacheSource.Rows[sysDataGridViewJournals.CurrentCell.RowIndex]["Select All"] = false;
                                 if (sysDataGridViewJournals.RowCount == sysDataGridViewJournals.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Indeterminate)
@@ -201,7 +201,8 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                                 else
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                     {
-                                        ProcessChkedChange = false;
+                                        if (m_CkBox.CheckState == CheckState.Unchecked)
+                                            ProcessChkedChange = false;
                                         m_CkBox.CheckState = CheckState.Indeterminate;
                                     }
                             }
@@ -540,7 +541,8 @@ namespace GalneVan.Widgets.BriroNex.ViewUserControls
                             {
                                 if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    ProcessChkedChange = false;
+                                    if (m_CkBox.CheckState == CheckState.Unchecked)
+                                        ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
