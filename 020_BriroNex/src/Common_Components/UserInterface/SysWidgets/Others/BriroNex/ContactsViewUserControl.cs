@@ -218,9 +218,9 @@ namespace GalneVan.Widgets.BriroNex
                     case "check":
                         if (sysDataGridViewContacts.CurrentCell == null)
                             break;
-                        if (Boolean.Parse(sysDataGridViewContacts[0, sysDataGridViewContacts.CurrentCell.RowIndex].Value.ToString()))
+                        if (!Boolean.Parse(sysDataGridViewContacts[0, sysDataGridViewContacts.CurrentCell.RowIndex].Value.ToString()))
                         {
-                            sysDataGridViewContacts.m_dtCacheSource.Rows[sysDataGridViewContacts.CurrentCell.RowIndex]["Select All"] = false;
+                            sysDataGridViewContacts.m_dtCacheSource.Rows[sysDataGridViewContacts.CurrentCell.RowIndex]["Select All"] = true;
 
                             if (sysDataGridViewContacts.RowCount == sysDataGridViewContacts.m_dtCacheSource.Select("[Select All] = true").Length)
                             {
@@ -244,9 +244,9 @@ namespace GalneVan.Widgets.BriroNex
                         }
                         else
                         {
-                            if (!Boolean.Parse(sysDataGridViewContacts[0, sysDataGridViewContacts.CurrentCell.RowIndex].Value.ToString()))
+                            if (Boolean.Parse(sysDataGridViewContacts[0, sysDataGridViewContacts.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewContacts.m_dtCacheSource.Rows[sysDataGridViewContacts.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewContacts.m_dtCacheSource.Rows[sysDataGridViewContacts.CurrentCell.RowIndex]["Select All"] = false;
 
                                 if (sysDataGridViewContacts.RowCount == sysDataGridViewContacts.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
@@ -259,7 +259,8 @@ namespace GalneVan.Widgets.BriroNex
                                 }
                                 else if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    ProcessChkedChange = false;
+                                    if (m_CkBox.CheckState == CheckState.Unchecked)
+                                        ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
@@ -646,7 +647,8 @@ namespace GalneVan.Widgets.BriroNex
                             else if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                             {
 
-                                ProcessChkedChange = false;
+                                if (m_CkBox.CheckState == CheckState.Unchecked)
+                                    ProcessChkedChange = false;
                                 m_CkBox.CheckState = CheckState.Indeterminate;
                             }
                         }
