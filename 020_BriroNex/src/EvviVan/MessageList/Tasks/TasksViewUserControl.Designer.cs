@@ -237,9 +237,9 @@ namespace GalneVan.Widgets.BriroNex
                     case "check":
                         if (sysDataGridViewTasks.CurrentCell != null)
                         {
-                            if (bool.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
+                            if (!bool.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = false;
+                                sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = true;
 
                                 if (sysDataGridViewTasks.RowCount == sysDataGridViewTasks.m_dtCacheSource.Select("[Select All] = true").Length)
                                 {
@@ -265,9 +265,9 @@ namespace GalneVan.Widgets.BriroNex
                                     }
                                 }
                             }
-                            else if (!bool.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
+                            else if (bool.Parse(sysDataGridViewTasks[0, sysDataGridViewTasks.CurrentCell.RowIndex].Value.ToString()))
                             {
-                                sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = true;
+                                sysDataGridViewTasks.m_dtCacheSource.Rows[sysDataGridViewTasks.CurrentCell.RowIndex]["Select All"] = false;
 
                                 if (sysDataGridViewTasks.RowCount == sysDataGridViewTasks.m_dtCacheSource.Select("[Select All] = false").Length)
                                 {
@@ -282,7 +282,8 @@ namespace GalneVan.Widgets.BriroNex
                                 {
                                     if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                     {
-                                        ProcessChkedChange = false;
+                                        if (m_CkBox.CheckState == CheckState.Unchecked)
+                                            ProcessChkedChange = false;
                                         m_CkBox.CheckState = CheckState.Indeterminate;
                                     }
                                 }
@@ -626,7 +627,7 @@ namespace GalneVan.Widgets.BriroNex
 
                 ColumnIndex = sysDataGridViewTasks.HitTest(e.X, e.Y).ColumnIndex;
 
-                if (RowIndex > 0)
+                if (RowIndex >= 0)
                     sysBtnExport.Enabled = true;
 
                  if (e.Button == MouseButtons.Right)
@@ -678,7 +679,8 @@ namespace GalneVan.Widgets.BriroNex
                             {
                                 if (m_CkBox.CheckState == CheckState.Checked || m_CkBox.CheckState == CheckState.Unchecked)
                                 {
-                                    ProcessChkedChange = false;
+                                    if (m_CkBox.CheckState == CheckState.Unchecked)
+                                        ProcessChkedChange = false;
                                     m_CkBox.CheckState = CheckState.Indeterminate;
                                 }
                             }
