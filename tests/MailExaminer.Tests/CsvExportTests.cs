@@ -46,11 +46,11 @@ public class CsvExportTests
     {
         string dest = NewFolder();
         CSVExport.CSVExport export = new CSVExport.CSVExport(new CSVExport.CSVExportParams { sDestinationPath = dest, sFileName = "q.csv" });
-        export.AddCSVHeader(new Dictionary<string, string> { { "a", "A" }, { "b", "B" }, { "c", "C" } });
-        export.AddEntry(new Dictionary<string, string> { { "a", "x, y" }, { "b", "say \"hi\"" }, { "c", "two\r\nlines" } });
+        export.AddCSVHeader(new Dictionary<string, string> { { "a", "A" }, { "b", "B" }, { "c", "C" }, { "d", "D" } });
+        export.AddEntry(new Dictionary<string, string> { { "a", "x, y" }, { "b", "say \"hi\"" }, { "c", "two\r\nlines" }, { "d", "\"hi\", he said" } });
         export.saveCSVFile();
 
-        Assert.Equal(new[] { "A,B,C,", "\"x, y\",say \"\"hi\"\",two lines," }, File.ReadAllLines(Path.Combine(dest, "q.csv")));
+        Assert.Equal(new[] { "A,B,C,D,", "\"x, y\",say \"\"hi\"\",two lines,\"\"\"hi\"\", he said\"," }, File.ReadAllLines(Path.Combine(dest, "q.csv")));
     }
 
     [Fact]

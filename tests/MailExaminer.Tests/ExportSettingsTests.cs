@@ -157,12 +157,15 @@ public class ExportSettingsTests : IDisposable
             var refused = Dialogs.CloseEach(() => dialog.sysBtnAdd.PerformClick());
             dialog.dateTimePickerEnd.Value = new DateTime(2024, 5, 31);
             dialog.sysBtnAdd.PerformClick();
+            dialog.dateTimePickerEnd.Value = new DateTime(2024, 6, 30);
+            dialog.sysBtnAdd.PerformClick();
 
             Assert.Contains("The start date is after the end date.", Assert.Single(refused));
         }
-        Assert.Equal(1, ranges.DataGrid_DateRange.Rows.Count);
-        Assert.Equal(new[] { new DateTime(2024, 5, 2) }, Settings.GeneralSettings.FromDateRange);
-        Assert.Equal(new[] { new DateTime(2024, 5, 31) }, Settings.GeneralSettings.ToDateRange);
+        Assert.Equal(2, ranges.DataGrid_DateRange.Rows.Count);
+        // a range that shares its start with another keeps its own end
+        Assert.Equal(new[] { new DateTime(2024, 5, 2), new DateTime(2024, 5, 2) }, Settings.GeneralSettings.FromDateRange);
+        Assert.Equal(new[] { new DateTime(2024, 5, 31), new DateTime(2024, 6, 30) }, Settings.GeneralSettings.ToDateRange);
     }
 
     [Theory]

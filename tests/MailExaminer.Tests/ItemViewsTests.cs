@@ -110,11 +110,16 @@ public class ItemViewsTests
             CheckBox header = grid.Controls.OfType<CheckBox>().Single();
             header.Checked = true;
             Assert.All(grid.m_dtCacheSource.Rows.Cast<DataRow>(), r => Assert.True((bool)r["Select All"]));
-            header.Checked = false;
 
             grid.CurrentCell = grid[1, 2];
-            Message message = new Message();
-            typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.Parent.Parent, new object[] { message, Keys.Space });
+            Action space = () => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.Parent.Parent, new object[] { new Message(), Keys.Space });
+            space();
+            Assert.Equal(new[] { true, true, false }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
+            Assert.Equal(CheckState.Indeterminate, header.CheckState);
+            header.Checked = false;
+            Assert.All(grid.m_dtCacheSource.Rows.Cast<DataRow>(), r => Assert.False((bool)r["Select All"]));
+
+            space();
             Assert.Equal(new[] { false, false, true }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
         }
     }

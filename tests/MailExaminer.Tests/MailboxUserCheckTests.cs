@@ -128,7 +128,10 @@ public class MailboxUserCheckTests : IDisposable
                 Assert.Contains("Settings saved successfully.", Dialogs.CloseEach(() => ((Button)settings.Controls.Find("sysBtnSave", true)[0]).PerformClick()).Single());
             }
             Assert.Contains(Settings.Message.m_InvalidUser, Export("nobody", Settings.ExportAs.EXCHANGE));
-            Assert.Contains("3 item(s) exported, 0 failed.", Export("jdoe", Settings.ExportAs.EXCHANGE, WriterItems.Mail("Plan"), WriterItems.Contact("Carl", "Dunn"), WriterItems.Appointment("Review")));
+            Mail mail = WriterItems.Mail("Plan");
+            mail.HTMLBody = "<html><head><meta charset=\"utf-8\"></head><body><p>Hello Bob</p></body></html>";
+            mail.ByteArrHtmlBody = System.Text.Encoding.UTF8.GetBytes(mail.HTMLBody);
+            Assert.Contains("3 item(s) exported, 0 failed.", Export("jdoe", Settings.ExportAs.EXCHANGE, mail, WriterItems.Contact("Carl", "Dunn"), WriterItems.Appointment("Review")));
         }
         finally
         {
@@ -141,6 +144,7 @@ public class MailboxUserCheckTests : IDisposable
         RDOMail[] saved = session.GetFolderFromPath(@"Export\Inbox").Items.ToArray();
         Assert.Equal(new[] { "IPM.Note", "IPM.Contact", "IPM.Appointment" }, saved.Select(i => i.MessageClass));
         Assert.Equal(new[] { "Plan", "ann@example.com", "plan.txt" }, new[] { saved[0].Subject, saved[0].SenderEmailAddress, saved[0].Attachments[1].FileName });
+        Assert.Contains("<p>Hello Bob</p>", saved[0].HTMLBody); // its meta tag names the charset in quotes
         Assert.Equal("carl@example.com", ((RDOContactItem)saved[1]).Email1Address);
         Assert.Equal(new[] { "Review", "Room 4" }, new[] { saved[2].Subject, ((RDOAppointmentItem)saved[2]).Location });
     }

@@ -142,9 +142,10 @@ public class NsfExportTests : IClassFixture<NsfExportTests.NotesInstall>
         ExportEngine engine = Export(dest, "Calendar",
             appointment("monthly", new Recurrence { RecurrencePattern = RecType.RecursMonthly, RecurrenceStartDate = from, RecurrenceEndDate = until, MonthlyRecurrence = new Monthly { RecSubType = RecSubType.RecursMthByDate, DayOfMonth = "2", Interval = 1, EndBy = true } }),
             appointment("weekly", new Recurrence { RecurrencePattern = RecType.RecursWeekly, RecurrenceStartDate = from, WeeklyRecurrence = new Weekly { WeekDays = "1;4", Interval = 2, NoEndDate = true } }),
-            appointment("daily", new Recurrence { RecurrencePattern = RecType.RecursDaily, RecurrenceStartDate = from, DailyRecurrence = new Daily { Interval = 3, Occurrence = 5, EndAfter = true }, MoveRecurrence = MoveRecurrence.Following }));
+            appointment("daily", new Recurrence { RecurrencePattern = RecType.RecursDaily, RecurrenceStartDate = from, DailyRecurrence = new Daily { Interval = 3, Occurrence = 5, EndAfter = true }, MoveRecurrence = MoveRecurrence.Following }),
+            appointment("once", null));
 
-        Assert.Equal(3, engine.Exported);
+        Assert.Equal(4, engine.Exported);
         NotesDatabaseClass db = Open(Path.Combine(dest, "Export.nsf"));
         NotesDocumentClass monthly = Doc(db, "monthly"), weekly = Doc(db, "weekly"), daily = Doc(db, "daily");
         Assert.Equal(new object[] { "Appointment" }, Values(monthly, "Form"));
@@ -161,5 +162,6 @@ public class NsfExportTests : IClassFixture<NsfExportTests.NotesInstall>
         Assert.Equal(new object[] { 5.0 }, Values(daily, "RepeatFor"));
         Assert.Equal(new object[] { "F" }, Values(daily, "RepeatWeekends"));
         Assert.Equal(new object[] { from }, Values(daily, "RepeatStartDate"));
+        Assert.Empty(Values(Doc(db, "once"), "Repeats"));
     }
 }

@@ -121,6 +121,7 @@ public class PstExchangeExportTests
         }
         // the n-th week day of the month: the PST writer reads the week and the day mask, the Exchange writer "week.day"
         yield return new object[] { "PST", new Recurrence { RecurrencePattern = RecType.Monthly, RecurrenceStartDate = Day, MonthlyRecurrence = new Monthly { RecSubType = RecSubType.SubTypeByDay, Interval = 1, Week = 2, WeekDaysInNumber = 4, NoEndDate = true } }, rdoRecurrenceType.rptMonthNth, 1, 4, 2, 0, 0 };
+        yield return new object[] { "PST", new Recurrence { RecurrencePattern = RecType.Monthly, RecurrenceStartDate = Day, MonthlyRecurrence = new Monthly { RecSubType = RecSubType.SubTypeByDay, Interval = 1, Week = 2, Week_Day = "1;3", NoEndDate = true } }, rdoRecurrenceType.rptMonthNth, 1, 10, 2, 0, 0 };
         yield return new object[] { "Exchange", new Recurrence { RecurrencePattern = RecType.Monthly, RecurrenceStartDate = Day, MonthlyRecurrence = new Monthly { RecSubType = RecSubType.SubTypeByDay, Interval = 1, Week_Day = "2.2", NoEndDate = true } }, rdoRecurrenceType.rptMonthNth, 1, 4, 2, 0, 0 };
     }
 

@@ -12,6 +12,7 @@ public class TxtExportTests
     {
         string dest = WriterItems.NewDestination();
         Mail mail = WriterItems.Mail("Plan");
+        mail.HTMLBody = "<html><body><style>p { margin: 0 }</style><p>Hello <b>Bob</b>, see&nbsp;the plan.</p><style>b { color: red }</style></body></html>";
         mail.Attachments.Add(new Attachment { FileName = "note", DisplayName = "note.eml", Extension = ".eml", IsEmbeded = true, EmbeddedMessage = new Mail { Subject = "Inner note", SenderEmailAddress = "ann@example.com", To = "bob@example.com", Body = "The inner mail." } });
         ExportEngine engine = new ExportEngine(Settings.ExportAs.TXT, dest);
         engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { mail, WriterItems.Contact("Carl", "Dunn"), WriterItems.Appointment("Weekly review"), WriterItems.Task(), WriterItems.Journal(), WriterItems.Note(), WriterItems.List("Team") });

@@ -27,13 +27,17 @@ public class VcardExportTests
     [Fact]
     public void AContactBecomesACardAndAListOneCardPerMember()
     {
-        ExportEngine engine = Export(Settings.ExportAs.vCard, null, WriterItems.Contact("Carl", "Dunn"), WriterItems.List("Team"), WriterItems.Note());
+        ContactItem contact = WriterItems.Contact("Carl", "Dunn");
+        contact.Department = "Sales";
+        contact.FaceBook = "carl.dunn";
+        ExportEngine engine = Export(Settings.ExportAs.vCard, null, contact, WriterItems.List("Team"), WriterItems.Note());
 
         Assert.Equal(2, engine.Exported);
         Assert.Equal(1, engine.Failed); // only contacts and lists have a card
         string folder = Path.Combine(engine.Destination, "Contacts");
         Assert.Equal(new[] { "VERSION=V2_1|FN=Carl Dunn|N=Dunn;Carl|EMAIL=carl@example.com|TEL=+1 555 0100|ORG=Acme|BDAY=DateOnly: 05/17/1980" },
             StandardReader.Read(Path.Combine(folder, "Carl Dunn.vcf")));
+        Assert.Contains("ORG:Acme;Sales", File.ReadAllText(Path.Combine(folder, "Carl Dunn.vcf")));
         Assert.Equal(new[] { "VERSION=V2_1|FN=|N=;Ann Lee|EMAIL=ann@example.com|TEL=|ORG=|BDAY=", "VERSION=V2_1|FN=|N=;Bob Ray|EMAIL=bob@example.com|TEL=|ORG=|BDAY=" },
             StandardReader.Read(Path.Combine(folder, "GroupConact", "Team.vcf")));
     }
