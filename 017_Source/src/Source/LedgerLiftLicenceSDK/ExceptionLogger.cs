@@ -1,5 +1,0 @@
-using System.Runtime.CompilerServices;
-
-namespace SysLicensGeneration
-{
-}
