@@ -9,7 +9,7 @@ using TORTEZA.SysMessagingItems;
 
 namespace MailExaminer
 {
-    /// <summary>The preview of the selected mail (007's MailControl, right of the list) and the search box whose words it highlights.</summary>
+    /// <summary>The preview of the selected mail (MailControl, right of the list) and the search box whose words it highlights.</summary>
     public partial class MainForm
     {
         /// <summary>Attachments the preview dialog can show (upper-case extensions, as MailControl looks them up).</summary>

@@ -14,8 +14,8 @@ using TORTEZA.SysMessagingItems;
 namespace MailExaminer
 {
     /// <summary>
-    /// The list views of contacts, appointments, tasks, notes and journals (020) in place of the mail list, and the
-    /// tab pages on the right of the mail preview that show the selected item: the note (021's DetailNoteView), the appointment's body
+    /// The list views of contacts, appointments, tasks, notes and journals in place of the mail list, and the
+    /// tab pages on the right of the mail preview that show the selected item: the note (DetailNoteView), the appointment's body
     /// (NormalCalendarViewPresenter), the folder path (HierarchicalViewPresenter) and a mail's hops (EmailHopViewPresenter).
     /// </summary>
     public partial class MainForm

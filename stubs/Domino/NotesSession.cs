@@ -2,7 +2,7 @@
 // (Interop.Domino.dll): the session. Notes is not rebuilt: the session finds the Notes data directory
 // in the registry value a Notes install leaves (HKLM\Software\Lotus\Notes, DataPath), reads notes.ini
 // there, and opens each database as one file on this machine (see NotesDatabase.cs).
-// 014's own interop copies (IDatabase, IDocument, IItem, IRichTextItem, INotesStream, ISession and the
+// The NSF writer's own interop copies (IDatabase, IDocument, IItem, IRichTextItem, INotesStream, ISession and the
 // enums) are compiled into this assembly where they stand; the types below join them.
 using System;
 using System.IO;
@@ -12,7 +12,7 @@ using Microsoft.Win32;
 
 namespace Domino
 {
-    // 014's copies carry [TypeIdentifier]; with the framework's attribute the compiler would hide them from
+    // Those copies carry [TypeIdentifier]; with the framework's attribute the compiler would hide them from
     // the program that references this assembly (CS1748), so inside namespace Domino the name means this one.
     sealed class TypeIdentifierAttribute : Attribute
     {

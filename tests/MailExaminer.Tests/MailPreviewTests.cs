@@ -13,7 +13,7 @@ using Xunit;
 using TarroRichTextBox = Tarro.Windows.Forms.RichTextBox;
 using Items = TORTEZA.SysMessagingItems;
 
-/// <summary>The preview of the selected mail (007's MailControl in MainForm), its search-hit highlighting and its attachment previews.</summary>
+/// <summary>The preview of the selected mail (MailControl in MainForm), its search-hit highlighting and its attachment previews.</summary>
 public class MailPreviewTests : IDisposable
 {
     private readonly string m_strRoot = Path.Combine(Path.GetTempPath(), "MailPreviewTests-" + Guid.NewGuid().ToString("N"), "Mailbox");

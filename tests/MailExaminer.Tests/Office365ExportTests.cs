@@ -19,7 +19,7 @@ using Item = Microsoft.Exchange.WebServices.Data.Item;
 using Folder = TORTEZA.SysMessagingItems.Folder;
 using Xunit;
 
-// Export to Office 365 (015) into the EWS stand-in's mailboxes on disk, and the check of its users.
+// Export to Office 365 into the EWS stand-in's mailboxes on disk, and the check of its users.
 // The writer's internet check looks up the app setting InternetCheckHost: localhost in the tests' App.config.
 [Collection("Office365")]
 public class Office365ExportTests

@@ -11,7 +11,7 @@ using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 using Xunit;
 
-/// <summary>Export to PST (016) and to an Exchange mailbox (011), read back through the Redemption stand-in.</summary>
+/// <summary>Export to PST and to an Exchange mailbox, read back through the Redemption stand-in.</summary>
 public class PstExchangeExportTests
 {
     static readonly DateTime Day = new DateTime(2026, 3, 2, 9, 0, 0);

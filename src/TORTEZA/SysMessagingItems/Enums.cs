@@ -38,7 +38,7 @@ namespace TORTEZA.SysMessagingItems
 
     public enum Months { January = 1, February, March, April, May, June, July, August, September, October, November, December }
 
-    /// <summary>The day names have no alias: 012 and 015 read them through ToString(), which prints an
+    /// <summary>The day names have no alias: the MHT and Office 365 writers read them through ToString(), which prints an
     /// arbitrary one of several names of a value.</summary>
     public enum WeekDays
     {

@@ -203,7 +203,7 @@ namespace GalneVan.Tools.SysDataGridView
             e.Handled = true;
         }
 
-        #region 018's SysGridView2 helpers: pages with filters (DataRetriever), column visibility, numeric filter
+        #region The SysGridView2 helpers: pages with filters (DataRetriever), column visibility, numeric filter
 
         /// <summary>The whole table given to SetVirtualDataSource; m_dtCacheSource is the page shown of it.</summary>
         private DataTable m_dtAllRows = null;

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace GalneVan.Widgets.BriroNex.Properties
 {
-    /// <summary>The list views' icons: blank placeholders (no image came with the first commit).</summary>
+    /// <summary>The list views' icons: blank placeholders (no image came with the code).</summary>
     internal class Resources
     {
         internal static Bitmap file_convert => new Bitmap(16, 16);
