@@ -125,6 +125,7 @@ namespace TORTEZA.ExchangeWriter
                                 m_rdoSession = new RDOSession();
                                 m_rdoSession.ExchangeConnectionProperties.UseROH = true;
                                 m_rdoSession.LogonHostedExchangeMailbox(p_UserSMTPAdd, p_SamAccountName, "");                                
+                                connected = m_rdoSession.LoggedOn;
                             }                  
                         }
                     }
@@ -151,10 +152,6 @@ namespace TORTEZA.ExchangeWriter
                 connected = m_rdoSession.LoggedOn;
             }
 
-            if (!connected && m_rdoSession != null)
-            {
-                connected = m_rdoSession.LoggedOn;
-            }
             return connected;
         }
 
