@@ -315,7 +315,7 @@ namespace MHTWriter
                         }
                         break;
                 }
-                if(bString) { objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strValue, ref sb); }
+                if(bString) { objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strValue, ref sb, objPropDetails.Name.ToLower() == "rtfbody"); }
                 return;
             }
             catch (Exception Ex)

@@ -337,7 +337,7 @@ namespace MHTWriter
                 //If it is a complex property, then it is handled separately, using above switch statement, else all
                 //normal property gets  directly add in objEmail.Body
                 if (isComplexProp)
-                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, propVal, ref sb);
+                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, propVal, ref sb, objPropDetails.Name.ToLower() == "rtfbody");
 
             }
             catch (Exception ex)

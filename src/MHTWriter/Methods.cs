@@ -1001,7 +1001,7 @@ namespace MHTWriter
             return PlainText;
         }
 
-        internal void AppendPropertyNameAndValue(string PropertyName, object objPropertyValue, ref StringBuilder objStringBuilder)
+        internal void AppendPropertyNameAndValue(string PropertyName, object objPropertyValue, ref StringBuilder objStringBuilder, bool IsHtml = false)
         {
 
             try
@@ -1017,7 +1017,7 @@ namespace MHTWriter
                     }
                     if (objPropertyValue != null && !string.IsNullOrEmpty(Convert.ToString(objPropertyValue.ToString())))
                     {                  
-                        PropertyvalueInHtml = Convert.ToString(objPropertyValue.ToString()); 
+                        PropertyvalueInHtml = IsHtml ? Convert.ToString(objPropertyValue.ToString()) : System.Net.WebUtility.HtmlEncode(Convert.ToString(objPropertyValue.ToString()));
                     }
                     if (!string.IsNullOrEmpty(PropertyvalueInHtml))
                     {

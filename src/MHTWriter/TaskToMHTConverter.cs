@@ -378,7 +378,7 @@ namespace MHTWriter
                 }
                 //check whether the sub item is present in the provided list or not. By default false is assigned in declaration.
                 if (bContains)//if sub item is present, then the operation to be performed is mentioned in the corresponding case as above.
-                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strValue, ref sb);
+                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strValue, ref sb, objPropDetails.Name.ToLower() == "rtfbody");
             }
             catch (Exception ex)
             {

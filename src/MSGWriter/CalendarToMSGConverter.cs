@@ -223,7 +223,7 @@ namespace MSGWriter
             {
                 /*1.HTML Header*/
                 objMethods.AddHtmlHeaderDetails(CSSFilePath, ref strBldrProperties);
-                strBldrProperties.Append("<h1 align=center>" + objAppointItem.Subject + "</h1>");
+                strBldrProperties.Append("<h1 align=center>" + System.Net.WebUtility.HtmlEncode(objAppointItem.Subject) + "</h1>");
                 strBldrProperties.Append("<table border=1 align=center>");
 
                 /*2.HTML Body*/
@@ -361,7 +361,7 @@ namespace MSGWriter
                 }
                 if (isStringRepresentation)
                 {
-                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strPropertyValueStringRepresentation, ref sb);
+                    objMethods.AppendPropertyNameAndValue(objPropDetails.DisplayName, strPropertyValueStringRepresentation, ref sb, objPropDetails.Name.ToLower() == "rtfbody");
                 }
             }
             catch (Exception ex)

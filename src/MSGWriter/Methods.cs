@@ -282,11 +282,11 @@ namespace MSGWriter
         }
 
         /// <summary>One table row "name | value"; an empty value or an unset date gives no row.</summary>
-        internal void AppendPropertyNameAndValue(string PropertyName, object objPropertyValue, ref StringBuilder objStringBuilder)
+        internal void AppendPropertyNameAndValue(string PropertyName, object objPropertyValue, ref StringBuilder objStringBuilder, bool IsHtml = false)
         {
             if (objPropertyValue is DateTime && (DateTime)objPropertyValue == DateTime.MinValue)
                 return;
-            string l_strValue = Convert.ToString(objPropertyValue);
+            string l_strValue = IsHtml ? Convert.ToString(objPropertyValue) : System.Net.WebUtility.HtmlEncode(Convert.ToString(objPropertyValue));
             if (!string.IsNullOrEmpty(l_strValue))
                 objStringBuilder.Append("<tr><td nowrap><B>" + PropertyName + "</B></td><td>" + l_strValue + "</td></tr>");
         }

@@ -35,6 +35,7 @@ public class MhtExportTests
     {
         string dest = WriterItems.NewDestination();
         AppointmentItem appointment = WriterItems.Appointment("Weekly review");
+        appointment.Body = "Agenda <i>first</i>";
         appointment.Attachments.Add(new Attachment { FileName = "agenda.txt", DisplayName = "agenda.txt", Extension = ".txt", AsArray = System.Text.Encoding.UTF8.GetBytes("the agenda") });
         ExportEngine engine = new ExportEngine(Settings.ExportAs.MHT, dest);
         engine.Export(WriterItems.Folder("Inbox"), new GenericMessageItem[] { MailFromEml(dest, "Plan"), appointment, WriterItems.Contact("Carl", "Dunn"), WriterItems.Task(), WriterItems.Journal(), WriterItems.Note(), WriterItems.List("Team") });
@@ -49,6 +50,7 @@ public class MhtExportTests
         MimeMessage calendar = MimeMessage.Load(Path.Combine(folder, "Weekly review.mht"));
         Assert.Contains("<td nowrap><B>Location</B></td><td>Room 4</td>", calendar.HtmlBody);
         Assert.Contains("<td nowrap><B>Organizer</B></td><td>ann@example.com</td>", calendar.HtmlBody);
+        Assert.Contains("<td nowrap><B>Notes</B></td><td>Agenda &lt;i&gt;first&lt;/i&gt;</td>", calendar.HtmlBody);
         Assert.Equal("the agenda", calendar.Attachments.OfType<MimePart>().Select(p => new StreamReader(p.Content.Open()).ReadToEnd()).First());
         Assert.Contains("<td nowrap><B>E-mail</B></td><td>carl@example.com</td>", Html(Path.Combine(folder, "Carl Dunn.mht")));
         Assert.Contains("<td nowrap><B>Percent Complete</B></td><td>50</td>", Html(Path.Combine(folder, "File report.mht")));

@@ -64,7 +64,7 @@ public class MsgMboxDocxExportTests
         MimeMessage inner = new MimeMessage { Subject = "Minutes", Body = new TextPart("plain") { Text = "Inner text" } };
         inner.From.Add(new MailboxAddress("", "dan@example.com"));
         Mail mail = NewMail("Budget 2026", "Hello Bob", FileAttachment("plan.txt", "the plan"), new MessagePart { Message = inner, ContentDisposition = new ContentDisposition(ContentDisposition.Attachment) });
-        AppointmentItem appointment = new AppointmentItem { Subject = "Review", Location = "Room 4", Start = new DateTime(2026, 3, 5, 9, 0, 0), Appointment_ID = new GenericItemID("r", "m", "f", "2") };
+        AppointmentItem appointment = new AppointmentItem { Subject = "Review", Location = "Room 4", Body = "Agenda <i>first</i>", Start = new DateTime(2026, 3, 5, 9, 0, 0), Appointment_ID = new GenericItemID("r", "m", "f", "2") };
         appointment.Attachments.Add(new TORTEZA.SysMessagingItems.Attachment { FileName = "agenda.txt", AsArray = System.Text.Encoding.ASCII.GetBytes("1. numbers") });
         string dest = NewFolder("msg");
 
@@ -85,6 +85,7 @@ public class MsgMboxDocxExportTests
             Assert.Equal("Review", msg.Subject);
             Assert.Contains("<h1 align=center>Review</h1>", msg.BodyHtml);
             Assert.Contains("<B>Location</B></td><td>Room 4</td>", msg.BodyHtml);
+            Assert.Contains("<B>Notes</B></td><td>Agenda &lt;i&gt;first&lt;/i&gt;</td>", msg.BodyHtml);
             Assert.Equal("1. numbers", System.Text.Encoding.ASCII.GetString(msg.Attachments.Cast<MsgReader.Outlook.Storage.Attachment>().Single().Data));
         }
         Assert.True(File.Exists(mail.m_strEMLFilePath));
