@@ -1242,7 +1242,7 @@ namespace TORTEZA.NSFWriter
                         MailNotesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
 
                         m_MailNotesDatabase = MailNotesDatabase;
-                        NSFDbCreate(m_DestionationPath, nsfDB, true);
+                        NSFDbCreate(m_DestionationPath, nsfDB, false);
                         NSFDbOpen(m_DestionationPath, ref m_dbHandle1);
 
                     }
@@ -1355,7 +1355,7 @@ namespace TORTEZA.NSFWriter
                         {
                             MailNotesDatabase = m_LotusNotesSession.GetDatabase("", m_DestionationPath, false);
 
-                            NSFDbCreate(m_DestionationPath, nsfDB, true);
+                            NSFDbCreate(m_DestionationPath, nsfDB, false);
                             NSFDbOpen(m_DestionationPath, ref m_dbHandle1);
                         }
 
