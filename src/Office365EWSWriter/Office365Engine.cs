@@ -855,6 +855,7 @@ namespace Office365EWSWriter
                         catch (Exception ex1)
                         {
                             m_objLogFile.LogError("Office365Engine", "ConvertGenericEmailToEWSEmail", (ex1));
+                            return null;
                         }
                     }
                     else
@@ -949,8 +950,8 @@ namespace Office365EWSWriter
                                     int indexOfcharset = strData.IndexOf("charset=");
                                     string strdata = strData.Substring(indexOfcharset, (strData.Length - indexOfcharset));
                                     indexOfcharset = indexOfcharset + 8;
-                                    int lengthofCharSet = strdata.IndexOf(">");
-                                    lengthofCharSet = lengthofCharSet - 8;
+                                    int lengthofCharSet = strdata.IndexOfAny(new char[] { '"', ' ', ';', '/', '>' }, 9);
+                                    lengthofCharSet = (lengthofCharSet == -1 ? strdata.Length : lengthofCharSet) - 8;
                                     string strCharSet = strData.Substring(indexOfcharset, lengthofCharSet);
                                     if (strCharSet.Contains("\""))
                                     {
@@ -1844,7 +1845,7 @@ namespace Office365EWSWriter
                     String[] catArr = p_sysAppointmentItem.Categories.Split(charSeparators);
                     foreach (String catValue in catArr)
                     {
-                        Boolean isLetterOrDigitOrUnderscore = catValue.All(c => Char.IsLetterOrDigit(c) || c.Equals('_'));
+                        Boolean isLetterOrDigitOrUnderscore = catValue.Trim().All(c => Char.IsLetterOrDigit(c) || c.Equals('_'));
                         if (isLetterOrDigitOrUnderscore)
                         {
                             String cleanedValue = catValue.Trim();
@@ -2106,7 +2107,7 @@ namespace Office365EWSWriter
                         String[] catArr = p_sysTaskItem.Categories.Split(charSeparators);
                         foreach (String catValue in catArr)
                         {
-                            Boolean isLetterOrDigitOrUnderscore = catValue.All(c => Char.IsLetterOrDigit(c) || c.Equals('_'));
+                            Boolean isLetterOrDigitOrUnderscore = catValue.Trim().All(c => Char.IsLetterOrDigit(c) || c.Equals('_'));
                             if (isLetterOrDigitOrUnderscore)
                             {
                                 String cleanedValue = catValue.Trim();
@@ -2788,7 +2789,7 @@ namespace Office365EWSWriter
             {
                 if (objStream != null)
                     objStream.Close();
-                if (File.Exists(SerializeobjPath))
+                if (bFlag && !isExportStopped && File.Exists(SerializeobjPath))
                 {
                     File.Delete(SerializeobjPath);
                 }

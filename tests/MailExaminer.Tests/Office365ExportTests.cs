@@ -174,6 +174,12 @@ public class Office365ExportTests
         XElement fromEml = Save("ConvertGenericEmailToEWSEmail", new Mail { m_strEMLFilePath = eml, To = "new@x.com", Subject = "Kept" });
         Assert.Equal("new@x.com", (string)fromEml.Element("ToRecipients").Element("EmailAddress").Attribute("Address"));
         Assert.Equal(File.ReadAllBytes(eml), File.ReadAllBytes(Path.Combine(Converted, (string)fromEml.Element("MimeContent"))));
+        using (File.Open(eml, FileMode.Open, FileAccess.Read, FileShare.None)) // an EML that cannot be read gives no message to save
+            Assert.Null(Call(engine, "ConvertGenericEmailToEWSEmail", new Mail { m_strEMLFilePath = eml, Subject = "Kept" }, service));
+        string html = "<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\" /></head><body><p>Hi</p></body></html>";
+        XElement selfClosed = Save("ConvertGenericEmailToEWSEmail", new Mail { Subject = "Meta", HTMLBody = html, ByteArrHtmlBody = System.Text.Encoding.UTF8.GetBytes(html), FlagStatus = 2 });
+        Assert.Contains("<p>Hi</p>", (string)selfClosed.Element("Body"));
+        Assert.Equal("Flagged", (string)selfClosed.Element("Flag").Attribute("FlagStatus"));
 
         XElement contact = Save("ConvertContactToEWSContact", new ContactItem { FirstName = "Ann", Suffix = "Jr.", Email1Address = "ann@x.com", Email1DisplayName = "Ann L", BusinessAddressCity = "Oslo", HomeFaxNumber = "9", Companies = "A;B" });
         Assert.Equal("Ann", (string)contact.Element("GivenName"));
@@ -187,10 +193,12 @@ public class Office365ExportTests
         Assert.Equal("Team", (string)group.Element("DisplayName"));
         Assert.Single(group.Element("Members").Elements());
 
-        XElement task = Save("ConvertTaskToEWSTask", new TaskItem { Subject = "Call", Status = Status.WaitingOnSomeoneElse, PercentComplete = 50, Companies = "X;Y", DateCompleted = new DateTime(2024, 1, 2) });
+        XElement task = Save("ConvertTaskToEWSTask", new TaskItem { Subject = "Call", Status = Status.WaitingOnSomeoneElse, PercentComplete = 50, Companies = "X;Y", DateCompleted = new DateTime(2024, 1, 2), Categories = "Red, Blue" });
+        Assert.Equal(new[] { "Red", "Blue" }, task.Element("Categories").Elements().Select(e => e.Value));
         Assert.Equal(new[] { "WaitingOnOthers", "50", "2024-01-02T00:00:00" }, new[] { (string)task.Element("Status"), (string)task.Element("PercentComplete"), (string)task.Element("CompleteDate") });
 
-        XElement allDay = Save("ConvertCalendarTOEWSCalendar", new AppointmentItem { Subject = "Holiday", AllDayEvent = true, Start = new DateTime(2024, 5, 1, 8, 30, 0), End = new DateTime(2024, 5, 2, 8, 30, 0), BusyStatus = 3, CC = "x@y.com" });
+        XElement allDay = Save("ConvertCalendarTOEWSCalendar", new AppointmentItem { Subject = "Holiday", AllDayEvent = true, Start = new DateTime(2024, 5, 1, 8, 30, 0), End = new DateTime(2024, 5, 2, 8, 30, 0), BusyStatus = 3, CC = "x@y.com", Categories = "Red, Blue" });
+        Assert.Equal(new[] { "Red", "Blue" }, allDay.Element("Categories").Elements().Select(e => e.Value));
         Assert.Equal(new[] { "2024-05-01T00:00:00", "2024-05-02T00:00:00", "OOF" }, new[] { (string)allDay.Element("Start"), (string)allDay.Element("End"), (string)allDay.Element("LegacyFreeBusyStatus") });
         Assert.Equal("x@y.com", (string)allDay.Element("OptionalAttendees").Element("EmailAddress").Attribute("Address"));
     }
@@ -255,5 +263,13 @@ public class Office365ExportTests
         Assert.Equal(3, exported);
         Assert.Equal(new[] { "Contact", "EmailMessage", "Task" }, Items(inbox).Select(x => x.Name.LocalName).OrderBy(n => n));
         Assert.Equal("Subject: kept\r\n\r\nbody", File.ReadAllText(Path.Combine(inbox, (string)Items(inbox).Single(x => x.Name == "EmailMessage").Element("MimeContent"))));
+
+        // A resume that is stopped keeps the serialised items it has not exported.
+        Office365Engine stopped = new Office365Engine();
+        string kept = Path.Combine(root, "stopped.dat");
+        Assert.True(stopped.SeriliazeFailedObject(kept, new SerializeParams { GenericMessageItem = new TaskItem { Subject = "t" }, SysFolderObj = Inbox() }));
+        stopped.StopExportProcess();
+        stopped.DeSerializeObjects(kept);
+        Assert.True(File.Exists(kept));
     }
 }
