@@ -1269,6 +1269,8 @@ namespace ExportModule
                         }
                         else
                         {
+                            if (objXmlChild.Attributes[Settings.XMLDoc.m_strAttribName].Value != "UserImpersonationControl")
+                                continue;
                             objXmlChild.Attributes[Settings.XMLDoc.m_strAttribValue].Value = m_objO365Control.sysChkUseImpersonation.Checked.ToString();
                             break;
                         }
