@@ -19,12 +19,17 @@ public class IcsExportTests
     [Fact]
     public void AnAppointmentBecomesAnIcsFileThatAStandardReaderReads()
     {
-        ExportEngine engine = Export(WriterItems.Appointment("Weekly review"), WriterItems.Mail("Plan"), WriterItems.Contact("Carl", "Dunn"));
+        AppointmentItem appointment = WriterItems.Appointment("Weekly review");
+        string agenda = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid() + ".txt");
+        File.WriteAllText(agenda, "the agenda");
+        appointment.Attachments.Add(agenda); // an attachment given as its file's path
+        ExportEngine engine = Export(appointment, WriterItems.Mail("Plan"), WriterItems.Contact("Carl", "Dunn"));
 
         Assert.Equal(1, engine.Exported);
         Assert.Equal(2, engine.Failed); // only appointments have an .ics form
         Assert.Equal(new[] { "SUMMARY=Weekly review|LOCATION=Room 4|START=2024-03-04T09:00:00|END=2024-03-04T10:00:00|ORGANIZER=mailto:ann@example.com|ATTENDEES=mailto:bob@example.com|RRULE=|ALARMS=1|OCCURRENCES=2024-03-04" },
             StandardReader.Read(Path.Combine(engine.Destination, "Calendar", "Weekly review.ics")));
+        Assert.Contains("X-FILENAME=\"" + Path.GetFileName(agenda) + "\":" + System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("the agenda")), File.ReadAllText(Path.Combine(engine.Destination, "Calendar", "Weekly review.ics")));
     }
 
     [Fact]

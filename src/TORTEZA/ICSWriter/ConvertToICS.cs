@@ -1244,7 +1244,9 @@ namespace TORTEZA.ICSWriter
                                 }
 
                                 byte[] tempArray = null;
-                                if (tempArray == null && m_attachment.IsEmbeded)
+                                if (m_attachment == null)
+                                    strAttach = "ATTACH;ENCODING=BASE64;VALUE=BINARY;X-FILENAME=\"" + Path.GetFileName(m_objAppoitment.Attachments[i].ToString()) + "\":";
+                                else if (tempArray == null && m_attachment.IsEmbeded)
                                 {
                                     m_attachment.FileName = RemoveInvalidCharsFromFileName(m_attachment.FileName);
                                     strAttach = "ATTACH;ENCODING=BASE64;VALUE=BINARY;X-FILENAME=\"" + m_attachment.FileName + m_attachment.Extension + "\":";
