@@ -30,7 +30,10 @@ public class VcardExportTests
         ContactItem contact = WriterItems.Contact("Carl", "Dunn");
         contact.Department = "Sales";
         contact.FaceBook = "carl.dunn";
-        ExportEngine engine = Export(Settings.ExportAs.vCard, null, contact, WriterItems.List("Team"), WriterItems.Note());
+        DistListItem list = WriterItems.List("Team");
+        list.Members[0].EntryID = "00000000812B1FA4";
+        list.Members[0].Type = "SMTP";
+        ExportEngine engine = Export(Settings.ExportAs.vCard, null, contact, list, WriterItems.Note());
 
         Assert.Equal(2, engine.Exported);
         Assert.Equal(1, engine.Failed); // only contacts and lists have a card
@@ -40,6 +43,7 @@ public class VcardExportTests
         Assert.Contains("ORG:Acme;Sales", File.ReadAllText(Path.Combine(folder, "Carl Dunn.vcf")));
         Assert.Equal(new[] { "VERSION=V2_1|FN=|N=;Ann Lee|EMAIL=ann@example.com|TEL=|ORG=|BDAY=", "VERSION=V2_1|FN=|N=;Bob Ray|EMAIL=bob@example.com|TEL=|ORG=|BDAY=" },
             StandardReader.Read(Path.Combine(folder, "GroupConact", "Team.vcf")));
+        Assert.All(File.ReadAllLines(Path.Combine(folder, "GroupConact", "Team.vcf")), line => Assert.Contains(":", line)); // each line a named property
     }
 
     [Fact]

@@ -1303,13 +1303,13 @@ namespace TORTEZA.VcardWriter
                                 //eid
                                 if (!string.IsNullOrEmpty(objEntry.EntryID))
                                 {
-                                    strVCardData += Environment.NewLine + objEntry.EntryID.TrimEnd(null).Replace(";", @"\;") + ";";
+                                    strVCardData += Environment.NewLine + "X-ENTRYID:" + objEntry.EntryID.TrimEnd(null).Replace(";", @"\;") + ";";
                                 }
 
                                 //type
                                 if (!string.IsNullOrEmpty(objEntry.Type))
                                 {
-                                    strVCardData += Environment.NewLine + objEntry.Type.TrimEnd(null).Replace(";", @"\;") + ";";
+                                    strVCardData += Environment.NewLine + "X-TYPE:" + objEntry.Type.TrimEnd(null).Replace(";", @"\;") + ";";
                                 }
 
                                 strVCardData += Environment.NewLine + "END:VCARD";
