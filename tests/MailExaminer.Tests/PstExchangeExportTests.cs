@@ -187,6 +187,24 @@ public class PstExchangeExportTests
     }
 
     [Fact]
+    public void ADistributionListIsSavedToExchangeUnderACultureOfAnotherCalendar()
+    {
+        DistListItem list = new DistListItem { DLName = "Team", Subject = "Team" };
+        list.Members.Add(new DistListEntry { Name = "Bob", EmailID = "bob@example.com", Type = "SMTP" });
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+        try
+        {
+            Assert.True(LoggedOnExchangeWriter().AddItem(new Folder { m_folderPath = "Inbox" }, new CreateParams { objGenericMsgItem = list }));
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+        }
+        Assert.Equal("bob@example.com", ((RDODistListItem)Child(MailboxRoot(), "Inbox").Items.Single()).Members.Single().Address);
+    }
+
+    [Fact]
     public void LogonFallsBackToRpcOverHttpAndFailsWhenThatFailsToo()
     {
         ExchangeWriter remote = new ExchangeWriter(m_root);

@@ -877,7 +877,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoDistListItem.ConversationTopic = distlistitem.ConversationTopic;
                     }
 
-                    if (distlistitem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                    if (distlistitem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     {
                         p_rdoDistListItem.DeferredDeliveryTime = distlistitem.DeferredDeliveryTime;
                     }
@@ -897,12 +897,12 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoDistListItem.DownloadPictures = distlistitem.DownloadPictures;
                     }
 
-                    if (distlistitem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                    if (distlistitem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     {
                         p_rdoDistListItem.ExpiryTime = distlistitem.ExpiryTime;
                     }
 
-                    if (distlistitem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                    if (distlistitem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     {
                         p_rdoDistListItem.FlagDueBy = distlistitem.FlagDueBy;
                     }
@@ -969,7 +969,7 @@ namespace TORTEZA.ExchangeWriter
                     {
                         p_rdoDistListItem.ReceivedOnBehalfOfName = distlistitem.ReceivedOnBehalfOfName;
                     }
-                    if (distlistitem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                    if (distlistitem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     {
                         p_rdoDistListItem.ReceivedTime = distlistitem.ReceivedTime;
                     }
@@ -999,7 +999,7 @@ namespace TORTEZA.ExchangeWriter
                         p_rdoDistListItem.Sensitivity = distlistitem.Sensitivity;
                     }
                     p_rdoDistListItem.Sent = true;
-                    if (distlistitem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                    if (distlistitem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     {
                         p_rdoDistListItem.SentOn = distlistitem.SentOn;
                     }
