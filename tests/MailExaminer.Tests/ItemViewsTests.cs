@@ -122,6 +122,26 @@ public class ItemViewsTests
             space();
             Assert.Equal(new[] { false, false, true }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
         }
+
+        // The check key on the only row of the contact and journal lists: the header box follows all their rows.
+        foreach (GenericMessageItem item in new GenericMessageItem[] { new ContactItem { FullName = "Ann Lee", Contact_ID = Id("c1") }, new JournalItem { Subject = "Call", Journal_ID = Id("j1") } })
+            using (MainForm form = new MainForm(null))
+            {
+                form.Show();
+                form.ShowFolderItems(Folder("Items"), new[] { item });
+                Application.DoEvents();
+                SysDataGridView grid = AllControls(form).OfType<SysDataGridView>().Single();
+                CheckBox header = grid.Controls.OfType<CheckBox>().Single();
+                grid.CurrentCell = grid[1, 0];
+                Control view = grid;
+                while (!view.GetType().Name.EndsWith("ViewUserControl"))
+                    view = view.Parent;
+                Action space = () => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new Message(), Keys.Space });
+                space();
+                Assert.Equal(CheckState.Checked, header.CheckState);
+                space();
+                Assert.Equal(CheckState.Unchecked, header.CheckState);
+            }
     }
 
     /// <summary>A left click as the window system delivers it: button down and up at the control's middle.</summary>
