@@ -45,6 +45,15 @@ public class ItemViewsTests
     static void ClickRow(DataGridView p_objGrid, int p_iRow, int p_iColumn = 1) =>
         typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(p_objGrid, new object[] { new DataGridViewCellEventArgs(p_iColumn, p_iRow) });
 
+    /// <summary>The check key (Space) pressed in the list view that holds the grid.</summary>
+    static void CheckKey(SysDataGridView p_objGrid)
+    {
+        Control view = p_objGrid;
+        while (!view.GetType().Name.EndsWith("ViewUserControl"))
+            view = view.Parent;
+        typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new Message(), Keys.Space });
+    }
+
     static string[] Tabs(MainForm p_objForm) => Find<TabControl>(p_objForm, "m_tabPreview").TabPages.Cast<TabPage>().Select(p => p.Text).ToArray();
 
     [Fact]
@@ -112,14 +121,13 @@ public class ItemViewsTests
             Assert.All(grid.m_dtCacheSource.Rows.Cast<DataRow>(), r => Assert.True((bool)r["Select All"]));
 
             grid.CurrentCell = grid[1, 2];
-            Action space = () => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid.Parent.Parent, new object[] { new Message(), Keys.Space });
-            space();
+            CheckKey(grid);
             Assert.Equal(new[] { true, true, false }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
             Assert.Equal(CheckState.Indeterminate, header.CheckState);
             header.Checked = false;
             Assert.All(grid.m_dtCacheSource.Rows.Cast<DataRow>(), r => Assert.False((bool)r["Select All"]));
 
-            space();
+            CheckKey(grid);
             Assert.Equal(new[] { false, false, true }, grid.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (bool)r["Select All"]));
         }
 
@@ -133,13 +141,9 @@ public class ItemViewsTests
                 SysDataGridView grid = AllControls(form).OfType<SysDataGridView>().Single();
                 CheckBox header = grid.Controls.OfType<CheckBox>().Single();
                 grid.CurrentCell = grid[1, 0];
-                Control view = grid;
-                while (!view.GetType().Name.EndsWith("ViewUserControl"))
-                    view = view.Parent;
-                Action space = () => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new Message(), Keys.Space });
-                space();
+                CheckKey(grid);
                 Assert.Equal(CheckState.Checked, header.CheckState);
-                space();
+                CheckKey(grid);
                 Assert.Equal(CheckState.Unchecked, header.CheckState);
             }
     }
